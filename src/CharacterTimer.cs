@@ -1,0 +1,33 @@
+using UnityEngine;
+
+/// <summary>
+/// Shows the public time value as a magenta 3D text child of this object.
+/// </summary>
+public class CharacterTimer : MonoBehaviour {
+
+	GameObject text3d;
+	TextMesh tm;
+
+	public float time = 7777.7f;
+
+
+
+	// Use this for initialization
+	void Start () {
+		// Needs a prefab named CharacterTimer under Resources with a TextMesh on it.
+		text3d = (GameObject)Resources.Load ("CharacterTimer");
+		text3d = (GameObject) Object.Instantiate(text3d);
+		text3d.transform.parent = transform;
+		text3d.transform.position = transform.position;
+		tm  = text3d.GetComponent<TextMesh>();
+		tm.text = "" + 0;
+		tm.renderer.material.color = Color.magenta;
+		// A high render queue draws the label after the usual scene geometry.
+		tm.renderer.material.renderQueue = 10000;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		tm.text = "" +time;
+	}
+}

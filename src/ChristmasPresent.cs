@@ -1,0 +1,77 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Hidden present that survives scene loads and shows only in the scene named by location.
+/// </summary>
+public class ChristmasPresent : MonoBehaviour
+{
+    public int receiverIndex;
+    public string presentTextureName;
+    public string location;
+    private exSprite presentSprite;
+    private bool initiated;
+
+    private void Start()
+    {
+        this.presentSprite = base.GetComponent<exSprite>();
+        int indexByName = this.presentSprite.atlas.GetIndexByName(this.presentTextureName);
+        this.presentSprite.SetSprite(this.presentSprite.atlas, indexByName, false);
+        base.renderer.enabled = false;
+        // Starts hidden; OnLevelWasLoaded reveals it when its scene loads.
+        UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+    }
+
+    private void OnLevelWasLoaded()
+    {
+        if (Application.loadedLevelName == this.location)
+        {
+            // The spot is chosen once; later visits keep the same position and the same single
+            // handler subscription.
+            if (!this.initiated)
+            {
+                GameObject obj2 = GameObject.Find("ChristmasPresentLocations");
+                if (obj2 != null)
+                {
+                    // The spot is drawn from the children of ChristmasPresentLocations; without
+                    // that object it stays where it is.
+                    int index = UnityEngine.Random.Range(0, obj2.transform.childCount);
+                    Transform child = obj2.transform.GetChild(index);
+                    base.transform.position = child.transform.position;
+                }
+                base.gameObject.AddComponent<BoxCollider>();
+                InputManager.Instance.ThrowMouseEvent += new InputManager.MouseEventHandler(this.MouseInputHandler);
+                this.initiated = true;
+            }
+            base.collider.enabled = true;
+            base.renderer.enabled = true;
+        }
+        else
+        {
+            base.renderer.enabled = false;
+            // The collider is added only on the first visit to its scene, so it may not exist yet.
+            if (base.collider != null)
+            {
+                base.collider.enabled = false;
+            }
+        }
+    }
+
+    public void MouseInputHandler(GameObject triggeringObject, MouseEventType eventType, ButtonType buttonType, RaycastHit hit)
+    {
+        if ((triggeringObject == base.gameObject) && (eventType == MouseEventType.MouseClicked))
+        {
+            MonoBehaviour.print("Clicked present!");
+            // The collider is disabled first so a second click cannot report the same present
+            // twice.
+            base.collider.enabled = false;
+            PresentHunt.instance.OnPresentFound(this.receiverIndex, this);
+            base.transform.position = Vector3.zero;
+        }
+    }
+
+    private void OnDestroy()
+    {
+        InputManager.Instance.ThrowMouseEvent -= new InputManager.MouseEventHandler(this.MouseInputHandler);
+    }
+}
