@@ -24,7 +24,10 @@ namespace UnityEngine
 		{
 			hit = new RaycastHit();
 			float d;
-			if (!bounds.IntersectRay(ray, out d) || d > distance) return false;
+			Bounds b = bounds;
+			// A ray that starts inside a collider does not hit it, as in Unity.
+			if (b.Contains(ray.origin) && b.size.x > 0f && b.size.y > 0f && b.size.z > 0f) return false;
+			if (!b.IntersectRay(ray, out d) || d > distance) return false;
 			hit = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d) };
 			return true;
 		}

@@ -1,0 +1,7 @@
+public enum AnimateBodyPart {
+	LeftArm,
+	RightArm,
+	FullBody,
+	Head,
+	Eyes,
+}

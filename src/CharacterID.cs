@@ -1,0 +1,7 @@
+public enum CharacterID {
+	Annika = 0,
+	Tommy,
+	Pippi,
+	HerrNilsson,
+	LillaGubben,
+}

@@ -1,0 +1,5 @@
+public enum GameTriggerState {
+	NotFound,
+	Found,
+	Unlocked,
+}

@@ -1,0 +1,5 @@
+public enum GoBackTo {
+	LogoScreen,
+	PreviousLevel,
+	PreviousRoom,
+}
