@@ -14,11 +14,14 @@ namespace Host
 		public const int Seed = 1;
 		Vector2 pointer;
 
-		public static Session Start(string scene)
+		// setup runs on the fresh state, before the scene loads (a test may pin the day there).
+		public static Session Start(string scene, Action setup = null)
 		{
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			Scenes.Register();
 			UnityHost.Placeholder = Placeholders.Load;
 			UnityHost.Reset(Seed);
+			if (setup != null) setup();
 			scene = scene ?? UnityHost.Scenes.First();
 			if (!UnityHost.Scenes.Contains(scene))
 			{
@@ -32,13 +35,13 @@ namespace Host
 
 		public string Do(string line)
 		{
-			string[] w = line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			string[] w = Words(line);
 			if (w.Length == 0 || w[0].StartsWith("#")) return "";
 			try
 			{
 				switch (w[0])
 				{
-					case "click": return Click(w[1]);
+					case "click": return Click(string.Join(" ", w, 1, w.Length - 1));
 					case "drag": return Drag(w);
 					case "touch": pointer = new Vector2(F(w[1]), F(w[2])); Frame(true); return "";
 					case "release": if (w.Length > 2) pointer = new Vector2(F(w[1]), F(w[2])); Frame(false); return "";
@@ -50,6 +53,15 @@ namespace Host
 				}
 			}
 			catch (IndexOutOfRangeException) { return "missing argument: " + line + "\n"; }
+		}
+
+		// Words split at spaces; a path with spaces goes in double quotes.
+		static string[] Words(string line)
+		{
+			List<string> words = new List<string>();
+			foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(line, "\"([^\"]*)\"|(\\S+)"))
+				words.Add(m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value);
+			return words.ToArray();
 		}
 
 		static float F(string s) { return float.Parse(s, CultureInfo.InvariantCulture); }

@@ -80,7 +80,7 @@ public class BonusItem : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.5f);
 		yield return StartCoroutine(pippi.PopdownRoutine());
-		VVIcon vv = GameObject.Find("VVIcon").GetComponent<VVIcon>();
+		A0016_VVICON vv = GameObject.Find("VVIcon").GetComponent<A0016_VVICON>();
 		// Destroys the object only after the swallow animation has had time to finish.
 		float waitTime = vv.SwallowObject(gameObject);
 		yield return new WaitForSeconds(waitTime);

@@ -152,7 +152,7 @@ public class GameTrigger : MonoBehaviour
             } else {
                 yield return new WaitForSeconds(1f);
             }
-            VVIcon icon = (GameObject.Find ("VVIcon")).GetComponent<VVIcon> ();
+            A0016_VVICON icon = (GameObject.Find ("VVIcon")).GetComponent<A0016_VVICON> ();
             // SwallowObject returns how long its animation takes, so the routine waits that long.
             float waitTime = icon.SwallowObject (gameIcon);
             yield return new WaitForSeconds(waitTime);

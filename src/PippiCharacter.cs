@@ -150,7 +150,7 @@ public class PippiCharacter : MonoBehaviour {
 		iTween.ScaleFrom(keyInstance, Vector3.zero, 1);
 		yield return new WaitForSeconds(1);
 		
-		VVIcon vvIcon = GameObject.Find("VVIcon").GetComponent<VVIcon>();
+		A0016_VVICON vvIcon = GameObject.Find("VVIcon").GetComponent<A0016_VVICON>();
 		float waitTime = vvIcon.SwallowObject(keyInstance);
 		yield return new WaitForSeconds(waitTime);
 	}

@@ -1,3 +1,4 @@
+using System;
 using Host;
 using UnityEngine;
 using Xunit;
@@ -7,11 +8,14 @@ using Xunit;
 // Starts a scene through the host, as `dotnet run --project host -- <Scene>` does, and plays commands.
 public static class Play
 {
-	public static Session Load(string scene, params string[] commands)
+	public static Session Load(string scene, params string[] commands) { return Load(scene, null, commands); }
+
+	// setup runs on the fresh state before the scene loads: saved progress, the day.
+	public static Session Load(string scene, Action setup, params string[] commands)
 	{
-		Session s = Session.Start(scene);
+		Session s = Session.Start(scene, setup);
 		Assert.NotNull(s);
-		foreach (string c in commands) s.Do(c);
+		foreach (string c in commands) Assert.Equal("", s.Do(c));
 		return s;
 	}
 
@@ -20,5 +24,12 @@ public static class Play
 		GameObject go = GameObject.Find(path);
 		Assert.True(go != null, "no object " + path);
 		return go;
+	}
+
+	// A day of the given weekday, the first start of that day.
+	public static void Day(DayOfWeek day)
+	{
+		DateTime d = new DateTime(2026, 12, 7);
+		Settings.today = d.AddDays(((int)day - (int)d.DayOfWeek + 7) % 7);
 	}
 }

@@ -7,7 +7,8 @@ namespace Host
 	{
 		public static void Create()
 		{
-			GameObject cam = Build.Camera();
+			GameObject cam = Hub.Camera();
+			Hub.BackButton(null, GoBackTo.PreviousRoom);
 			cam.Add<JamMain>();
 			GameObject timeline = Build.Sprite("TimeLineComponent", null, 0, -300, 0, 800, 60);
 			timeline.Add<JamTimeLineComponent>();

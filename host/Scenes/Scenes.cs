@@ -7,6 +7,18 @@ namespace Host
 	{
 		public static void Register()
 		{
+			Hub.RegisterPrefabs();
+			UnityHost.RegisterScene("LogoScreen", Menus.LogoScreen);
+			UnityHost.RegisterScene("Intro", Menus.Intro);
+			UnityHost.RegisterScene("Transit", Menus.Transit);
+			UnityHost.RegisterScene("GameMenu", Menus.GameMenu);
+			UnityHost.RegisterScene("Room1_Hall", Rooms.Room1_Hall);
+			UnityHost.RegisterScene("Room2_stairs", Rooms.Room2_stairs);
+			UnityHost.RegisterScene("Room3_Kitchen", Rooms.Room3_Kitchen);
+			UnityHost.RegisterScene("Room4_Dining", Rooms.Room4_Dining);
+			UnityHost.RegisterScene("Room6_Sleeping", Rooms.Room6_Sleeping);
+			UnityHost.RegisterScene("Room7_Attic1", Rooms.Room7_Attic1);
+			UnityHost.RegisterScene("Room8_Attic2", Rooms.Room8_Attic2);
 			UnityHost.RegisterScene("Jam", Jam.Create);
 		}
 	}

@@ -104,11 +104,11 @@ public class iTween : MonoBehaviour
 		switch (kind)
 		{
 			case "move": from = Position; to = Target(args, "position", from, from); break;
-			case "moveby": from = Position; to = from + transform.rotation * Target(args, "amount", Vector3.zero, Vector3.zero); break;
+			case "moveby": from = Vector3.zero; to = Target(args, "amount", Vector3.zero, Vector3.zero); break;
 			case "scale": from = transform.localScale; to = Target(args, "scale", from, from); break;
 			case "scalefrom": to = Target(args, "scale", Vector3.one, Vector3.one); from = transform.localScale; break;
 			case "rotate": from = transform.eulerAngles; to = Target(args, "rotation", from, from); break;
-			case "rotateadd": from = transform.localEulerAngles; to = from + Target(args, "amount", Vector3.zero, Vector3.zero); break;
+			case "rotateadd": from = Vector3.zero; to = Target(args, "amount", Vector3.zero, Vector3.zero); break;
 			case "punchscale": from = transform.localScale; to = Target(args, "amount", Vector3.zero, Vector3.zero); break;
 			case "shakeposition": from = transform.localPosition; to = Target(args, "amount", Vector3.zero, Vector3.zero); break;
 			case "shakerotation": from = transform.localEulerAngles; to = Target(args, "amount", Vector3.zero, Vector3.zero); break;
@@ -139,6 +139,7 @@ public class iTween : MonoBehaviour
 		if (loop != LoopType.none)
 		{
 			elapsed = 0f;
+			last = 0f;
 			if (loop == LoopType.pingPong) { Vector3 f = from; from = to; to = f; Color[] c = fromColors; fromColors = toColors; toColors = c; }
 			return;
 		}
@@ -154,15 +155,20 @@ public class iTween : MonoBehaviour
 		}
 	}
 
+	// MoveBy and RotateAdd add the step since the last frame, so other moves of the object still count.
+	float last;
 	void Apply(float t)
 	{
 		float fade = 1f - t;
+		Vector3 step = to * (t - last);
+		last = t;
 		switch (kind)
 		{
-			case "move": case "moveby": Position = Vector3.Lerp(from, to, t); break;
+			case "move": Position = Vector3.Lerp(from, to, t); break;
+			case "moveby": transform.Translate(step, Space.Self); break;
 			case "scale": case "scalefrom": transform.localScale = Vector3.Lerp(from, to, t); break;
 			case "rotate": transform.eulerAngles = new Vector3(Mathf.LerpAngle(from.x, to.x, t), Mathf.LerpAngle(from.y, to.y, t), Mathf.LerpAngle(from.z, to.z, t)); break;
-			case "rotateadd": transform.localEulerAngles = Vector3.Lerp(from, to, t); break;
+			case "rotateadd": transform.Rotate(step, Space.Self); break;
 			case "punchscale": transform.localScale = from + to * (t >= 1f ? 0f : Mathf.Sin(t * Mathf.PI * 4f) * fade); break;
 			case "shakeposition": transform.localPosition = from + (t >= 1f ? Vector3.zero : Vector3.Scale(to, Random.insideUnitSphere) * fade); break;
 			case "shakerotation": transform.localEulerAngles = from + (t >= 1f ? Vector3.zero : Vector3.Scale(to, Random.insideUnitSphere) * fade); break;

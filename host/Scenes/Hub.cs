@@ -1,0 +1,156 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Host
+{
+	// What the hub's scenes share: the camera with input, the fade, Pippi, the VV icon, the info button,
+	// game triggers, doors, back buttons, and the prefabs that the hub's scripts load.
+	public static class Hub
+	{
+		public static readonly string[] Rooms = { "Room1_Hall", "Room2_stairs", "Room3_Kitchen", "Room4_Dining", "Room6_Sleeping", "Room7_Attic1", "Room8_Attic2" };
+		public static readonly string[] Games = { "Cursing", "Dress", "Jam", "Visit", "WallPaint", "Cooking", "Pancake", "TeaParty", "Birthday", "ChristmasTree", "Krumelur", "Juggle", "StayAwake", "Efraim", "Instrument", "HidePippi", "RopeWalker", "Coins", "HideSeek" };
+
+		// The main camera with the listeners that feed the input managers, and the fade quad.
+		public static GameObject Camera()
+		{
+			GameObject cam = Build.Camera();
+			cam.Add<InputListener>();
+			cam.Add<TouchListener>();
+			GameObject fade = Build.Obj("Fade", null, 0, 0, -999);
+			fade.Add<MeshRenderer>(r => { r.sharedMaterial = new Material(Shader.Find("Unlit/Transparent")); r.enabled = false; });
+			fade.Add<Fade>();
+			return cam;
+		}
+
+		// Children of the camera sit in front of it: give them a z > 0.
+		public static GameObject Clickable(string name, GameObject parent, float x, float y, float w = 120, float h = 120, float z = 0)
+		{
+			GameObject go = Build.Sprite(name, parent, x, y, z, w, h);
+			go.Add<BoxCollider>();
+			return go;
+		}
+
+		// A room object that opens a game: its scene through Transition, or a prefab it instantiates.
+		public static GameObject Trigger(string name, GameObject parent, float x, float y, string scene, GameObject prefab = null)
+		{
+			GameObject go = Clickable(name, parent, x, y);
+			Build.Sprite(name + "Outline", go, 0, 0, 0, 130, 130);
+			if (scene != null) go.Add<Transition>(t => t.gotoScene = scene);
+			go.Add<GameTrigger>(g => g.gamePrefab = prefab);
+			return go;
+		}
+
+		public static GameObject Door(string name, float x, float y, string scene)
+		{
+			GameObject go = Clickable(name, null, x, y, 100, 200);
+			go.Add<Transition>(t => t.gotoScene = scene);
+			return go;
+		}
+
+		public static GameObject BackButton(GameObject parent, GoBackTo backTo)
+		{
+			GameObject go = Clickable("GameBackButton", parent, 0, 0, 100, 100, parent != null ? 100 : 0);
+			go.Add<Transition>();
+			go.Add<GameBackButton>(b => b.backTo = backTo);
+			return go;
+		}
+
+		public static GameObject InfoButton()
+		{
+			GameObject go = Clickable("InfoButton", null, 0, 0, 90, 90);
+			go.Add<AudioSource>(a => a.playOnAwake = false);
+			go.Add<InfoButton>();
+			return go;
+		}
+
+		public static GameObject VVIcon(GameObject cam)
+		{
+			GameObject go = Build.Sprite("VVIcon", null, 0, 0, 0, 80, 80);
+			go.Add<A0016_VVICON>(v => v.myCamera = cam.GetComponent<Camera>());
+			return go;
+		}
+
+		// A character with the parts Character animates and dresses.
+		public static GameObject Character(string name, CharacterID id, GameObject parent, float x, float y)
+		{
+			GameObject root = Build.Obj(name, parent, x, y, 0);
+			GameObject body = Build.Sprite("Body", root, 0, 0, 0, 120, 240);
+			body.Anim("PopUp", "PopDown", "HappyJump");
+			GameObject head = Build.Sprite("Head", body, 0, 100, -1, 100, 100);
+			head.Anim("Nod");
+			GameObject mouth = Build.Sprite("Mouth", head, 0, -20, -1, 30, 15);
+			exSpriteAnimation mouthAnim = mouth.SpriteAnim("Neutral", "SpeakSprite");
+			mouthAnim.animations[1].wrapMode = WrapMode.Loop;
+			GameObject eyes = Build.Sprite("Eyes", head, 0, 20, -1, 40, 15);
+			Animation eyesAnim = eyes.Anim("Neutral", "Blink");
+			GameObject leftArm = Build.Sprite("LeftArm", body, -70, 40, -1, 30, 100);
+			GameObject rightArm = Build.Sprite("RightArm", body, 70, 40, -1, 30, 100);
+			Character c = root.Add<Character>(ch =>
+			{
+				ch.characterID = id;
+				ch.mouthAnim = mouthAnim;
+				ch.eyesAnim = eyesAnim;
+				ch.headAnim = head.animation;
+				ch.fullBodyAnim = body.animation;
+				ch.leftArmAnim = leftArm.Anim("Wave");
+				ch.rightArmAnim = rightArm.Anim("Wave");
+				ch.upperBodyClothing = Build.Sprite("UpperBodyClothing", body, 0, 40, -2, 120, 100).GetComponent<exSprite>();
+				ch.lowerBodyClothing = Build.Sprite("LowerBodyClothing", body, 0, -60, -2, 120, 100).GetComponent<exSprite>();
+				ch.upperLeftArmClothing = Build.Sprite("UpperLeftArmClothing", leftArm, 0, 20, -2, 30, 50).GetComponent<exSprite>();
+				ch.upperRightArmClothing = Build.Sprite("UpperRightArmClothing", rightArm, 0, 20, -2, 30, 50).GetComponent<exSprite>();
+				ch.lowerLeftArmClothing = Build.Sprite("LowerLeftArmClothing", leftArm, 0, -20, -2, 30, 50).GetComponent<exSprite>();
+				ch.lowerRightArmClothing = Build.Sprite("LowerRightArmClothing", rightArm, 0, -20, -2, 30, 50).GetComponent<exSprite>();
+			});
+			root.Add<BoxCollider>(b => { b.center = new Vector3(0, 50, 0); b.size = new Vector3(140, 340, 10); });
+			return root;
+		}
+
+		// A room: Pippi, the VV icon, the info button, its game triggers and doors to the other rooms.
+		public static GameObject Room(string name)
+		{
+			GameObject cam = Camera();
+			Build.Sprite(name + "Background", null, 0, 0, 500, 1024, 768);
+			GameObject pippi = Character("Pippi", CharacterID.Pippi, null, -350, -200);
+			pippi.Add<PippiCharacter>();
+			VVIcon(cam);
+			InfoButton();
+			int i = System.Array.IndexOf(Rooms, name);
+			if (i > 0) Door("DoorTo" + Rooms[i - 1], -450, 100, Rooms[i - 1]);
+			if (i < Rooms.Length - 1) Door("DoorTo" + Rooms[i + 1], 450, 100, Rooms[i + 1]);
+			return cam;
+		}
+
+		static bool registered;
+
+		public static void RegisterPrefabs()
+		{
+			if (registered) return;
+			registered = true;
+			UnityHost.RegisterPrefab("SecretKey", UnityHost.Asset(() => Build.Sprite("SecretKey", null, 0, 0, 0, 60, 30)));
+			UnityHost.RegisterPrefab("_GameIcon2", UnityHost.Asset(() =>
+			{
+				GameObject icon = Build.Obj("_GameIcon2");
+				Build.Sprite("Icon", icon, 0, 0, 0, 150, 150, Games);
+				return icon;
+			}));
+			UnityHost.RegisterPrefab("Coins", UnityHost.Asset(() =>
+			{
+				GameObject coins = Build.Obj("Coins");
+				GameObject collect = Build.Obj("CollectPoint", coins, 450, 330, 0);
+				coins.Add<CoinGameManager>(m => m.collectPoint = collect.transform);
+				for (int i = 0; i < 5; i++)
+				{
+					GameObject coin = Hub.Clickable("Coin" + i, coins, -150 + i * 120, -250 + (i % 2) * 120, 60, 60, -10);
+					Build.Sprite("Sparkle", coin, 0, 0, -1, 60, 60).SpriteAnim("Sparkle");
+					coin.Add<Coin>();
+				}
+				return coins;
+			}));
+			foreach (string deco in new[] { "ChristmasTree", "ChristmasDecorations", "BirthdayDecorations" })
+			{
+				string n = deco;
+				UnityHost.RegisterPrefab(n, UnityHost.Asset(() => Build.Sprite(n, null, 200, 0, 100, 300, 400)));
+			}
+		}
+	}
+}
