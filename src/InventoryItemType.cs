@@ -1,0 +1,5 @@
+public enum InventoryItemType {
+	Candy,
+	Pancake,
+	Bun,
+}

@@ -1,0 +1,6 @@
+public enum LiquidType {
+	Coffee,
+	Lemonade,
+	Empty,
+	None,
+}
