@@ -28,7 +28,7 @@ public class A0016_GameController:MonoBehaviour {
 	public bool gameHasEnded;
 	private bool changeDifficulty;
 	private A0016_ReplayButton arb;
-	private A0016_ScorePlate asp;
+	private ScorePlate asp;
 	private A0016_HighScorePlate ahsp;
 	private bool startScoreCount = false;
 	private float scoreTick = 1f;
@@ -69,7 +69,7 @@ public class A0016_GameController:MonoBehaviour {
 		
 		arb = GameObject.Find("ReplayButtonA0016").gameObject.GetComponent<A0016_ReplayButton>();
 		
-		asp = GameObject.Find("ScoreA0016").gameObject.GetComponent<A0016_ScorePlate>();
+		asp = GameObject.Find("ScoreA0016").gameObject.GetComponent<ScorePlate>();
 		asp.SetScore(0);
 		asp.Show();
 		
@@ -379,6 +379,7 @@ public class A0016_GameController:MonoBehaviour {
 		mouthAnim.SetMouth_ToPhys();
 		highScore.LoadHighScore();
 		ShowHelperRing();
+		asp.SetScore(0);
 		startScoreCount = true;
 	}
 	
@@ -623,6 +624,11 @@ public class A0016_GameController:MonoBehaviour {
 	/// </summary>
 	void ShowIntroScreen()
 	{
+		if (!introClone && introScreen != null)
+		{
+			introClone = Instantiate(introScreen, introScreen.position, introScreen.rotation) as Transform;
+			showingIntroScreen = true;
+		}
 	}
 	
 	/// <summary>

@@ -11,12 +11,12 @@ namespace Host
 		public static readonly string[] Games = { "Cursing", "Dress", "Jam", "Visit", "WallPaint", "Cooking", "Pancake", "TeaParty", "Birthday", "ChristmasTree", "Krumelur", "Juggle", "StayAwake", "Efraim", "Instrument", "HidePippi", "RopeWalker", "Coins", "HideSeek" };
 
 		// The main camera with the listeners that feed the input managers, and the fade quad.
-		public static GameObject Camera()
+		public static GameObject Camera(float camZ = -1000f)
 		{
-			GameObject cam = Build.Camera();
+			GameObject cam = Build.Camera(camZ);
 			cam.Add<InputListener>();
 			cam.Add<TouchListener>();
-			GameObject fade = Build.Obj("Fade", null, 0, 0, -999);
+			GameObject fade = Build.Obj("Fade", null, 0, 0, camZ + 1);
 			fade.Add<MeshRenderer>(r => { r.sharedMaterial = new Material(Shader.Find("Unlit/Transparent")); r.enabled = false; });
 			fade.Add<Fade>();
 			return cam;
@@ -53,6 +53,18 @@ namespace Host
 			go.Add<Transition>();
 			go.Add<GameBackButton>(b => b.backTo = backTo);
 			return go;
+		}
+
+		// A score plate: the score's text and the multiplier's plate with its text.
+		public static GameObject ScorePlate(string name, float x, float y)
+		{
+			GameObject plate = Build.Sprite(name, null, x, y, 0, 200, 80);
+			Build.Obj("ScoreText", plate).Add<exSpriteFont>();
+			GameObject multiplier = Build.Sprite("MultiplierBg", plate, 0, -60, 1, 100, 60);
+			Build.Obj("MultiplierText", multiplier).Add<exSpriteFont>();
+			multiplier.Add<ScoreMultiplierPlate>();
+			plate.Add<ScorePlate>();
+			return plate;
 		}
 
 		public static GameObject InfoButton()

@@ -20,6 +20,7 @@ namespace Host
 			UnityHost.RegisterScene("Room7_Attic1", Rooms.Room7_Attic1);
 			UnityHost.RegisterScene("Room8_Attic2", Rooms.Room8_Attic2);
 			UnityHost.RegisterScene("Jam", Jam.Create);
+			UnityHost.RegisterScene("RopeWalker", RopeWalker.Create);
 		}
 	}
 }

@@ -1,0 +1,4 @@
+using UnityEngine;
+
+public class A0016_MousePointer : MonoBehaviour {
+}
