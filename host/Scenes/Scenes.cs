@@ -21,6 +21,7 @@ namespace Host
 			UnityHost.RegisterScene("Room8_Attic2", Rooms.Room8_Attic2);
 			UnityHost.RegisterScene("Jam", Jam.Create);
 			UnityHost.RegisterScene("RopeWalker", RopeWalker.Create);
+			UnityHost.RegisterScene("Cursing", Cursing.Create);
 		}
 	}
 }
