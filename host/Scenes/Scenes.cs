@@ -22,6 +22,7 @@ namespace Host
 			UnityHost.RegisterScene("Jam", Jam.Create);
 			UnityHost.RegisterScene("RopeWalker", RopeWalker.Create);
 			UnityHost.RegisterScene("Cursing", Cursing.Create);
+			UnityHost.RegisterScene("Instrument", Instrument.Create);
 		}
 	}
 }
