@@ -23,6 +23,7 @@ namespace Host
 			UnityHost.RegisterScene("RopeWalker", RopeWalker.Create);
 			UnityHost.RegisterScene("Cursing", Cursing.Create);
 			UnityHost.RegisterScene("Instrument", Instrument.Create);
+			UnityHost.RegisterScene("HidePippi", HidePippi.Create);
 		}
 	}
 }
