@@ -34,6 +34,9 @@ public class Transition : MonoBehaviour {
 	private IEnumerator TransitRoutine(bool fade) {
 		Settings.previousLevel = Application.loadedLevelName;
 		Settings.nextLevel = gotoScene;
+		// The hide-and-seek round rides on the room's camera; it goes on in the next room, not with this one.
+		if(HideSeek_GameManager.instance != null)
+			HideSeek_GameManager.instance.transform.parent = null;
 		if(fade && Fade.Instance != null) {
 			Fade.Instance.FadeOut();
 			yield return new WaitForSeconds(Settings.fadeOutTime);

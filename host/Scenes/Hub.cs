@@ -126,10 +126,38 @@ namespace Host
 			pippi.Add<PippiCharacter>();
 			VVIcon(cam);
 			InfoButton();
+			// The hiding places of a hide-and-seek round: one group a character, its spots off until used.
+			if (name != "Room2_stairs")
+				for (int c = 0; c < 5; c++)
+				{
+					GameObject hiding = Build.Obj((CharacterID)c + "Hiding");
+					for (int spot = 0; spot < 2; spot++)
+						Hub.Clickable("Spot" + spot, hiding, -200 + c * 100, -100 + spot * 200, 60, 80, -5).SetActive(false);
+				}
 			int i = System.Array.IndexOf(Rooms, name);
 			if (i > 0) Door("DoorTo" + Rooms[i - 1], -450, 100, Rooms[i - 1]);
 			if (i < Rooms.Length - 1) Door("DoorTo" + Rooms[i + 1], 450, 100, Rooms[i + 1]);
 			return cam;
+		}
+
+		// The panel of the characters found in hide-and-seek.
+		static GameObject CharacterPanel()
+		{
+			GameObject panel = Build.Obj("CharacterPanel");
+			panel.Anim("CharacterPanelDropDown", "CharacterPanelRollUp");
+			GameObject board = Build.Sprite("Board", panel, 0, 300, 0, 500, 120);
+			GameObject[] heads = new GameObject[5], xmas = new GameObject[5], silhouettes = new GameObject[5];
+			Animation[] reactions = new Animation[5];
+			for (int c = 0; c < 5; c++)
+			{
+				string id = ((CharacterID)c).ToString();
+				heads[c] = Build.Sprite(id + "Head", board, -200 + c * 100, 0, -1, 80, 80);
+				reactions[c] = heads[c].Anim(id + "Reaction");
+				xmas[c] = Build.Sprite(id + "Xmas", board, -200 + c * 100, 30, -2, 40, 40);
+				silhouettes[c] = Build.Sprite(id + "Silhouette", board, -200 + c * 100, 0, -1, 80, 80);
+			}
+			panel.Add<CharactersDropDownPanel>(p => { p.characterHeads = heads; p.xmasSpecials = xmas; p.silhouettes = silhouettes; p.characterReactions = reactions; });
+			return panel;
 		}
 
 		static bool registered;
@@ -157,6 +185,16 @@ namespace Host
 					coin.Add<Coin>();
 				}
 				return coins;
+			}));
+			UnityHost.RegisterPrefab("HideSeek", UnityHost.Asset(() =>
+			{
+				GameObject game = Build.Obj("HideSeek");
+				GameObject intro = Hub.Clickable("Intro", game, 0, 0, 200, 200);
+				intro.Add<exSpriteFont>();
+				intro.Add<AudioSource>(a => a.playOnAwake = false);
+				intro.Add<HideSeek_GameIntro>();
+				game.Add<HideSeek_GameManager>(m => m.CharacterPanelPrefab = CharacterPanel());
+				return game;
 			}));
 			foreach (string deco in new[] { "ChristmasTree", "ChristmasDecorations", "BirthdayDecorations" })
 			{

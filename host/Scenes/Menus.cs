@@ -38,7 +38,7 @@ namespace Host
 				GameObject frame = Build.Obj("Frame", holder);
 				GameObject silhouette = Build.Sprite("Silhouette", frame, 0, 0, 1, 110, 110);
 				GameObject icon = Hub.Clickable("Icon", frame, 0, 0, 110, 110);
-				string scene = games[i] == "Coins" ? "Room2_stairs" : games[i] == "HideSeek" ? "Room1_Hall" : games[i];
+				string scene = games[i] == "Coins" ? "Room2_stairs" : games[i] == "HideSeek" ? "Room7_Attic1" : games[i];
 				icon.Add<Transition>(t => t.gotoScene = scene);
 				icon.Add<GameIcon>(g => { g.silhouette = silhouette; g.isCoinBag = scene == "Room2_stairs"; });
 			}

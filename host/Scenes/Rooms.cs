@@ -10,6 +10,9 @@ namespace Host
 			Hub.Room("Room1_Hall");
 			Hub.Trigger("GameTriggerVisit", null, 100, 150, "Visit").Add<PlayDoorKnockSound>();
 			Hub.Trigger("GameTriggerCursing", null, 250, -150, "Cursing");
+			GameObject herrN = Hub.Clickable("HerrN", null, 350, -250, 80, 100);
+			Build.Sprite("HerrNAnimation", herrN, 0, 0, -1, 80, 100).Anim("HerrNIdle1", "HerrNIdle2", "HerrNIdle3", "HerrNIdle4").gameObject.Add<AnimationHelper>();
+			herrN.Add<HerrnInteractionAndAnimation>();
 			string[] daily = { "ChristmasTree", "Cooking", "Pancake", "TeaParty", "Juggle", "StayAwake", "Birthday" };
 			GameObject[] triggers = new GameObject[7];
 			for (int i = 0; i < 7; i++) triggers[i] = Hub.Trigger("DailyActivity" + daily[i], null, -100, 250, daily[i]);
@@ -34,8 +37,8 @@ namespace Host
 			Hub.Room("Room3_Kitchen");
 			Hub.Trigger("GameTriggerCooking", null, 150, 0, "Cooking");
 			Hub.Trigger("GameTriggerPancake", null, 300, -100, "Pancake");
-			GameObject lillaG = Build.Obj("LillaG_Kitchen", null, -100, 0, 0);
-			Build.Sprite("LillaG", lillaG, 0, 0, 0, 100, 150).Anim("Swing");
+			GameObject lillaG = Build.Obj("LillaG", null, -100, 0, 0);
+			Build.Sprite("LillaGBody", lillaG, 0, 0, 0, 100, 150).Anim("Swing");
 			lillaG.Add<LillaG_Kitchen>();
 		}
 
@@ -59,6 +62,9 @@ namespace Host
 			Hub.Room("Room7_Attic1");
 			Hub.Trigger("GameTriggerJam", null, 150, 0, "Jam");
 			Hub.Trigger("GameTriggerRopeWalker", null, -100, 150, "RopeWalker");
+			GameObject hideSeek = Build.Obj("GameTriggerHideSeek");
+			Hub.Trigger("Cupboard", hideSeek, 300, -200, null, (GameObject)Resources.Load("HideSeek"));
+			hideSeek.Add<HideSeek_ShowGameTrigger>(t => t.gameTrigger = hideSeek.transform.GetChild(0).gameObject);
 		}
 
 		public static void Room8_Attic2()
