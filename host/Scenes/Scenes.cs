@@ -24,6 +24,7 @@ namespace Host
 			UnityHost.RegisterScene("Cursing", Cursing.Create);
 			UnityHost.RegisterScene("Instrument", Instrument.Create);
 			UnityHost.RegisterScene("HidePippi", HidePippi.Create);
+			UnityHost.RegisterScene("Krumelur", Krumelur.Create);
 		}
 	}
 }
