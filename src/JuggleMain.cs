@@ -94,6 +94,8 @@ public class JuggleMain : MonoBehaviour
 		pippi		=	GameObject.Find("Pippi");
 		scorePlate = GameObject.Find("Score").GetComponent<ScorePlate>();
 		highScorePlate = GameObject.Find("HighScore").GetComponent<HighScorePlate>();
+		// The plate keeps its own copy of the best score under a string key, beside the int "Juggle".
+		highScorePlate.Init("JuggleHighScore");
 		replayButton = GameObject.Find("ReplayButton");
 
 		InputListener	il	=	Camera.main.GetComponent<InputListener>();

@@ -25,6 +25,7 @@ namespace Host
 			UnityHost.RegisterScene("Instrument", Instrument.Create);
 			UnityHost.RegisterScene("HidePippi", HidePippi.Create);
 			UnityHost.RegisterScene("Krumelur", Krumelur.Create);
+			UnityHost.RegisterScene("Juggle", Juggle.Create);
 		}
 	}
 }
