@@ -46,6 +46,7 @@ namespace Host
 					case "touch": pointer = new Vector2(F(w[1]), F(w[2])); Frame(true); return "";
 					case "release": if (w.Length > 2) pointer = new Vector2(F(w[1]), F(w[2])); Frame(false); return "";
 					case "wait": UnityHost.Run(F(w[1])); return "";
+					case "tilt": UnityHost.SetAcceleration(new Vector3(F(w[1]), F(w[2]), F(w[3]))); return "";
 					case "load": Application.LoadLevel(w[1]); UnityHost.Step(); return "";
 					case "tree": return Tree();
 					case "prefs": return Prefs();

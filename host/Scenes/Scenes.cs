@@ -26,6 +26,7 @@ namespace Host
 			UnityHost.RegisterScene("HidePippi", HidePippi.Create);
 			UnityHost.RegisterScene("Krumelur", Krumelur.Create);
 			UnityHost.RegisterScene("Juggle", Juggle.Create);
+			UnityHost.RegisterScene("Visit", Visit.Create);
 		}
 	}
 }
