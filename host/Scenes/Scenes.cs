@@ -27,6 +27,7 @@ namespace Host
 			UnityHost.RegisterScene("Krumelur", Krumelur.Create);
 			UnityHost.RegisterScene("Juggle", Juggle.Create);
 			UnityHost.RegisterScene("Visit", Visit.Create);
+			UnityHost.RegisterScene("WallPaint", WallPaint.Create);
 		}
 	}
 }

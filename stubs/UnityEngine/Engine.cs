@@ -307,6 +307,8 @@ namespace UnityEngine
 			ForEachScript("Update");
 			RunInvokes();
 			ResumeWhere(co => (co.waitKind == 0 && co.waitFrame < frame) || (co.waitKind == 1 && Time.time >= co.waitUntil - 1e-4f));
+			// Scripts added during Update start before the frame ends, as in Unity.
+			RunStarts();
 			foreach (GameObject go in objects.ToArray())
 				if (go.activeInHierarchy) foreach (Component c in go.components.ToArray()) if (c.awakened && !c.destroyed && !(c is MonoBehaviour)) c.EngineUpdate();
 			ForEachScript("LateUpdate");
