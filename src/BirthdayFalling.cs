@@ -101,7 +101,8 @@ public class BirthdayFalling : MonoBehaviour {
 		float northPoint = General.GetScrNorthPoint() + sprite.height;
 		float southPoint = General.GetScrSouthPoint() - sprite.height;
 
-		transform.Translate(Random.Range(westPoint, eastPoint), northPoint, zDepth);
+		// In world space: the bonus sweet is already turned, and still starts above the top edge.
+		transform.Translate(Random.Range(westPoint, eastPoint), northPoint, zDepth, Space.World);
 
 		fallSpeed -= 0.01f;
 		if(fallSpeed < 2)

@@ -28,6 +28,7 @@ namespace Host
 			UnityHost.RegisterScene("Juggle", Juggle.Create);
 			UnityHost.RegisterScene("Visit", Visit.Create);
 			UnityHost.RegisterScene("WallPaint", WallPaint.Create);
+			UnityHost.RegisterScene("BirthdayCandy", BirthdayCandy.Create);
 		}
 	}
 }

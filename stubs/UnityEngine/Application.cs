@@ -17,8 +17,10 @@ namespace UnityEngine
 		public static void LoadLevel(int index) { LoadLevel(UnityHost.sceneOrder[index]); }
 		public static RuntimePlatform platform = RuntimePlatform.IPhonePlayer;
 		public static bool isEditor { get { return false; } }
-		public static string dataPath { get { return AppContext.BaseDirectory; } }
-		public static string persistentDataPath { get { return Path.Combine(Path.GetTempPath(), "unity-persistent"); } }
+		// A folder of this run's own, emptied by UnityHost.Reset, so saved files do not outlive a run.
+		internal static readonly string dataFolder = Path.Combine(Path.GetTempPath(), "unity-data-" + Environment.ProcessId);
+		public static string dataPath { get { Directory.CreateDirectory(dataFolder); return dataFolder; } }
+		public static string persistentDataPath { get { return dataPath; } }
 		public static int targetFrameRate = -1;
 		public static bool runInBackground;
 		public static void Quit() { Debug.Log("Application.Quit"); }

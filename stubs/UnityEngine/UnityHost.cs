@@ -82,6 +82,7 @@ namespace UnityEngine
 			Physics.Reset();
 			Resources.cache.Clear();
 			Application.loadedLevelName = "";
+			if (System.IO.Directory.Exists(Application.dataFolder)) System.IO.Directory.Delete(Application.dataFolder, true);
 		}
 	}
 }
