@@ -29,6 +29,7 @@ namespace Host
 			UnityHost.RegisterScene("Visit", Visit.Create);
 			UnityHost.RegisterScene("WallPaint", WallPaint.Create);
 			UnityHost.RegisterScene("BirthdayCandy", BirthdayCandy.Create);
+			UnityHost.RegisterScene("Efraim", Efraim.Create);
 		}
 	}
 }
