@@ -30,6 +30,7 @@ namespace Host
 			UnityHost.RegisterScene("WallPaint", WallPaint.Create);
 			UnityHost.RegisterScene("BirthdayCandy", BirthdayCandy.Create);
 			UnityHost.RegisterScene("Efraim", Efraim.Create);
+			UnityHost.RegisterScene("ChristmasTree", ChristmasTree.Create);
 		}
 	}
 }

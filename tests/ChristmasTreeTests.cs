@@ -1,0 +1,34 @@
+using UnityEngine;
+using Xunit;
+
+public class ChristmasTreeTests
+{
+	[Fact]
+	public void DecorationsDroppedOnTheTreeStayAreSavedAndComeBackElsewhereTheyGoBack()
+	{
+		Host.Session s = Play.Load("ChristmasTree", "wait 1");
+		Transform tree = Play.Find("ChristmasTree").transform;
+		for (int i = 0; i < 8; i++)
+		{
+			s.Do("drag BallBox " + (450 + i * 15) + " " + (300 + i * 20));
+			s.Do("wait 0.1");
+		}
+		Assert.Equal(8, tree.childCount);
+		Assert.Equal(0, PlayerPrefs.GetInt("DecoratedTree"));
+		s.Do("drag CandleBox 512 384");
+		Assert.Equal(1, PlayerPrefs.GetInt("DecoratedTree"));
+		s.Do("drag GlitterBox 900 600");
+		s.Do("wait 1");
+		Assert.Equal(9, tree.childCount);
+		Assert.Null(GameObject.Find("Glitter(Clone)"));
+		s.Do("drag Top1 512 600");
+		Assert.Equal(10, tree.childCount);
+		s.Do("click GameBackButton");
+		s.Do("wait 2");
+		s.Do("load ChristmasTree");
+		s.Do("wait 0.5");
+		Assert.Equal(10, Play.Find("ChristmasTree").transform.childCount);
+		Assert.Null(GameObject.Find("/Top1"));
+		Assert.NotNull(GameObject.Find("ChristmasTree/Top1"));
+	}
+}
