@@ -157,7 +157,7 @@ public class PresentHunt : MonoBehaviour
 		
 		switch(r)
 		{
-		case(0): return "Room2_Stairs";
+		case(0): return "Room2_stairs";
 		case(1): return "Room3_Kitchen";
 		case(2): return "Room4_Dining";
 		case(3): return "Room6_Sleeping";

@@ -44,6 +44,27 @@ namespace Host
 				x += 100;
 			}
 			Decoration("Top1", DecorationType.Top1).transform.position = new Vector3(400, 250, -1);
+			// The Christmas present hunt starts here and goes on in the rooms.
+			GameObject hunt = Build.Obj("PresentHunt", null, 424, -296, -10);
+			hunt.Add<AudioSource>(a => a.playOnAwake = false);
+			hunt.Add<PresentHunt>(h =>
+			{
+				h.foundPling = Build.Clip("FoundPling", 0.5f);
+				h.paperRustle = Build.Clip("PaperRustle", 0.5f);
+				h.christmasPresentPrefab = UnityHost.Asset(() =>
+				{
+					GameObject p = Build.Sprite("ChristmasPresent", null, 0, 0, -5, 60, 60, "CristmasPresent01", "CristmasPresent02", "CristmasPresent03", "CristmasPresent04", "CristmasPresent05", "CristmasPresent06", "CristmasPresent07", "CristmasPresent08");
+					p.Add<ChristmasPresent>();
+					return p;
+				});
+				h.unwrappedPresetPrefab = UnityHost.Asset(() =>
+				{
+					GameObject u = Build.Sprite("UnwrappedPresent", null, 0, 0, -6, 80, 80, "CristmasItems01", "CristmasItems02", "CristmasItems03", "CristmasItems04", "CristmasItems05");
+					u.Anim("Unwrap");
+					u.Add<UnwrappedPresent>();
+					return u;
+				});
+			});
 		}
 	}
 }

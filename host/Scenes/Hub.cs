@@ -134,6 +134,10 @@ namespace Host
 					for (int spot = 0; spot < 2; spot++)
 						Hub.Clickable("Spot" + spot, hiding, -200 + c * 100, -100 + spot * 200, 60, 80, -5).SetActive(false);
 				}
+			// Where a Christmas present may hide.
+			GameObject spots = Build.Obj("ChristmasPresentLocations");
+			Build.Obj("Spot0", spots, -150, -300, -5);
+			Build.Obj("Spot1", spots, 250, 250, -5);
 			int i = System.Array.IndexOf(Rooms, name);
 			if (i > 0) Door("DoorTo" + Rooms[i - 1], -450, 100, Rooms[i - 1]);
 			if (i < Rooms.Length - 1) Door("DoorTo" + Rooms[i + 1], 450, 100, Rooms[i + 1]);
