@@ -66,8 +66,12 @@ namespace UnityEngine
 		// Clears everything: objects, time, input, PlayerPrefs, the seed; registrations stay.
 		public static void Reset(int seed)
 		{
-			foreach (GameObject go in Engine.objects.ToArray()) if (!go.destroyed && go.transform.parent == null) Engine.DestroyNow(go);
-			Engine.objects.Clear();
+			// OnDestroy handlers may make new objects (a sound channel, say): those go too.
+			while (Engine.objects.Count > 0)
+			{
+				foreach (GameObject go in Engine.objects.ToArray()) if (!go.destroyed && go.transform.parent == null) Engine.DestroyNow(go);
+				Engine.objects.RemoveAll(go => go.destroyed);
+			}
 			Engine.coroutines.Clear();
 			Engine.invokes.Clear();
 			Engine.pendingDestroy.Clear();
