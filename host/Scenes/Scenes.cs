@@ -31,6 +31,7 @@ namespace Host
 			UnityHost.RegisterScene("BirthdayCandy", BirthdayCandy.Create);
 			UnityHost.RegisterScene("Efraim", Efraim.Create);
 			UnityHost.RegisterScene("ChristmasTree", ChristmasTree.Create);
+			UnityHost.RegisterScene("Birthday", Birthday.Create);
 		}
 	}
 }
