@@ -32,6 +32,8 @@ namespace Host
 			UnityHost.RegisterScene("Efraim", Efraim.Create);
 			UnityHost.RegisterScene("ChristmasTree", ChristmasTree.Create);
 			UnityHost.RegisterScene("Birthday", Birthday.Create);
+			UnityHost.RegisterScene("Cooking", Cooking.Create);
+			UnityHost.RegisterScene("CookingPt2", Cooking.CreatePt2);
 		}
 	}
 }

@@ -118,16 +118,11 @@ namespace UnityEngine
 			if (c.IsEnabled && !c.destroyed && c.go.activeInHierarchy) Call(c, "OnEnable");
 		}
 
-		static void AwakenTree(Transform t)
-		{
-			if (!t.go.activeInHierarchy) return;
-			foreach (Component c in t.go.components.ToArray()) Awaken(c);
-			foreach (Transform ch in t.children.ToArray()) AwakenTree(ch);
-		}
-
+		// A built scene wakes in the order its objects were made.
 		internal static void AwakenAll()
 		{
-			foreach (GameObject go in objects.ToArray()) if (go.transform.parentT == null && !go.destroyed) AwakenTree(go.transform);
+			foreach (GameObject go in objects.ToArray())
+				if (!go.destroyed && go.activeInHierarchy) foreach (Component c in go.components.ToArray()) Awaken(c);
 		}
 
 		// Runs a change that may turn objects of the subtree on or off, and sends the messages that follow.
