@@ -14,9 +14,19 @@ public class CookingCookie : MonoBehaviour {
 	private List<Renderer> piecesToShow = new List<Renderer>();
 	private int ingredientCount = 0;
 
+	private static readonly string[] ingredientGroups = { "Froglegs", "Flowers", "Gunpowder", "Nails", "Sprinkles", "Fruit", "Raisins", "Almonds" };
+
+	// A new cookie is plain dough: no frosting and none of the ingredients show yet.
 	private void Awake() {
 		fullScale = transform.localScale;
 		transform.localScale = fullScale * startSize;
+		transform.FindChild("Frosting").renderer.enabled = false;
+		foreach(string name in ingredientGroups) {
+			Transform group = transform.FindChild(name);
+			if(group != null)
+				foreach(Transform piece in group)
+					piece.renderer.enabled = false;
+		}
 	}
 
 	/// <summary>

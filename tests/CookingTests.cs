@@ -45,4 +45,26 @@ public class CookingTests
 		Assert.Contains("<Sprinkles>Sprinkles", saved);
 		Assert.Contains("<Recepie>Sprinkles=", saved);
 	}
+
+	[Fact]
+	public void TheCookieStoreGivesSavedCookiesBackWithTheirTastes()
+	{
+		Play.Load("CookingPt2", () => PlayerPrefs.SetString("Cooking",
+			"<cookie><name>Cookie03</name><Nails>Nails1,</Nails><Frosting>RGBA(1.000, 0.000, 1.000, 1.000)</Frosting><back>RGBA(0.500, 0.400, 0.300, 1.000)</back><scale>(0.8, 0.8, 0.8)</scale><Recepie>Sugar=70:Chili=250:</Recepie></cookie>" +
+			"<cookie><name>Cookie01</name><Frosting>false</Frosting><back>RGBA(0.900, 0.800, 0.600, 1.000)</back><scale>(1.0, 1.0, 1.0)</scale><Recepie>Salt=5:</Recepie></cookie>"), "wait 0.2");
+		Assert.Equal(2, CookingParser.GetCookieCount());
+		GameObject cookie = CookingParser.GetCookie(0);
+		Assert.StartsWith("Cookie03", cookie.name);
+		Assert.True(cookie.transform.Find("Nails/Nails1").renderer.enabled);
+		Assert.False(cookie.transform.Find("Nails/Nails0").renderer.enabled);
+		Assert.True(cookie.transform.Find("Frosting").renderer.enabled);
+		Assert.Equal(Color.magenta, cookie.transform.Find("Frosting").GetComponent<exSprite>().color);
+		Assert.Equal(0.8f, cookie.transform.localScale.x, 3);
+		Consumable tastes = RecepieParser.RetrieveValuesFromRecepie(CookingParser.GetRecepie(0));
+		Assert.Equal(ConsumableType.Cookie, tastes.type);
+		Assert.True(tastes.sweet > 0 && tastes.spicy > tastes.sweet);
+		CookingParser.RemoveCookie(cookie.GetComponent<CookieData>()._data);
+		Assert.Equal(1, CookingParser.GetCookieCount());
+		Assert.StartsWith("Cookie01", CookingParser.GetCookie(0).name);
+	}
 }

@@ -61,11 +61,11 @@ namespace Host
 				{
 					GameObject cookie = Build.Obj(name, null, 0, 0, -5);
 					Build.Sprite("back", cookie, 0, 0, 0, 120, 120).GetComponent<exSprite>().color = new Color(0.9f, 0.8f, 0.6f);
-					Build.Sprite("Frosting", cookie, 0, 0, -1, 110, 110).renderer.enabled = false;
+					Build.Sprite("Frosting", cookie, 0, 0, -1, 110, 110);
 					foreach (string g in Groups)
 					{
 						GameObject group = Build.Obj(g, cookie, 0, 0, -2);
-						for (int i = 0; i < 3; i++) Build.Sprite(g + i, group, -30 + i * 30, 0, 0, 20, 20).renderer.enabled = false;
+						for (int i = 0; i < 3; i++) Build.Sprite(g + i, group, -30 + i * 30, 0, 0, 20, 20);
 					}
 					cookie.Add<BoxCollider>(c => c.size = new Vector3(120, 120, 10));
 					return cookie;
