@@ -152,8 +152,12 @@ public class PancakeGameControl : MonoBehaviour
             isToHearIntructions = false;
         }
 
-        SilverPlatter.instance.Hide(false);
-        SilverPlatter.instance.SlideIn();
+        // A full inventory keeps the platter hidden, as OnDecorationModeStarted left it.
+        if (!inventoryManager.InventoryFull())
+        {
+            SilverPlatter.instance.Hide(false);
+            SilverPlatter.instance.SlideIn();
+        }
 
         AudioSource.PlayClipAtPoint(pancakeLand, Vector3.zero);
     }

@@ -34,6 +34,7 @@ namespace Host
 			UnityHost.RegisterScene("Birthday", Birthday.Create);
 			UnityHost.RegisterScene("Cooking", Cooking.Create);
 			UnityHost.RegisterScene("CookingPt2", Cooking.CreatePt2);
+			UnityHost.RegisterScene("Pancake", Pancake.Create);
 		}
 	}
 }
