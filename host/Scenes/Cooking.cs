@@ -41,6 +41,14 @@ namespace Host
 			Build.Sprite("SprinklesBox", sugar, 0, 0, 0, 80, 120);
 			Build.Obj("Sprinkle", sugar).Add<ParticleSystem>(p => p.playOnAwake = false);
 			sugar.Add<CookingIngredientShaking>(i => { i.iColor = new Color(1f, 1f, 0.9f); i.ingredientSprinkleRotation = new Vector3(0, 0, 120); });
+			// A cut ingredient goes in whole, and a new one takes its place.
+			UnityHost.RegisterPrefab("Cooking/Banana", UnityHost.Asset(() =>
+			{
+				GameObject banana = Build.Sprite("Banana", null, 400, -50, 0, 120, 60);
+				banana.Add<CookingIngredientCutting>(c => c.iColor = new Color(1f, 0.9f, 0.3f));
+				return banana;
+			}));
+			Camera.main.GetComponent<CookingMain>().InstantiateIngredient("Banana", new Color(1f, 0.9f, 0.3f));
 			GameObject milk = Build.Obj("Milk", null, 400, 200, 0);
 			Build.Sprite("MilkBottle", milk, 0, 0, 0, 80, 150);
 			milk.Add<CookingIngredientPouring>(i => { i.iColor = new Color(1f, 1f, 1f); i.ingredientPourRotation = new Vector3(0, 0, -120); i.bowlIngredientTransform = bowl.transform.GetChild(0); });
