@@ -150,7 +150,7 @@ public class TeaPartyController : MonoBehaviour
         }
         else if (Settings.IsChristmasDay())
         {
-            Instantiate(Resources.Load("CristmasDecorations"));
+            Instantiate(Resources.Load("ChristmasDecorations"));
         }
     }
 

@@ -58,7 +58,7 @@ namespace Host
 		static bool registered;
 
 		// A cookie of each shape: its dough ("back"), its frosting, and the groups of pieces an ingredient shows.
-		static void RegisterCookies()
+		public static void RegisterCookies()
 		{
 			if (registered) return;
 			registered = true;
@@ -84,7 +84,6 @@ namespace Host
 		// Cutting, frosting and baking: the board, the shapes, the frosting bags, then the oven.
 		public static void CreatePt2()
 		{
-			RegisterCookies();
 			Fade();
 			Hub.Camera().Add<CookingPt2Main>();
 			Hub.BackButton(null, GoBackTo.PreviousRoom);

@@ -8,6 +8,7 @@ namespace Host
 		public static void Register()
 		{
 			Hub.RegisterPrefabs();
+			Cooking.RegisterCookies();
 			UnityHost.RegisterScene("LogoScreen", Menus.LogoScreen);
 			UnityHost.RegisterScene("Intro", Menus.Intro);
 			UnityHost.RegisterScene("Transit", Menus.Transit);
@@ -35,6 +36,7 @@ namespace Host
 			UnityHost.RegisterScene("Cooking", Cooking.Create);
 			UnityHost.RegisterScene("CookingPt2", Cooking.CreatePt2);
 			UnityHost.RegisterScene("Pancake", Pancake.Create);
+			UnityHost.RegisterScene("TeaParty", TeaParty.Create);
 		}
 	}
 }

@@ -26,7 +26,7 @@ namespace UnityEngine
 			float d;
 			Bounds b = bounds;
 			// A ray that starts inside a collider does not hit it, as in Unity.
-			if (b.Contains(ray.origin) && b.size.x > 0f && b.size.y > 0f && b.size.z > 0f) return false;
+			if (b.Contains(ray.origin)) return false;
 			if (!b.IntersectRay(ray, out d) || d > distance) return false;
 			hit = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d) };
 			return true;

@@ -1,0 +1,57 @@
+using UnityEngine;
+using Xunit;
+
+public class TeaPartyTests
+{
+	const string SweetCookie = "<cookie><name>Cookie01</name><Frosting>false</Frosting><back>RGBA(0.900, 0.800, 0.600, 1.000)</back><scale>(1.0, 1.0, 1.0)</scale><Recepie>Sugar=70:</Recepie></cookie>";
+
+	static void Drag(Host.Session s, Vector3 from, Vector3 to, float holdSeconds = 0f)
+	{
+		Vector3 a = Camera.main.WorldToScreenPoint(from), b = Camera.main.WorldToScreenPoint(to);
+		s.Do("touch " + a.x + " " + a.y);
+		for (int i = 1; i <= 10; i++) { Vector3 p = Vector3.Lerp(a, b, i / 10f); s.Do("touch " + p.x + " " + p.y); }
+		for (float t = 0f; t < holdSeconds; t += UnityHost.FrameTime) s.Do("touch " + b.x + " " + b.y);
+		s.Do("release");
+	}
+
+	[Fact]
+	public void TreatsAndPouredCupsAreServedAndTheCharactersReactByTaste()
+	{
+		Host.Session s = Play.Load("TeaParty", () => { Play.Day(System.DayOfWeek.Tuesday); PlayerPrefs.SetString("Cooking", SweetCookie + SweetCookie); }, "wait 7");
+		int onPlate = TeaPartyController.plateContentCount;
+		Assert.True(onPlate >= 2, "the saved cookies are on the plate");
+		Vector3 tommy = Play.Find("Characters/Tommy").transform.position + new Vector3(0, 305, 0);
+		Drag(s, Play.Find("_cookieParent/Cookie01_0").transform.position, tommy);
+		// A sweet cookie pleases Tommy.
+		Animation tommyBody = Play.Find("Characters/Tommy/Body").animation;
+		bool pleased = false, refused = false;
+		for (int i = 0; i < 40; i++)
+		{
+			s.Do("wait 0.1");
+			pleased |= tommyBody.IsPlaying("Happy") || tommyBody.IsPlaying("Delicious");
+			refused |= tommyBody.IsPlaying("Disgusting") || tommyBody.IsPlaying("Hot");
+		}
+		Assert.True(pleased && !refused);
+		Assert.Equal(1, CookingParser.GetCookieCount());
+		Assert.Equal(onPlate - 1, TeaPartyController.plateContentCount);
+
+		ContainerGrabby cup = Play.Find("_dynamicObjects/CupTommy").GetComponent<ContainerGrabby>();
+		Vector3 jug = Play.Find("_dynamicObjects/LemonadeJug").transform.position;
+		Drag(s, jug, cup.transform.position + new Vector3(40, -60, 0), 1.5f);
+		s.Do("wait 1");
+		Assert.Equal(LiquidType.Lemonade, cup.LiquidType);
+		Assert.True(cup.currentLiquidLevel > ContainerGrabby.MIN_LIQUID);
+		Drag(s, cup.transform.position, tommy);
+		s.Do("wait 4");
+		Assert.Equal(ContainerGrabby.MIN_LIQUID, cup.currentLiquidLevel);
+	}
+
+	[Fact]
+	public void TheTableIsDressedForChristmasAndTheBirthday()
+	{
+		Play.Load("TeaParty", () => Play.Day(System.DayOfWeek.Monday), "wait 0.5");
+		Assert.NotNull(GameObject.Find("ChristmasDecorations(Clone)"));
+		Play.Load("TeaParty", () => Play.Day(System.DayOfWeek.Sunday), "wait 0.5");
+		Assert.NotNull(GameObject.Find("BirthdayDecorations(Clone)"));
+	}
+}
