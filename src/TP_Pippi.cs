@@ -130,9 +130,9 @@ public class TP_Pippi : Consumer {
 	/// </summary>
 	public override bool Drink(ContainerGrabby grabby)
 	{
-		bool result = base.Drink(grabby);
-		StopSpeaking();
-		return result;
+		// StopSpeaking sets Idle, so it runs only when she is free to take it: none is taken while she eats.
+		if(consumerState == ConsumerState.Idle) StopSpeaking();
+		return base.Drink(grabby);
 	}
 	public override IEnumerator ReactToDrink(LiquidType liquidType)
 	{
@@ -157,9 +157,9 @@ public class TP_Pippi : Consumer {
 	}
 	public override bool Eat(Grabby grabby, TeaPartyController tpc)
 	{
-		bool result = base.Eat(grabby, tpc);
-		StopSpeaking();
-		return result;
+		// StopSpeaking sets Idle, so it runs only when she is free to take it: none is taken while she eats.
+		if(consumerState == ConsumerState.Idle) StopSpeaking();
+		return base.Eat(grabby, tpc);
 	}
 	/// <summary>
 	/// Order matters: the spoken comment starts only after the reaction animation has finished, and

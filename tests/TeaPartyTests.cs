@@ -47,6 +47,18 @@ public class TeaPartyTests
 	}
 
 	[Fact]
+	public void PippiTakesNoSecondTreatWhileSheEats()
+	{
+		Host.Session s = Play.Load("TeaParty", () => { Play.Day(System.DayOfWeek.Tuesday); PlayerPrefs.SetString("Cooking", SweetCookie + SweetCookie); }, "wait 7");
+		Vector3 pippi = Play.Find("Characters/Pippi").transform.position + new Vector3(0, 305, 0);
+		Grabby first = Play.Find("_cookieParent/Cookie01_0").GetComponent<Grabby>(), second = Play.Find("_cookieParent/Cookie01_1").GetComponent<Grabby>();
+		Drag(s, first.transform.position, pippi);
+		Drag(s, second.transform.position, pippi);
+		Assert.Equal(GrabbyState.Inactive, first.state);
+		Assert.NotEqual(GrabbyState.Inactive, second.state);
+	}
+
+	[Fact]
 	public void TheTableIsDressedForChristmasAndTheBirthday()
 	{
 		Play.Load("TeaParty", () => Play.Day(System.DayOfWeek.Monday), "wait 0.5");
