@@ -32,4 +32,14 @@ public static class Play
 		DateTime d = new DateTime(2026, 12, 7);
 		Settings.today = d.AddDays(((int)day - (int)d.DayOfWeek + 7) % 7);
 	}
+
+	// Drags with the finger (and mouse) from one world point to another, holding at the end before the release.
+	public static void Drag(Session s, Vector3 from, Vector3 to, float holdSeconds = 0f)
+	{
+		Vector3 a = Camera.main.WorldToScreenPoint(from), b = Camera.main.WorldToScreenPoint(to);
+		s.Do("touch " + a.x + " " + a.y);
+		for (int i = 1; i <= 10; i++) { Vector3 p = Vector3.Lerp(a, b, i / 10f); s.Do("touch " + p.x + " " + p.y); }
+		for (float t = 0f; t < holdSeconds; t += UnityHost.FrameTime) s.Do("touch " + b.x + " " + b.y);
+		s.Do("release");
+	}
 }

@@ -5,15 +5,6 @@ public class TeaPartyTests
 {
 	const string SweetCookie = "<cookie><name>Cookie01</name><Frosting>false</Frosting><back>RGBA(0.900, 0.800, 0.600, 1.000)</back><scale>(1.0, 1.0, 1.0)</scale><Recepie>Sugar=70:</Recepie></cookie>";
 
-	static void Drag(Host.Session s, Vector3 from, Vector3 to, float holdSeconds = 0f)
-	{
-		Vector3 a = Camera.main.WorldToScreenPoint(from), b = Camera.main.WorldToScreenPoint(to);
-		s.Do("touch " + a.x + " " + a.y);
-		for (int i = 1; i <= 10; i++) { Vector3 p = Vector3.Lerp(a, b, i / 10f); s.Do("touch " + p.x + " " + p.y); }
-		for (float t = 0f; t < holdSeconds; t += UnityHost.FrameTime) s.Do("touch " + b.x + " " + b.y);
-		s.Do("release");
-	}
-
 	[Fact]
 	public void TreatsAndPouredCupsAreServedAndTheCharactersReactByTaste()
 	{
@@ -21,7 +12,7 @@ public class TeaPartyTests
 		int onPlate = TeaPartyController.plateContentCount;
 		Assert.True(onPlate >= 2, "the saved cookies are on the plate");
 		Vector3 tommy = Play.Find("Characters/Tommy").transform.position + new Vector3(0, 305, 0);
-		Drag(s, Play.Find("_cookieParent/Cookie01_0").transform.position, tommy);
+		Play.Drag(s, Play.Find("_cookieParent/Cookie01_0").transform.position, tommy);
 		// A sweet cookie pleases Tommy.
 		Animation tommyBody = Play.Find("Characters/Tommy/Body").animation;
 		bool pleased = false, refused = false;
@@ -37,11 +28,11 @@ public class TeaPartyTests
 
 		ContainerGrabby cup = Play.Find("_dynamicObjects/CupTommy").GetComponent<ContainerGrabby>();
 		Vector3 jug = Play.Find("_dynamicObjects/LemonadeJug").transform.position;
-		Drag(s, jug, cup.transform.position + new Vector3(40, -60, 0), 1.5f);
+		Play.Drag(s, jug, cup.transform.position + new Vector3(40, -60, 0), 1.5f);
 		s.Do("wait 1");
 		Assert.Equal(LiquidType.Lemonade, cup.LiquidType);
 		Assert.True(cup.currentLiquidLevel > ContainerGrabby.MIN_LIQUID);
-		Drag(s, cup.transform.position, tommy);
+		Play.Drag(s, cup.transform.position, tommy);
 		s.Do("wait 4");
 		Assert.Equal(ContainerGrabby.MIN_LIQUID, cup.currentLiquidLevel);
 	}
@@ -52,8 +43,8 @@ public class TeaPartyTests
 		Host.Session s = Play.Load("TeaParty", () => { Play.Day(System.DayOfWeek.Tuesday); PlayerPrefs.SetString("Cooking", SweetCookie + SweetCookie); }, "wait 7");
 		Vector3 pippi = Play.Find("Characters/Pippi").transform.position + new Vector3(0, 305, 0);
 		Grabby first = Play.Find("_cookieParent/Cookie01_0").GetComponent<Grabby>(), second = Play.Find("_cookieParent/Cookie01_1").GetComponent<Grabby>();
-		Drag(s, first.transform.position, pippi);
-		Drag(s, second.transform.position, pippi);
+		Play.Drag(s, first.transform.position, pippi);
+		Play.Drag(s, second.transform.position, pippi);
 		Assert.Equal(GrabbyState.Inactive, first.state);
 		Assert.NotEqual(GrabbyState.Inactive, second.state);
 	}

@@ -9,6 +9,7 @@ namespace Host
 		{
 			Hub.RegisterPrefabs();
 			Cooking.RegisterCookies();
+			Dress.RegisterClothes();
 			UnityHost.RegisterScene("LogoScreen", Menus.LogoScreen);
 			UnityHost.RegisterScene("Intro", Menus.Intro);
 			UnityHost.RegisterScene("Transit", Menus.Transit);
@@ -37,6 +38,7 @@ namespace Host
 			UnityHost.RegisterScene("CookingPt2", Cooking.CreatePt2);
 			UnityHost.RegisterScene("Pancake", Pancake.Create);
 			UnityHost.RegisterScene("TeaParty", TeaParty.Create);
+			UnityHost.RegisterScene("Dress", Dress.Create);
 		}
 	}
 }

@@ -29,6 +29,10 @@ namespace UnityEngine
 			if (b.Contains(ray.origin)) return false;
 			if (!b.IntersectRay(ray, out d) || d > distance) return false;
 			hit = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d) };
+			// A mesh's texture coordinate: where the hit falls across its flat face.
+			Bounds lb = LocalBounds();
+			Vector3 lp = transform.InverseTransformPoint(hit.point);
+			if (this is MeshCollider && lb.size.x > 0f && lb.size.y > 0f) hit.textureCoord = new Vector2((lp.x - lb.min.x) / lb.size.x, (lp.y - lb.min.y) / lb.size.y);
 			return true;
 		}
 	}
@@ -240,7 +244,9 @@ namespace UnityEngine
 					long key = ((long)a.GetInstanceID() << 32) | (uint)b.GetInstanceID();
 					now.Add(key);
 					pairs[key] = new KeyValuePair<Collider, Collider>(a, b);
-					if (!trigger) PushOut(a, b, dynamicA ? ra : null, dynamicB ? rb : null);
+					// A body frozen in place is not pushed, yet it still reports its contacts.
+					Rigidbody ma = dynamicA && !Frozen(ra) ? ra : null, mb = dynamicB && !Frozen(rb) ? rb : null;
+					if (!trigger && (ma != null || mb != null)) PushOut(a, b, ma, mb);
 					if (touching.Contains(key)) continue;
 					if (trigger) { Send(a, "OnTriggerEnter", b); Send(b, "OnTriggerEnter", a); }
 					else { Send(a, "OnCollisionEnter", Hit(b, ra, rb)); Send(b, "OnCollisionEnter", Hit(a, rb, ra)); }
@@ -258,6 +264,8 @@ namespace UnityEngine
 			touching.Clear();
 			touching.UnionWith(now);
 		}
+
+		static bool Frozen(Rigidbody r) { return (r.constraints & RigidbodyConstraints.FreezePosition) == RigidbodyConstraints.FreezePosition; }
 
 		static Collision Hit(Collider other, Rigidbody mine, Rigidbody theirs)
 		{

@@ -1,0 +1,58 @@
+using UnityEngine;
+using Xunit;
+
+public class DressTests
+{
+	static string Worn(string slot) { return Play.Find(slot).GetComponent<exSprite>().SpriteName; }
+
+	[Fact]
+	public void GarmentsAndAccessoriesGoOnAndTheBackButtonSavesTheOutfits()
+	{
+		Host.Session s = Play.Load("Dress", () => Play.Day(System.DayOfWeek.Tuesday), "wait 3");
+		Assert.Null(GameObject.Find("ClothesLine/4"));
+		Play.Drag(s, Play.Find("ClothesLine/1/Blouse/Body").transform.position, Play.Find("Tommy/Body").transform.position, 0.5f);
+		s.Do("wait 1");
+		Assert.Equal("BlouseBody", Worn("Tommy/Body/UpperBodyClothing"));
+		Assert.Equal("BlouseLeftArm", Worn("Tommy/Body/LeftArm/UpperLeftArmClothing"));
+
+		Play.Drag(s, Play.Find("ClothesLine/2/Trousers/Body").transform.position, Play.Find("HerrN/HerrNBody").transform.position, 0.5f);
+		s.Do("wait 1");
+		GameObject herrNClothing = Play.Find("HerrN/Clothing");
+		Assert.True(herrNClothing.renderer.enabled);
+		Assert.Equal("HNTrousers", herrNClothing.GetComponent<exSprite>().SpriteName);
+
+		Play.Drag(s, Play.Find("ClothesLine/3/Dress1/Body").transform.position, Play.Find("LillaG/LillaGCollider").transform.position, 0.5f);
+		Assert.True(Play.Find("LillaG").animation.IsPlaying("LillaGEating"));
+		s.Do("wait 1");
+
+		GameObject cap = Play.Find("AccesoriesBucket/Cap");
+		Play.Drag(s, cap.transform.position, Play.Find("Pippi/Body/Head").transform.position, 1f);
+		s.Do("wait 0.5");
+		Assert.Equal("Head", cap.transform.parent.name);
+		Assert.Equal("Pippi", cap.transform.root.name);
+
+		GameObject back = Play.Find("GameBackButton");
+		Play.Drag(s, back.collider.bounds.center + new Vector3(25, -25, 0), back.collider.bounds.center + new Vector3(25, -25, 0));
+		Assert.Equal("Blouse", PlayerPrefs.GetString("Tommy_Top"));
+		Assert.Equal("", PlayerPrefs.GetString("Tommy_Dress"));
+		Assert.StartsWith("Cap_Head_(", PlayerPrefs.GetString("Pippi_Assesorie1"));
+		Assert.Equal("empty_empty_empty", PlayerPrefs.GetString("Pippi_Assesorie2"));
+		s.Do("wait 4");
+		Assert.Equal(Settings.GetLastVisitedRoom(), Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ACharacterElsewhereWearsTheSavedOutfit()
+	{
+		Play.Load("Room1_Hall", () =>
+		{
+			PlayerPrefs.SetString("Pippi_Dress", "Dress1");
+			PlayerPrefs.SetString("Pippi_Assesorie1", "Cap_Head_(5.0, 40.0, -10.0)_(0.5, 0.5, 1.0)_(0.0, 0.0, 20.0)");
+		}, "wait 0.5");
+		Assert.Equal("Dress1Body", Worn("Pippi/Body/UpperBodyClothing"));
+		Assert.True(Play.Find("Pippi/Body/UpperBodyClothing").renderer.enabled);
+		GameObject cap = Play.Find("Pippi/Body/Head/Cap(Clone)");
+		Assert.Equal(new Vector3(5, 40, -10), cap.transform.localPosition);
+		Assert.Equal(0.5f, cap.transform.localScale.x);
+	}
+}
