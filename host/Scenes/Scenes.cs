@@ -39,6 +39,7 @@ namespace Host
 			UnityHost.RegisterScene("Pancake", Pancake.Create);
 			UnityHost.RegisterScene("TeaParty", TeaParty.Create);
 			UnityHost.RegisterScene("Dress", Dress.Create);
+			UnityHost.RegisterScene("StayAwake", StayAwake.Create);
 		}
 	}
 }
