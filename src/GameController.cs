@@ -17,7 +17,8 @@ public static class GameController {
 		channels = new GameObject("GameController");
 		Object.DontDestroyOnLoad(channels);
 		sounds = channels.AddComponent<GeneralSoundPlayer>();
-		voice = channels.AddComponent<AudioSource>();
+		voice = new GameObject("GameVoice").AddComponent<AudioSource>();
+		voice.transform.parent = channels.transform;
 		voice.playOnAwake = false;
 		music = new GameObject("GameMusic").AddComponent<AudioSource>();
 		music.transform.parent = channels.transform;
@@ -41,8 +42,7 @@ public static class GameController {
 		Init();
 		voice.Stop();
 		foreach(AudioSource s in sounds.GetComponents<AudioSource>())
-			if(s != voice)
-				s.Stop();
+			s.Stop();
 	}
 
 	public static void StopMusic() {
