@@ -30,9 +30,12 @@ namespace UnityEngine
 			if (!b.IntersectRay(ray, out d) || d > distance) return false;
 			hit = new RaycastHit { collider = this, distance = d, point = ray.GetPoint(d) };
 			// A mesh's texture coordinate: where the hit falls across its flat face.
-			Bounds lb = LocalBounds();
-			Vector3 lp = transform.InverseTransformPoint(hit.point);
-			if (this is MeshCollider && lb.size.x > 0f && lb.size.y > 0f) hit.textureCoord = new Vector2((lp.x - lb.min.x) / lb.size.x, (lp.y - lb.min.y) / lb.size.y);
+			if (this is MeshCollider)
+			{
+				Bounds lb = LocalBounds();
+				Vector3 lp = transform.InverseTransformPoint(hit.point);
+				if (lb.size.x > 0f && lb.size.y > 0f) hit.textureCoord = new Vector2((lp.x - lb.min.x) / lb.size.x, (lp.y - lb.min.y) / lb.size.y);
+			}
 			return true;
 		}
 	}
