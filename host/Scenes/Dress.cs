@@ -74,11 +74,10 @@ namespace Host
 				GameObject spot = Build.Obj("" + (i + 1), line, -300 + i * 200, 0, i);
 				if (hung[i] != null) Copy("ClothesPrefabs/" + hung[i], spot, 0, -60, -1);
 			}
-			foreach (string[] kid in new[] { new[] { "Tommy", "-300" }, new[] { "Annika", "-100" }, new[] { "Pippi", "150" } })
-			{
-				GameObject c = Hub.Character(kid[0], (CharacterID)System.Enum.Parse(typeof(CharacterID), kid[0]), null, float.Parse(kid[1]), -200);
-				Object.DestroyImmediate(c.GetComponent<BoxCollider>());
-			}
+			CharacterID[] kids = { CharacterID.Tommy, CharacterID.Annika, CharacterID.Pippi };
+			float[] kidX = { -300, -100, 150 };
+			for (int i = 0; i < kids.Length; i++)
+				Object.DestroyImmediate(Hub.Character(kids[i].ToString(), kids[i], null, kidX[i], -200).GetComponent<BoxCollider>());
 			GameObject herrN = Build.Obj("HerrN", null, 350, -150, 0);
 			herrN.Anim("HerrNThrowsClothes");
 			Hub.Clickable("HerrNBody", herrN, 0, 0, 80, 100);
