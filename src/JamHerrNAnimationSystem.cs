@@ -34,7 +34,7 @@ public class JamHerrNAnimationSystem : MonoBehaviour
 	}
 	
 	public void PlayArmAnimation (string ani) {
-		
+		armAnimationNode.animation.Play (ani);
 	}
 	public void PlayArmAnimation () {
 		armAnimationNode.animation.Play ();

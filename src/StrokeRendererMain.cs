@@ -240,8 +240,8 @@ public class StrokeRendererMain : MonoBehaviour {
 					this.stroke.ReInit();
 					this.stroke.CalculateMesh(points);
 					this.stroke.ReCalculateMesh();
-					this.stroke.enabled = false;
 			}
+			this.stroke.enabled = false;
 			this.stroke.gameObject.renderer.material.color = savedColor;
 			SaveStroke(this.stroke.gameObject);
 			this.stroke.allreadySaved = true;

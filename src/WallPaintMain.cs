@@ -427,6 +427,7 @@ public class WallPaintMain : MonoBehaviour {
 	}
 	
 	protected void OnDestroy () {
+		SaveStrokes ();
 		Resources.UnloadUnusedAssets();
 	}
 }

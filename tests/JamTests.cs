@@ -30,6 +30,7 @@ public class JamTests
 		s.Do("click HerrN");
 		s.Do("wait 0.5");
 		Assert.True(jam.record);
+		Assert.True(Play.Find("HerrN/HerrNBody").animation.IsPlaying("HerrNBody"), "the arm moves with the rows");
 		Assert.Equal(-300f, Play.Find("TimeLineComponent").transform.position.y, 1);
 		s.Do("click Instruments/Guitar");
 		s.Do("wait 0.5");

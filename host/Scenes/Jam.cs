@@ -20,7 +20,7 @@ namespace Host
 			legs.Anim("HerrNLegsStomp");
 			legs.SpriteAnim("HerrNLegsSprite");
 			GameObject body = Build.Sprite("HerrNBody", herrN, 0, 30, -1);
-			body.Anim("HerrNBodyClap");
+			body.Anim("HerrNBodyClap", "HerrNBody");
 			body.SpriteAnim("HerrNBodyClapSprite");
 			GameObject instruments = Build.Obj("Instruments");
 			string[] names = { "Drum", "Guitar", "Horn" };

@@ -30,7 +30,7 @@ namespace UnityEngine
 		public Material material
 		{
 			get { Instance(); return mats[0]; }
-			set { sharedMaterial = value; instanced = true; }
+			set { sharedMaterial = value; }
 		}
 		public Material[] materials
 		{
