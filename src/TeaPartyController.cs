@@ -68,7 +68,7 @@ public class TeaPartyController : MonoBehaviour
     Material[] _tableCloths;
     int _tableClothMaterialIndex;
 
-    public static int plateContentCount;
+    public int plateContentCount;
 
     bool _coverIsMoving;
 
@@ -504,8 +504,7 @@ public class TeaPartyController : MonoBehaviour
             }
         }
 
-        // plateContentCount is static and accumulates across creators; the refill relies on it
-        // reaching zero.
+        // plateContentCount accumulates across creators; the refill relies on it reaching zero.
         plateContentCount += cookieCount;
     }
 

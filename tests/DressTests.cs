@@ -10,20 +10,37 @@ public class DressTests
 	{
 		Host.Session s = Play.Load("Dress", () => Play.Day(System.DayOfWeek.Tuesday), "wait 3");
 		Assert.Null(GameObject.Find("ClothesLine/4"));
+		GameObject blouse = Play.Find("ClothesLine/1/Blouse");
+		Vector3 home = blouse.transform.position;
 		Play.Drag(s, Play.Find("ClothesLine/1/Blouse/Body").transform.position, Play.Find("Tommy/Body").transform.position, 0.5f);
 		s.Do("wait 1");
 		Assert.Equal("BlouseBody", Worn("Tommy/Body/UpperBodyClothing"));
 		Assert.Equal("BlouseLeftArm", Worn("Tommy/Body/LeftArm/UpperLeftArmClothing"));
+		// A used garment goes back to its place on the line and can be taken again.
+		Assert.Equal(home, blouse.transform.position);
+		Play.Drag(s, Play.Find("ClothesLine/1/Blouse/Body").transform.position, Play.Find("Annika/Body").transform.position, 0.5f);
+		s.Do("wait 1");
+		Assert.Equal("BlouseBody", Worn("Annika/Body/UpperBodyClothing"));
 
 		Play.Drag(s, Play.Find("ClothesLine/2/Trousers/Body").transform.position, Play.Find("HerrN/HerrNBody").transform.position, 0.5f);
 		s.Do("wait 1");
 		GameObject herrNClothing = Play.Find("HerrN/Clothing");
 		Assert.True(herrNClothing.renderer.enabled);
 		Assert.Equal("HNTrousers", herrNClothing.GetComponent<exSprite>().SpriteName);
-
-		Play.Drag(s, Play.Find("ClothesLine/3/Dress1/Body").transform.position, Play.Find("LillaG/LillaGCollider").transform.position, 0.5f);
+		Play.Drag(s, Play.Find("ClothesLine/2/Trousers/Body").transform.position, Play.Find("LillaG/LillaGCollider").transform.position, 0.5f);
 		Assert.True(Play.Find("LillaG").animation.IsPlaying("LillaGEating"));
 		s.Do("wait 1");
+
+		// A dress replaces Tommy's top; dropped on the back button, it goes back to the line.
+		GameObject dress = Play.Find("ClothesLine/3/Dress1");
+		Vector3 dressHome = dress.transform.position;
+		Play.Drag(s, Play.Find("ClothesLine/3/Dress1/Body").transform.position, Play.Find("Tommy/Body").transform.position, 0.5f);
+		s.Do("wait 1");
+		GameObject back = Play.Find("GameBackButton");
+		Play.Drag(s, Play.Find("ClothesLine/3/Dress1/Body").transform.position, back.collider.bounds.center, 0.5f);
+		s.Do("wait 1");
+		Assert.Equal(dressHome, dress.transform.position);
+		Assert.Empty(Play.Errors);
 
 		GameObject cap = Play.Find("AccesoriesBucket/Cap");
 		Play.Drag(s, cap.transform.position, Play.Find("Pippi/Body/Head").transform.position, 1f);
@@ -31,10 +48,10 @@ public class DressTests
 		Assert.Equal("Head", cap.transform.parent.name);
 		Assert.Equal("Pippi", cap.transform.root.name);
 
-		GameObject back = Play.Find("GameBackButton");
 		Play.Drag(s, back.collider.bounds.center + new Vector3(25, -25, 0), back.collider.bounds.center + new Vector3(25, -25, 0));
-		Assert.Equal("Blouse", PlayerPrefs.GetString("Tommy_Top"));
-		Assert.Equal("", PlayerPrefs.GetString("Tommy_Dress"));
+		Assert.Equal("Dress1", PlayerPrefs.GetString("Tommy_Dress"));
+		Assert.Equal("", PlayerPrefs.GetString("Tommy_Top"));
+		Assert.Equal("Blouse", PlayerPrefs.GetString("Annika_Top"));
 		Assert.StartsWith("Cap_Head_(", PlayerPrefs.GetString("Pippi_Assesorie1"));
 		Assert.Equal("empty_empty_empty", PlayerPrefs.GetString("Pippi_Assesorie2"));
 		s.Do("wait 4");

@@ -13,11 +13,16 @@ public static class Play
 	// setup runs on the fresh state before the scene loads: saved progress, the day.
 	public static Session Load(string scene, Action setup, params string[] commands)
 	{
+		Errors.Clear();
+		UnityHost.Log = line => { if (line.StartsWith("Error")) Errors.Add(line); };
 		Session s = Session.Start(scene, setup);
 		Assert.NotNull(s);
 		foreach (string c in commands) Assert.Equal("", s.Do(c));
 		return s;
 	}
+
+	// What the scripts logged as errors (exceptions among them) since the last Load.
+	public static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
 
 	public static GameObject Find(string path)
 	{

@@ -8,9 +8,9 @@ public class TeaPartyTests
 	[Fact]
 	public void TreatsAndPouredCupsAreServedAndTheCharactersReactByTaste()
 	{
-		Host.Session s = Play.Load("TeaParty", () => { Play.Day(System.DayOfWeek.Tuesday); PlayerPrefs.SetString("Cooking", SweetCookie + SweetCookie); }, "wait 7");
-		int onPlate = TeaPartyController.plateContentCount;
-		Assert.True(onPlate >= 2, "the saved cookies are on the plate");
+		Host.Session s = Play.Load("TeaParty", () => { Play.Day(System.DayOfWeek.Tuesday); PlayerPrefs.SetString("Cooking", SweetCookie + SweetCookie); Inventory.Instance.ClearInventory(); }, "wait 7");
+		int onPlate = Plate();
+		Assert.Equal(2, onPlate);
 		Vector3 tommy = Play.Find("Characters/Tommy").transform.position + new Vector3(0, 305, 0);
 		Play.Drag(s, Play.Find("_cookieParent/Cookie01_0").transform.position, tommy);
 		// A sweet cookie pleases Tommy.
@@ -24,7 +24,7 @@ public class TeaPartyTests
 		}
 		Assert.True(pleased && !refused);
 		Assert.Equal(1, CookingParser.GetCookieCount());
-		Assert.Equal(onPlate - 1, TeaPartyController.plateContentCount);
+		Assert.Equal(onPlate - 1, Plate());
 
 		ContainerGrabby cup = Play.Find("_dynamicObjects/CupTommy").GetComponent<ContainerGrabby>();
 		Vector3 jug = Play.Find("_dynamicObjects/LemonadeJug").transform.position;
@@ -35,7 +35,25 @@ public class TeaPartyTests
 		Play.Drag(s, cup.transform.position, tommy);
 		s.Do("wait 4");
 		Assert.Equal(ContainerGrabby.MIN_LIQUID, cup.currentLiquidLevel);
+
+		// A second visit counts its own plate: the last cookie empties it, and Pippi says so.
+		s.Do("click GameBackButton");
+		s.Do("wait 4");
+		s.Do("load TeaParty");
+		s.Do("wait 7");
+		Assert.Equal(1, Plate());
+		Play.Drag(s, Play.Find("_cookieParent/Cookie01_0").transform.position, tommy);
+		bool empty = false;
+		for (int i = 0; i < 40 && !empty; i++)
+		{
+			s.Do("wait 0.1");
+			AudioSource voice = Play.Find("GameController/GameVoice").audio;
+			empty = voice.isPlaying && voice.clip.name.StartsWith("019_04");
+		}
+		Assert.True(empty, "the empty plate is noticed");
 	}
+
+	static int Plate() { return ((TeaPartyController)Object.FindObjectOfType(typeof(TeaPartyController))).plateContentCount; }
 
 	[Fact]
 	public void PippiTakesNoSecondTreatWhileSheEats()

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
@@ -9,43 +8,36 @@ public class WallPaintTests
 	[Fact]
 	public void StrokesKeepTheirCrayonsColoursAndComeBackAfterLeaving()
 	{
-		List<string> errors = new List<string>();
-		System.Action<string> log = UnityHost.Log;
-		UnityHost.Log = l => { if (l.StartsWith("Error")) errors.Add(l); };
-		try
+		Host.Session s = Play.Load("WallPaint", "wait 2", "click WallPaintCrayonButtonBox/CrayonButton2", "wait 0.5");
+		Assert.Equal(Color.green, Camera.main.GetComponent<StrokeRendererMain>().currentColor);
+		s.Do("drag Canvas 700 500");
+		s.Do("wait 0.2");
+		int green = Strokes().Length;
+		Assert.True(green >= 3, "a long stroke splits");
+		Assert.Equal(3 + green, PlayerPrefs.GetInt("WallPaintRQ"));
+		s.Do("click WallPaintCrayonButtonBox/CrayonButton5");
+		s.Do("wait 0.5");
+		s.Do("touch 300 300");
+		s.Do("release");
+		s.Do("wait 0.2");
+		for (int pass = 0; pass < 2; pass++)
 		{
-			Host.Session s = Play.Load("WallPaint", "wait 2", "click WallPaintCrayonButtonBox/CrayonButton2", "wait 0.5");
-			Assert.Equal(Color.green, Camera.main.GetComponent<StrokeRendererMain>().currentColor);
-			s.Do("drag Canvas 700 500");
-			s.Do("wait 0.2");
-			int green = Strokes().Length;
-			Assert.True(green >= 3, "a long stroke splits");
-			Assert.Equal(3 + green, PlayerPrefs.GetInt("WallPaintRQ"));
-			s.Do("click WallPaintCrayonButtonBox/CrayonButton5");
-			s.Do("wait 0.5");
-			s.Do("touch 300 300");
-			s.Do("release");
-			s.Do("wait 0.2");
-			for (int pass = 0; pass < 2; pass++)
+			StrokeRenderer[] strokes = Strokes();
+			Assert.Equal(green + 2, strokes.Length);
+			foreach (StrokeRenderer stroke in strokes)
 			{
-				StrokeRenderer[] strokes = Strokes();
-				Assert.Equal(green + 2, strokes.Length);
-				foreach (StrokeRenderer stroke in strokes)
-				{
-					Color c = stroke.renderer.material.color;
-					Assert.True(c == Color.green || c == Color.magenta || c == Color.white, stroke.name + " " + c);
-					Assert.True(stroke.GetComponent<MeshFilter>().mesh.vertexCount >= 4, "a ribbon mesh or a dot");
-				}
-				Assert.Equal(green, System.Array.FindAll(strokes, st => st.renderer.material.color == Color.green).Length);
-				Assert.Equal(Color.magenta, GameObject.Find("line" + (3 + green + 1) + "Screen0").renderer.material.color);
-				s.Do("click GameBackButton");
-				s.Do("wait 4");
-				Assert.NotEqual("WallPaint", Application.loadedLevelName);
-				s.Do("load WallPaint");
-				s.Do("wait 1");
+				Color c = stroke.renderer.material.color;
+				Assert.True(c == Color.green || c == Color.magenta || c == Color.white, stroke.name + " " + c);
+				Assert.True(stroke.GetComponent<MeshFilter>().mesh.vertexCount >= 4, "a ribbon mesh or a dot");
 			}
-			Assert.Empty(errors);
+			Assert.Equal(green, System.Array.FindAll(strokes, st => st.renderer.material.color == Color.green).Length);
+			Assert.Equal(Color.magenta, GameObject.Find("line" + (3 + green + 1) + "Screen0").renderer.material.color);
+			s.Do("click GameBackButton");
+			s.Do("wait 4");
+			Assert.NotEqual("WallPaint", Application.loadedLevelName);
+			s.Do("load WallPaint");
+			s.Do("wait 1");
 		}
-		finally { UnityHost.Log = log; }
+		Assert.Empty(Play.Errors);
 	}
 }

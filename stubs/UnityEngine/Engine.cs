@@ -17,6 +17,7 @@ namespace UnityEngine
 		internal static bool building;    // a scene is being built: Awake waits until it is whole
 		internal static string pendingLevel;
 		internal static int frame;
+		static long wakes;
 		internal static bool inFixed;
 
 		internal class InvokeEntry { internal MonoBehaviour owner; internal string method; internal float time, rate; }
@@ -113,6 +114,7 @@ namespace UnityEngine
 		{
 			if (c.awakened || c.go.isAsset || building || !c.go.activeInHierarchy || c.destroyed) return;
 			c.awakened = true;
+			c.wakeOrder = ++wakes;
 			c.EngineAwake();
 			Call(c, "Awake");
 			if (c.IsEnabled && !c.destroyed && c.go.activeInHierarchy) Call(c, "OnEnable");
@@ -311,23 +313,24 @@ namespace UnityEngine
 			EndOfFrame();
 		}
 
+		// Scripts start in the order they woke: a built scene's in the order its objects were made, scripts
+		// added later in the order they were added.
 		static void RunStarts()
 		{
 			bool any = true;
 			while (any)
 			{
 				any = false;
+				List<MonoBehaviour> due = new List<MonoBehaviour>();
 				foreach (GameObject go in objects.ToArray())
+					if (!go.destroyed && go.activeInHierarchy) foreach (Component c in go.components) if (c is MonoBehaviour && c.awakened && !((MonoBehaviour)c).started) due.Add((MonoBehaviour)c);
+				due.Sort((a, b) => a.wakeOrder.CompareTo(b.wakeOrder));
+				foreach (MonoBehaviour mb in due)
 				{
-					if (go.destroyed || !go.activeInHierarchy) continue;
-					foreach (Component c in go.components.ToArray())
-					{
-						MonoBehaviour mb = c as MonoBehaviour;
-						if (mb == null || mb.started || !mb.awakened || !mb.isEnabled || mb.destroyed || !go.activeInHierarchy) continue;
-						mb.started = true;
-						any = true;
-						Call(mb, "Start");
-					}
+					if (mb.started || !mb.isEnabled || mb.destroyed || !mb.gameObject.activeInHierarchy) continue;
+					mb.started = true;
+					any = true;
+					Call(mb, "Start");
 				}
 			}
 		}

@@ -60,6 +60,7 @@ namespace UnityEngine
 	{
 		[NonSerialized] internal GameObject go;
 		[NonSerialized] internal bool awakened;
+		[NonSerialized] internal long wakeOrder;
 
 		public GameObject gameObject { get { return go; } }
 		public Transform transform { get { return go.transform; } }
