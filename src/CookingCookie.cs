@@ -11,6 +11,7 @@ public class CookingCookie : MonoBehaviour {
 	private const float growSpeed = 1.5f;
 
 	private Vector3 fullScale;
+	private float depth;
 	private List<Renderer> piecesToShow = new List<Renderer>();
 	private int ingredientCount = 0;
 
@@ -19,6 +20,7 @@ public class CookingCookie : MonoBehaviour {
 	// A new cookie is plain dough: no frosting and none of the ingredients show yet.
 	private void Awake() {
 		fullScale = transform.localScale;
+		depth = transform.position.z;
 		transform.localScale = fullScale * startSize;
 		transform.FindChild("Frosting").renderer.enabled = false;
 		foreach(string name in ingredientGroups) {
@@ -44,10 +46,13 @@ public class CookingCookie : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// A bigger cookie is drawn in front of a smaller one.
+	/// A piece dragged from the dough is a whole cookie, so it takes its full size; a bigger cookie is drawn in
+	/// front of a smaller one.
 	/// </summary>
 	public void SetPositionDependentOnScale() {
-		transform.position = new Vector3(transform.position.x, transform.position.y, fullScale.z - transform.localScale.x);
+		transform.localScale = fullScale;
+		DoughieEffect();
+		transform.position = new Vector3(transform.position.x, transform.position.y, depth - transform.localScale.x);
 	}
 
 	/// <summary>

@@ -1,11 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// The dough on the board: it shrinks while a cookie is stamped from it, and is sized for the cookies taken.
+/// The dough on the board, a trayful of cookies: it shrinks while a cookie is stamped from it, and is sized for the
+/// cookies taken; once all are taken, no piece can be dragged from it.
 /// </summary>
 public class CookingDough : MonoBehaviour {
 
-	private const int cookiesFromOneDough = 8;
+	private const int cookiesFromOneDough = 7;
 	private Vector3 fullScale;
 	private GeneralSoundPlayer gsp;
 
@@ -31,5 +32,6 @@ public class CookingDough : MonoBehaviour {
 	public void Sack(int cookies) {
 		Vector3 scale = fullScale * Mathf.Max(1f - (float)cookies / cookiesFromOneDough, 1f / cookiesFromOneDough);
 		iTween.ScaleTo(gameObject, scale, 0.35f);
+		collider.enabled = cookies < cookiesFromOneDough;
 	}
 }

@@ -27,7 +27,19 @@ public class CookingTests
 		s.Do("release");
 		Assert.Equal(2, Object.FindObjectsOfType(typeof(CookingCookie)).Length);
 		s.Do("wait 0.5");
-		s.Do("click Cutting/FrostingBags/Bag0");
+		// A piece dragged from the dough becomes a whole cookie in front of the tray.
+		Vector3 dough = Play.Find("Dough").transform.position;
+		Play.Drag(s, dough, new Vector3(300, 50, 0));
+		s.Do("wait 1");
+		Transform dragged = ((CookingCookie)Object.FindObjectsOfType(typeof(CookingCookie))[2]).transform;
+		Assert.Equal(1f, dragged.localScale.x, 2);
+		Assert.True(dragged.position.z < Play.Find("Tray").transform.position.z, "in front of the tray");
+		// The tray holds seven, tapped or dragged.
+		for (int i = 0; i < 5; i++) { s.Do("touch " + (480 + i * 60) + " 220"); s.Do("release"); s.Do("wait 0.2"); }
+		Play.Drag(s, dough, new Vector3(0, 50, 0));
+		s.Do("wait 1");
+		Assert.Equal(7, Object.FindObjectsOfType(typeof(CookingCookie)).Length);
+		Assert.Equal("", s.Do("click BakingSceneBg/Cutting/FrostingBags/Bag0"));
 		s.Do("wait 0.5");
 		s.Do("touch 662 334");
 		s.Do("release");
@@ -35,9 +47,10 @@ public class CookingTests
 		s.Do("click NextStageButton");
 		s.Do("wait 3");
 		Assert.NotNull(Camera.main.GetComponent<CookingOven>());
+		Assert.Null(GameObject.Find("FrostingBags"));
 		for (int i = 0; i < 150 && UnityHost.LoadedScene != "Cooking"; i++) s.Do("wait 1");
 		Assert.Equal("Cooking", UnityHost.LoadedScene);
-		Assert.Equal(2, CookingParser.GetCookieCount());
+		Assert.Equal(7, CookingParser.GetCookieCount());
 		string saved = PlayerPrefs.GetString("Cooking");
 		// One was frosted (the oven darkens the frosting too), one was not.
 		Assert.Contains("<Frosting>RGBA(", saved);

@@ -99,7 +99,7 @@ namespace Host
 			Build.Obj("ChoosenShapePosition", null, -400, 250, -30);
 			GameObject dough = Hub.Clickable("Dough", baking, -300, -250, 250, 120, -25);
 			dough.Add<CookingDough>();
-			GameObject cutting = Build.Obj("Cutting");
+			GameObject cutting = Build.Obj("Cutting", baking);
 			GameObject bags = Build.Obj("FrostingBags", cutting);
 			Color[] frostings = { Color.magenta, Color.cyan };
 			for (int i = 0; i < frostings.Length; i++) Hub.Clickable("Bag" + i, bags, 450, 100 - i * 150, 60, 120, -30).GetComponent<exSprite>().color = frostings[i];

@@ -39,7 +39,8 @@ namespace Host
 				roll.Add<PancakeRoll>(r => { r.roll = body; r.cream1 = cream1; r.cream2 = cream2; });
 				return roll;
 			}));
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			// Under the perspective camera the button finds the screen's corner at its own depth: in front of the table.
+			Hub.BackButton(cam, GoBackTo.PreviousRoom).transform.localPosition = new Vector3(0, 0, 1400);
 			Build.Obj("Pancake_PippiSpeak").Add<AudioSource>(a => a.playOnAwake = false).gameObject.Add<Pancake_PippiSpeak>();
 			Build.Obj("Toppings");
 			GameObject instruction = Build.Sprite("Instruction", null, -200, 150, -10, 200, 60);
@@ -75,8 +76,9 @@ namespace Host
 				string kind = kinds[i];
 				GameObject topping = UnityHost.Asset(() =>
 				{
-					GameObject t = Build.Sprite(kind, null, 0, 0, 0, 20, 20, "Berry" + kind + "1", "Berry" + kind + "2");
-					if (kind != "Cream") t.Add<Topping>(c => c.toppingType = (ToppingType)System.Enum.Parse(typeof(ToppingType), kind));
+					string art = kind == "Cream" ? kind : "Berry" + kind;
+					GameObject t = Build.Sprite(kind, null, 0, 0, 0, 20, 20, art + "1", art + "2");
+					t.Add<Topping>(c => c.toppingType = (ToppingType)System.Enum.Parse(typeof(ToppingType), kind));
 					return t;
 				});
 				GameObject icon = Hub.Clickable(kind + "Icon", icons, -150 + i * 150, 0, 80, 80);
