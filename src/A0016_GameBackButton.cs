@@ -168,6 +168,7 @@ public class A0016_GameBackButton : MonoBehaviour {
 	private void SetUpTransition()
 	{
 		transition = GetComponent<Transition>();
+		transition.TransitOnClick(false);
 		// Only LogoScreen moves the button to the right. The other cases keep the default left
 		// placement.
 		switch (backTo)

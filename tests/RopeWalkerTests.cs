@@ -41,12 +41,19 @@ public class RopeWalkerTests
 		s.Do("wait 6");
 		Assert.True(GameObject.Find("Replay_Button").renderer.enabled);
 		Assert.True(GameObject.Find("Mover").GetComponent<A0016_PippiController>().GetFallingState());
+		Assert.True(GameObject.Find("ReplayButtonA0016").renderer.enabled);
 		s.Do("click Replay_Button");
 		Assert.False(GameObject.Find("Replay_Button").renderer.enabled);
 		s.Do("click Pippi_Pivot");
 		s.Do("wait 0.5");
+		Assert.False(GameObject.Find("ReplayButtonA0016").renderer.enabled, "no replay button over the new round");
 		Assert.Equal("0", GameObject.Find("ScoreA0016/ScoreText").GetComponent<exSpriteFont>().text);
 		Assert.False(GameObject.Find("Mover").GetComponent<A0016_PippiController>().GetFallingState());
 		Assert.Equal(0, PlayerPrefs.GetInt("ROPEWALKER"));
+		// Come from the game menu, the back button leads back there.
+		Settings.previousLevel = "GameMenu";
+		s.Do("click GameBackButton");
+		s.Do("wait 4");
+		Assert.Equal("GameMenu", UnityHost.LoadedScene);
 	}
 }

@@ -12,10 +12,11 @@ namespace Host
 			Build.Obj("HighScoreText", best).Add<exSpriteFont>();
 			Build.Obj("Stars", best).Add<ParticleSystem>(p => p.playOnAwake = false);
 			best.Add<HighScorePlate>();
-			GameObject cam = Hub.Camera();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			// The round buttons hide themselves as they wake, before JuggleMain shows the Play button in its Awake.
 			Hub.Clickable("PlayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
 			Hub.Clickable("ReplayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
+			GameObject cam = Hub.Camera();
+			Hub.BackButton(null, GoBackTo.PreviousRoom);
 			Hub.ScorePlate("Score", -400, 330);
 			GameObject pippi = Hub.Character("Pippi", CharacterID.Pippi, null, -300, -200);
 			pippi.collider.enabled = false;
@@ -28,7 +29,7 @@ namespace Host
 				Build.Sprite(pose, herrNBody, 0, 0, 0, 100, 150);
 			Build.Obj("Reaction", herrN, 0, 150, 0).Add<SphereCollider>(c => { c.isTrigger = true; c.radius = 150f; }).gameObject.Add<JuggleHerrNReactionCollider>();
 			herrN.Add<JuggleHerrN>();
-			foreach (float[] b in new[] { new[] { 0f, -434f, 2000f, 100f }, new[] { -562f, 0f, 100f, 2000f }, new[] { 562f, 0f, 100f, 2000f } })
+			foreach (float[] b in new[] { new[] { 0f, -434f, 2000f, 100f }, new[] { -562f, 0f, 100f, 20000f }, new[] { 562f, 0f, 100f, 20000f } })
 			{
 				string name = b[0] == 0f ? "Floor" : b[0] < 0f ? "WallLeft" : "WallRight";
 				Build.Obj(name, null, b[0], b[1], 0).Add<BoxCollider>(c => c.size = new Vector3(b[2], b[3], 2000f));
@@ -46,7 +47,7 @@ namespace Host
 			GameObject piece = UnityHost.Asset(() =>
 			{
 				GameObject p = Build.Sprite("PorsalineVase", null, 0, 0, 0, 60, 80);
-				p.Add<Rigidbody>(r => { r.mass = 8f; r.constraints = RigidbodyConstraints.FreezePositionZ; });
+				p.Add<Rigidbody>(r => { r.mass = 8f; r.drag = 2f; r.constraints = RigidbodyConstraints.FreezePositionZ; });
 				p.Add<BoxCollider>();
 				GameObject shards = Build.Obj("Shards", p);
 				for (int i = 1; i <= 5; i++) Build.Sprite(i.ToString(), shards, 0, 0, 0, 20, 20);

@@ -18,7 +18,8 @@ namespace Host
 			GameObject highScore = Build.Obj("HighScoreObject");
 			Build.Obj("HighScore_Display", highScore).Add<TextMesh>().gameObject.Add<MeshRenderer>();
 			highScore.Add<A0016_Highscore>();
-			Hub.Clickable("ReplayButtonA0016", null, 0, 0, 100, 100).Add<A0016_ReplayButton>();
+			// The round replay button shows behind Replay_Button, so one tap replays and hides it.
+			Hub.Clickable("ReplayButtonA0016", null, 0, 100, 120, 60, 1).Add<A0016_ReplayButton>();
 			Hub.ScorePlate("ScoreA0016", -400, 330);
 			GameObject best = Build.Obj("HighScoreA0016", null, 0, 0, 10);
 			Build.Obj("HighScoreText", best).Add<exSpriteFont>();
