@@ -30,8 +30,9 @@ public class PresentHunt : MonoBehaviour
 	/// </summary>
 	void Start()
 	{
-		// Persisting across scene loads keeps the chosen rooms and item numbers alive; the hiding
-		// itself still runs only once, from this Start.
+		// Persisting across scene loads keeps the chosen rooms and item numbers alive; a hunt made
+		// on a later visit leaves the hiding to the first one.
+		if (instance != null) { Destroy (gameObject); return; }
 		DontDestroyOnLoad (gameObject);
 		CreateAndHidePresents ();
 		// Assigned after the presents exist, so anything reading the instance sees a filled

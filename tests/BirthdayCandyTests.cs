@@ -30,6 +30,15 @@ public class BirthdayCandyTests
 		s.Do("wait 4");
 		Assert.Equal(score.ToString(), PlayerPrefs.GetString("BirthdayScore"));
 		Assert.True(Play.Find("ReplayButton").renderer.enabled);
+		// The replay starts a new round; only sweets meet the head, also when it crosses the button.
+		s.Do("click ReplayButton");
+		s.Do("wait 0.5");
+		Assert.False(Play.Find("ReplayButton").renderer.enabled);
+		Assert.Equal("0", Play.Find("Score/ScoreText").GetComponent<exSpriteFont>().text);
+		Play.Drag(s, GameObject.Find("BirthdayMain/PippiHead").transform.position, Vector3.zero, 0.5f);
+		Chase(s, "Good", 6f);
+		Assert.NotEqual("0", Play.Find("Score/ScoreText").GetComponent<exSpriteFont>().text);
+		Assert.Empty(Play.Errors);
 	}
 
 	[Fact]

@@ -17,6 +17,7 @@ public class BirthdayTests
 		Material paper = present.papers[0].renderer.sharedMaterial;
 		Assert.Equal("Paper2", paper.mainTexture.name);
 		Assert.Equal(Color.green, paper.GetColor("_Color1"));
+		Assert.Same(paper, present.wrappedPresents[2].renderer.sharedMaterial);
 		s.Do("click Menu/ModeButtons/Button3");
 		s.Do("wait 0.5");
 		s.Do("click _Bows/Bow0");

@@ -30,5 +30,12 @@ public class ChristmasTreeTests
 		Assert.Equal(10, Play.Find("ChristmasTree").transform.childCount);
 		Assert.Null(GameObject.Find("/Top1"));
 		Assert.NotNull(GameObject.Find("ChristmasTree/Top1"));
+		// On a Christmas day the living room shows the saved tree.
+		Play.Day(System.DayOfWeek.Monday);
+		s.Do("load Room4_Dining");
+		s.Do("wait 0.5");
+		Transform shown = Play.Find("ChristmasTree(Clone)").transform;
+		Assert.Equal(new Vector3(264, 117, 485), shown.position);
+		Assert.Equal(10, shown.childCount);
 	}
 }

@@ -6,7 +6,7 @@ public class PresentHuntTests
 	[Fact]
 	public void FivePresentsHideInTheRoomsAndEachClickFindsOne()
 	{
-		Host.Session s = Play.Load("ChristmasTree", "wait 0.5");
+		Host.Session s = Play.Load("ChristmasTree", "wait 0.5", "load Room2_stairs", "wait 0.5", "load ChristmasTree", "wait 0.5");
 		Assert.Equal(5, Object.FindObjectsOfType(typeof(ChristmasPresent)).Length);
 		foreach (string room in new[] { "Room2_stairs", "Room3_Kitchen", "Room4_Dining", "Room6_Sleeping", "Room7_Attic1", "Room8_Attic2" })
 		{

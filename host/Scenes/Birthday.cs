@@ -35,10 +35,11 @@ namespace Host
 			Material paperMaterial = new Material(Shader.Find("Diffuse"));
 			GameObject[] papers = { Paper("Paper0", present, 0, 0, paperMaterial), Paper("Paper1", present, 0, 0, paperMaterial), Paper("Paper2", present, 0, 0, paperMaterial) };
 			GameObject[] wrapped = new GameObject[5];
-			// A wrapped present is also the trigger that a bow dropped on it meets.
+			// A wrapped present wears the paper's material, and is the trigger that a bow dropped on it meets.
 			for (int i = 0; i < 5; i++)
 			{
 				wrapped[i] = Build.Sprite("PresentWrapped" + (i + 1), present, 0, 0, -2, 140, 140);
+				wrapped[i].renderer.sharedMaterial = paperMaterial;
 				wrapped[i].Add<BoxCollider>(c => { c.isTrigger = true; c.size = new Vector3(140, 140, 100); });
 			}
 			present.Add<Bday_Present>(p => { p.toySprite = toy.GetComponent<exSprite>(); p.papers = papers; p.wrappedPresents = wrapped; });

@@ -13,7 +13,8 @@ namespace Host
 			Build.Obj("IpadInstructionsPosition");
 			GameObject plate = Build.Sprite("SilverPlate", null, 400, -300, 0, 150, 60);
 			Build.Sprite("PlateTop", plate, 0, 30, -1, 150, 60).Add<CookingPlateOpenClose>();
-			Hub.Clickable("ReplayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
+			// In front of the head's depth, so that only sweets meet the head and a tap finds the button first.
+			Hub.Clickable("ReplayButton", null, 0, 0, 150, 150, -100).Add<GeneralRoundButton>();
 			Hub.ScorePlate("Score", -400, 330);
 			GameObject best = Build.Obj("HighScore", null, 300, 330, 0);
 			Build.Obj("HighScoreText", best).Add<exSpriteFont>();

@@ -27,12 +27,19 @@ namespace Host
 			return d;
 		}
 
+		// The tree with the decorations it loads; the living room shows it as the ChristmasTree resource.
+		public static GameObject Tree()
+		{
+			GameObject tree = Build.Sprite("ChristmasTree", null, 0, 0, 10, 400, 600);
+			tree.Add<global::ChristmasTree>(t => t.emptyDecorationPrefab = UnityHost.Asset(() => Decoration("Decoration", DecorationType.Ball)));
+			return tree;
+		}
+
 		public static void Create()
 		{
 			Hub.Camera().Add<CT_PippiSpeeches>();
 			Hub.BackButton(null, GoBackTo.PreviousRoom);
-			GameObject tree = Build.Sprite("ChristmasTree", null, 0, 0, 10, 400, 600);
-			tree.Add<global::ChristmasTree>(t => t.emptyDecorationPrefab = UnityHost.Asset(() => Decoration("Decoration", DecorationType.Ball)));
+			Tree();
 			Hub.Clickable("TreeCollider", null, 0, 0, 360, 560, 20);
 			Build.Obj("DragDropper").Add<DragDropper>();
 			float x = -420;

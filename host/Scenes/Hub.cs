@@ -200,7 +200,8 @@ namespace Host
 				game.Add<HideSeek_GameManager>(m => m.CharacterPanelPrefab = CharacterPanel());
 				return game;
 			}));
-			foreach (string deco in new[] { "ChristmasTree", "ChristmasDecorations", "BirthdayDecorations" })
+			UnityHost.RegisterPrefab("ChristmasTree", UnityHost.Asset(ChristmasTree.Tree));
+			foreach (string deco in new[] { "ChristmasDecorations", "BirthdayDecorations" })
 			{
 				string n = deco;
 				UnityHost.RegisterPrefab(n, UnityHost.Asset(() => Build.Sprite(n, null, 200, 0, 100, 300, 400)));
