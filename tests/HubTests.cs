@@ -53,6 +53,11 @@ public class HubTests
 		Assert.Equal("Jam", UnityHost.LoadedScene);
 		Play.Load("Room7_Attic1", () => PlayerPrefs.SetInt("VV_Jam_state", 1), "wait 1", "click GameTriggerJam", "wait 1");
 		Assert.Equal("Jam", UnityHost.LoadedScene);
+		// The spotlight game is found in the bedroom, the sweets game in the dining room.
+		Play.Load("Room6_Sleeping", "wait 1", "click GameTriggerHidePippi", "wait 7");
+		Assert.Equal("HidePippi", UnityHost.LoadedScene);
+		Play.Load("Room4_Dining", "wait 1", "click GameTriggerBirthdayCandy", "wait 7");
+		Assert.Equal("BirthdayCandy", UnityHost.LoadedScene);
 	}
 
 	[Fact]
@@ -62,6 +67,9 @@ public class HubTests
 		Assert.True(Play.Find("_GameIcon_Jam/Frame/Icon").renderer.enabled);
 		Assert.False(Play.Find("_GameIcon_Jam/Frame/Silhouette").renderer.enabled);
 		Assert.False(Play.Find("_GameIcon_Visit/Frame/Icon").renderer.enabled);
+		// The hall's game of today shows before it is found; the others of the week wait for their day.
+		for (int i = 0; i < Host.Hub.Daily.Length; i++)
+			Assert.Equal((DayOfWeek)((i + 1) % 7) == DateTime.Today.DayOfWeek, Play.Find("_GameIcon_" + Host.Hub.Daily[i] + "/Frame/Icon").renderer.enabled);
 		Play.Load("GameMenu", () => { PlayerPrefs.SetInt("VV_Coins_state", 1); PlayerPrefs.SetInt("VV_ShowCoinsGameTrigger", 1); }, "wait 0.5", "click _GameIcon_Coins/Frame/Icon", "wait 3");
 		Assert.Equal("Room2_stairs", UnityHost.LoadedScene);
 		Assert.NotNull(CoinGameManager.instance);
@@ -150,5 +158,10 @@ public class HubTests
 		Assert.Equal("Jam", UnityHost.LoadedScene);
 		s.Do("wait 1");
 		Assert.Equal("Room7_Attic1", UnityHost.LoadedScene);
+		// From a room, back leads to the logo screen.
+		s.Do("wait 2");
+		s.Do("click GameBackButton");
+		s.Do("wait 2");
+		Assert.Equal("LogoScreen", UnityHost.LoadedScene);
 	}
 }

@@ -8,6 +8,8 @@ namespace Host
 	public static class Hub
 	{
 		public static readonly string[] Rooms = { "Room1_Hall", "Room2_stairs", "Room3_Kitchen", "Room4_Dining", "Room6_Sleeping", "Room7_Attic1", "Room8_Attic2" };
+		// The hall's game of each weekday, Monday first.
+		public static readonly string[] Daily = { "ChristmasTree", "Cooking", "Pancake", "TeaParty", "Juggle", "StayAwake", "Birthday" };
 		public static readonly string[] Games = { "Cursing", "Dress", "Jam", "Visit", "WallPaint", "Cooking", "Pancake", "TeaParty", "Birthday", "ChristmasTree", "Krumelur", "Juggle", "StayAwake", "Efraim", "Instrument", "HidePippi", "RopeWalker", "Coins", "HideSeek" };
 
 		// The main camera with the listeners that feed the input managers, and the fade quad.
@@ -126,6 +128,7 @@ namespace Host
 			pippi.Add<PippiCharacter>();
 			VVIcon(cam);
 			InfoButton();
+			BackButton(null, GoBackTo.LogoScreen);
 			// The hiding places of a hide-and-seek round: one group a character, its spots off until used.
 			if (name != "Room2_stairs")
 				for (int c = 0; c < 5; c++)

@@ -31,16 +31,20 @@ namespace Host
 		public static void GameMenu()
 		{
 			Hub.Camera();
-			string[] games = { "Cursing", "Dress", "Jam", "Visit", "WallPaint", "Cooking", "Pancake", "TeaParty", "Krumelur", "Juggle", "StayAwake", "RopeWalker", "Coins", "HideSeek" };
+			// An icon for each game of GamesList, and for the sweets game, which the menu does not count.
+			string[] games = ((TextAsset)Resources.Load("GamesList")).text.Trim().Split(':');
+			Array.Resize(ref games, games.Length + 1);
+			games[games.Length - 1] = "BirthdayCandy";
 			for (int i = 0; i < games.Length; i++)
 			{
-				GameObject holder = Build.Obj("_GameIcon_" + games[i], null, -390 + (i % 7) * 130, 150 - (i / 7) * 200, 0);
+				GameObject holder = Build.Obj("_GameIcon_" + games[i], null, -390 + (i % 7) * 130, 250 - (i / 7) * 150, 0);
+				int daily = Array.IndexOf(Hub.Daily, games[i]);
 				GameObject frame = Build.Obj("Frame", holder);
 				GameObject silhouette = Build.Sprite("Silhouette", frame, 0, 0, 1, 110, 110);
 				GameObject icon = Hub.Clickable("Icon", frame, 0, 0, 110, 110);
 				string scene = games[i] == "Coins" ? "Room2_stairs" : games[i] == "HideSeek" ? "Room7_Attic1" : games[i];
 				icon.Add<Transition>(t => t.gotoScene = scene);
-				icon.Add<GameIcon>(g => { g.silhouette = silhouette; g.isCoinBag = scene == "Room2_stairs"; });
+				icon.Add<GameIcon>(g => { g.silhouette = silhouette; g.isCoinBag = scene == "Room2_stairs"; g.isDailyActivity = daily >= 0; g.activeOnDay = (DayOfWeek)((daily + 1) % 7); });
 			}
 			foreach (DayOfWeek day in Enum.GetValues(typeof(DayOfWeek)))
 			{

@@ -13,9 +13,8 @@ namespace Host
 			GameObject herrN = Hub.Clickable("HerrN", null, 350, -250, 80, 100);
 			Build.Sprite("HerrNAnimation", herrN, 0, 0, -1, 80, 100).Anim("HerrNIdle1", "HerrNIdle2", "HerrNIdle3", "HerrNIdle4").gameObject.Add<AnimationHelper>();
 			herrN.Add<HerrnInteractionAndAnimation>();
-			string[] daily = { "ChristmasTree", "Cooking", "Pancake", "TeaParty", "Juggle", "StayAwake", "Birthday" };
 			GameObject[] triggers = new GameObject[7];
-			for (int i = 0; i < 7; i++) triggers[i] = Hub.Trigger("DailyActivity" + daily[i], null, -100, 250, daily[i]);
+			for (int i = 0; i < 7; i++) triggers[i] = Hub.Trigger("DailyActivity" + Hub.Daily[i], null, -100, 250, Hub.Daily[i]);
 			Build.Obj("DailyActivityManager").Add<DailyActivityManager>(m => m.activityTriggers = triggers);
 			// The bonus items hide here until one is today's.
 			System.Collections.Generic.List<GameObject> items = new System.Collections.Generic.List<GameObject>();
@@ -47,6 +46,7 @@ namespace Host
 			Hub.Room("Room4_Dining");
 			Hub.Trigger("GameTriggerTeaParty", null, 150, -50, "TeaParty");
 			Hub.Trigger("GameTriggerEfraim", null, -100, 150, "Efraim");
+			Hub.Trigger("GameTriggerBirthdayCandy", null, 300, 150, "BirthdayCandy");
 			Build.Obj("LivingRoomDecorationsManager").Add<LivingRoomDecorationsManager>();
 		}
 
@@ -55,6 +55,7 @@ namespace Host
 			Hub.Room("Room6_Sleeping");
 			Hub.Trigger("GameTriggerStayAwake", null, 150, -50, "StayAwake");
 			Hub.Trigger("GameTriggerDress", null, -100, 100, "Dress");
+			Hub.Trigger("GameTriggerHidePippi", null, 300, 150, "HidePippi");
 		}
 
 		public static void Room7_Attic1()
