@@ -57,6 +57,7 @@ public class CookingTests
 		Assert.Contains("<Frosting>false</Frosting>", saved);
 		Assert.Contains("<Sprinkles>Sprinkles", saved);
 		Assert.Contains("<Recepie>Sprinkles=", saved);
+		Assert.Empty(Play.Errors);
 	}
 
 	[Fact]
