@@ -35,7 +35,7 @@ namespace UnityEngine
 		public Material[] materials
 		{
 			get { Instance(); return (Material[])mats.Clone(); }
-			set { mats = (Material[])value.Clone(); instanced = true; }
+			set { sharedMaterials = value; }
 		}
 		void Instance()
 		{
