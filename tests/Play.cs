@@ -24,6 +24,18 @@ public static class Play
 	// What the scripts logged as errors (exceptions among them) since the last Load.
 	public static readonly System.Collections.Generic.List<string> Errors = new System.Collections.Generic.List<string>();
 
+	// Whether the game's voice starts a clip whose name begins so within the seconds given.
+	public static bool Says(Session s, string clip, float within)
+	{
+		for (float t = 0f; t < within; t += 0.1f)
+		{
+			s.Do("wait 0.1");
+			AudioSource voice = Find("GameController/GameVoice").audio;
+			if (voice.isPlaying && voice.clip.name.StartsWith(clip)) return true;
+		}
+		return false;
+	}
+
 	public static GameObject Find(string path)
 	{
 		GameObject go = GameObject.Find(path);

@@ -43,14 +43,7 @@ public class TeaPartyTests
 		s.Do("wait 7");
 		Assert.Equal(1, Plate());
 		Play.Drag(s, Play.Find("_cookieParent/Cookie01_0").transform.position, tommy);
-		bool empty = false;
-		for (int i = 0; i < 40 && !empty; i++)
-		{
-			s.Do("wait 0.1");
-			AudioSource voice = Play.Find("GameController/GameVoice").audio;
-			empty = voice.isPlaying && voice.clip.name.StartsWith("019_04");
-		}
-		Assert.True(empty, "the empty plate is noticed");
+		Assert.True(Play.Says(s, "019_04", 4f), "the empty plate is noticed");
 	}
 
 	static int Plate() { return ((TeaPartyController)Object.FindObjectOfType(typeof(TeaPartyController))).plateContentCount; }

@@ -10,6 +10,7 @@ namespace Host
 		public static readonly string[] Rooms = { "Room1_Hall", "Room2_stairs", "Room3_Kitchen", "Room4_Dining", "Room6_Sleeping", "Room7_Attic1", "Room8_Attic2" };
 		// The hall's game of each weekday, Monday first.
 		public static readonly string[] Daily = { "ChristmasTree", "Cooking", "Pancake", "TeaParty", "Juggle", "StayAwake", "Birthday" };
+		// The games of GamesList, in its order.
 		public static readonly string[] Games = { "Cursing", "Dress", "Jam", "Visit", "WallPaint", "Cooking", "Pancake", "TeaParty", "Birthday", "ChristmasTree", "Krumelur", "Juggle", "StayAwake", "Efraim", "Instrument", "HidePippi", "RopeWalker", "Coins", "HideSeek" };
 
 		// The main camera with the listeners that feed the input managers, and the fade quad.

@@ -32,9 +32,7 @@ namespace Host
 		{
 			Hub.Camera();
 			// An icon for each game of GamesList, and for the sweets game, which the menu does not count.
-			string[] games = ((TextAsset)Resources.Load("GamesList")).text.Trim().Split(':');
-			Array.Resize(ref games, games.Length + 1);
-			games[games.Length - 1] = "BirthdayCandy";
+			string[] games = new System.Collections.Generic.List<string>(Hub.Games) { "BirthdayCandy" }.ToArray();
 			for (int i = 0; i < games.Length; i++)
 			{
 				GameObject holder = Build.Obj("_GameIcon_" + games[i], null, -390 + (i % 7) * 130, 250 - (i / 7) * 150, 0);
