@@ -141,9 +141,9 @@ public class BirthdayMain : MonoBehaviour
 			if(_genericTouches[i].phase == TouchPhase.Began)
 			{
 				GameObject hit = RaycastMagic.Instance.RaycastScene(_genericTouches[i]);
-				if(replayButton.gameObject == hit)
+				if(replayButton.gameObject == hit && replayButton.renderer.enabled)
 				{
-					// Stops a pending replay reveal if replay is tapped within its 3 second wait.
+					// Counts only while the button shows, which is after ShowReplay's wait.
 					StopCoroutine("ShowReplay");
 					
 					SetBonusActive(false);

@@ -43,8 +43,8 @@ public class Decoration : MonoBehaviour {
 
 	public void HideOriginalTop() {
 		GameObject o = GameObject.Find(data.decorationTypeName);
-		// Throws if no object with that type name exists in the scene.
-		o.SetActiveRecursively(false);
+		// Where no box of tops stands (the living room), there is nothing to hide.
+		if(o != null) o.SetActiveRecursively(false);
 	}
 
 	public DecorationData GetData() {

@@ -181,7 +181,7 @@ public class StrokeRendererMain : MonoBehaviour {
 		}
 		if (Input.GetMouseButtonUp(0)) {
 			// A release with no drawn points turns the stroke into a square dot at the pointer.
-			if(stroke != null && stroke.drawingPoints.Count == 0){
+			if(stroke != null && !releasedStroke && stroke.drawingPoints.Count == 0){
 					CreateDot();
 					Vector3 worldPoint = Camera.main.ScreenToWorldPoint(new Vector3(Input.mousePosition.x, Input.mousePosition.y, 4));
 					worldPoint.z = zOffset;

@@ -37,7 +37,14 @@ public class BirthdayCandyTests
 		Assert.Equal("0", Play.Find("Score/ScoreText").GetComponent<exSpriteFont>().text);
 		Play.Drag(s, GameObject.Find("BirthdayMain/PippiHead").transform.position, Vector3.zero, 0.5f);
 		Chase(s, "Good", 6f);
-		Assert.NotEqual("0", Play.Find("Score/ScoreText").GetComponent<exSpriteFont>().text);
+		score = int.Parse(Play.Find("Score/ScoreText").GetComponent<exSpriteFont>().text);
+		Assert.NotEqual(0, score);
+		// A tap in the middle, where the hidden replay button stands, keeps the score; the head goes anywhere.
+		s.Do("release");
+		s.Do("touch 512 384");
+		s.Do("release");
+		Assert.True(int.Parse(Play.Find("Score/ScoreText").GetComponent<exSpriteFont>().text) >= score);
+		s.Do("drag BirthdayMain/PippiHead/PippiDragArea 30 740");
 		Assert.Empty(Play.Errors);
 	}
 

@@ -37,5 +37,8 @@ public class ChristmasTreeTests
 		Transform shown = Play.Find("ChristmasTree(Clone)").transform;
 		Assert.Equal(new Vector3(264, 117, 485), shown.position);
 		Assert.Equal(10, shown.childCount);
+		// The living room has no box of tops; the restored top still takes its name.
+		Assert.NotNull(GameObject.Find("ChristmasTree(Clone)/Top1"));
+		Assert.Empty(Play.Errors);
 	}
 }

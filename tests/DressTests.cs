@@ -8,7 +8,7 @@ public class DressTests
 	[Fact]
 	public void GarmentsAndAccessoriesGoOnAndTheBackButtonSavesTheOutfits()
 	{
-		Host.Session s = Play.Load("Dress", () => Play.Day(System.DayOfWeek.Tuesday), "wait 3");
+		Host.Session s = Play.Load("Room6_Sleeping", () => { Play.Day(System.DayOfWeek.Tuesday); PlayerPrefs.SetInt("VV_Dress_state", 1); }, "wait 1", "click GameTriggerDress", "wait 5");
 		Assert.Null(GameObject.Find("ClothesLine/4"));
 		GameObject blouse = Play.Find("ClothesLine/1/Blouse");
 		Vector3 home = blouse.transform.position;
@@ -55,7 +55,7 @@ public class DressTests
 		Assert.StartsWith("Cap_Head_(", PlayerPrefs.GetString("Pippi_Assesorie1"));
 		Assert.Equal("empty_empty_empty", PlayerPrefs.GetString("Pippi_Assesorie2"));
 		s.Do("wait 4");
-		Assert.Equal(Settings.GetLastVisitedRoom(), Application.loadedLevelName);
+		Assert.Equal("Room6_Sleeping", Application.loadedLevelName);
 	}
 
 	[Fact]

@@ -73,6 +73,9 @@ public class HubTests
 		Play.Load("GameMenu", () => { PlayerPrefs.SetInt("VV_Coins_state", 1); PlayerPrefs.SetInt("VV_ShowCoinsGameTrigger", 1); }, "wait 0.5", "click _GameIcon_Coins/Frame/Icon", "wait 3");
 		Assert.Equal("Room2_stairs", UnityHost.LoadedScene);
 		Assert.NotNull(CoinGameManager.instance);
+		// A game opened from its icon goes back to the menu.
+		Play.Load("GameMenu", () => PlayerPrefs.SetInt("VV_Jam_state", 1), "wait 0.5", "click _GameIcon_Jam/Frame/Icon", "wait 5", "click GameBackButton", "wait 3");
+		Assert.Equal("GameMenu", UnityHost.LoadedScene);
 	}
 
 	[Fact]

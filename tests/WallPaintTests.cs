@@ -8,7 +8,7 @@ public class WallPaintTests
 	[Fact]
 	public void StrokesKeepTheirCrayonsColoursAndComeBackAfterLeaving()
 	{
-		Host.Session s = Play.Load("WallPaint", "wait 2", "click WallPaintCrayonButtonBox/CrayonButton2", "wait 0.5");
+		Host.Session s = Play.Load("Room2_stairs", () => PlayerPrefs.SetInt("VV_WallPaint_state", 1), "wait 1", "click GameTriggerWallPaint", "wait 5", "click WallPaintCrayonButtonBox/CrayonButton2", "wait 0.5");
 		Assert.Equal(Color.green, Camera.main.GetComponent<StrokeRendererMain>().currentColor);
 		s.Do("drag Canvas 700 500");
 		s.Do("wait 0.2");
@@ -19,24 +19,31 @@ public class WallPaintTests
 		s.Do("wait 0.5");
 		s.Do("touch 300 300");
 		s.Do("release");
+		// A press on the drag bar draws nothing; the next stroke starts anew.
+		s.Do("touch 700 744");
+		s.Do("release 700 744");
+		s.Do("touch 300 200");
+		s.Do("touch 340 220");
+		s.Do("release");
 		s.Do("wait 0.2");
 		for (int pass = 0; pass < 2; pass++)
 		{
 			StrokeRenderer[] strokes = Strokes();
-			Assert.Equal(green + 2, strokes.Length);
+			Assert.Equal(green + 3, strokes.Length);
 			foreach (StrokeRenderer stroke in strokes)
 			{
 				Color c = stroke.renderer.material.color;
 				Assert.True(c == Color.green || c == Color.magenta || c == Color.white, stroke.name + " " + c);
 				Assert.True(stroke.GetComponent<MeshFilter>().mesh.vertexCount >= 4, "a ribbon mesh or a dot");
+				Assert.True(System.Array.TrueForAll(stroke.GetComponent<MeshFilter>().mesh.vertices, v => v.y < 300), stroke.name + " reaches the bar");
 			}
 			Assert.Equal(green, System.Array.FindAll(strokes, st => st.renderer.material.color == Color.green).Length);
 			Assert.Equal(Color.magenta, GameObject.Find("line" + (3 + green + 1) + "Screen0").renderer.material.color);
 			s.Do("click GameBackButton");
 			s.Do("wait 4");
-			Assert.NotEqual("WallPaint", Application.loadedLevelName);
-			s.Do("load WallPaint");
-			s.Do("wait 1");
+			Assert.Equal("Room2_stairs", Application.loadedLevelName);
+			s.Do("click GameTriggerWallPaint");
+			s.Do("wait 5");
 		}
 		Assert.Empty(Play.Errors);
 	}

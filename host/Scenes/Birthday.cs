@@ -16,7 +16,7 @@ namespace Host
 		public static void Create()
 		{
 			Hub.Camera().Add<GeneralSoundPlayer>();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			// Characters and the intro start before the mode buttons, which begin with the intro.
 			GameObject characters = Build.Obj("Characters");
 			GameObject tommy = Hub.Character("Tommy", CharacterID.Tommy, characters, -350, -150);

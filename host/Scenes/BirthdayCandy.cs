@@ -8,8 +8,9 @@ namespace Host
 	{
 		public static void Create()
 		{
-			Hub.Camera().Add<GeneralSoundPlayer>();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			GameObject cam = Hub.Camera();
+			cam.Add<GeneralSoundPlayer>();
+			Hub.BackButton(cam, GoBackTo.PreviousLevel);
 			Build.Obj("IpadInstructionsPosition");
 			GameObject plate = Build.Sprite("SilverPlate", null, 400, -300, 0, 150, 60);
 			Build.Sprite("PlateTop", plate, 0, 30, -1, 150, 60).Add<CookingPlateOpenClose>();

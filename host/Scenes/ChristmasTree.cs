@@ -38,7 +38,7 @@ namespace Host
 		public static void Create()
 		{
 			Hub.Camera().Add<CT_PippiSpeeches>();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			Tree();
 			Hub.Clickable("TreeCollider", null, 0, 0, 360, 560, 20);
 			Build.Obj("DragDropper").Add<DragDropper>();

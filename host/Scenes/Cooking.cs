@@ -27,7 +27,7 @@ namespace Host
 		public static void Create()
 		{
 			Hub.Camera().Add<CookingMain>();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			Fade();
 			GameObject bowl = Build.Sprite("Bowl", null, 0, -150, 0, 400, 200);
 			Build.Obj("BowlIngredientPosition", bowl, 0, 150, -20);

@@ -8,7 +8,7 @@ namespace Host
 		public static void Create()
 		{
 			Hub.Camera();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			GameObject starter = Build.Obj("Starter");
 			for (int i = 0; i < 6; i++)
 			{

@@ -90,7 +90,7 @@ namespace Host
 			GameObject bucket = Build.Obj("AccesoriesBucket", null, -430, 0, -100);
 			for (int i = 0; i < Accessories.Length; i++) Copy("ClothesPrefabs/AssesoriesPrefabs/" + Accessories[i], bucket, 0, 60 - i * 80, 0);
 			bucket.Add<DressAccesoriesManager>();
-			Hub.BackButton(cam, GoBackTo.PreviousRoom).Add<DressBackButtonAdditionalLogic>();
+			Hub.BackButton(cam, GoBackTo.PreviousLevel).Add<DressBackButtonAdditionalLogic>();
 		}
 	}
 }

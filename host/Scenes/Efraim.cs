@@ -9,7 +9,7 @@ namespace Host
 		public static void Create()
 		{
 			Hub.Camera().Add<GeneralSoundPlayer>();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			Build.Sprite("PippiMouth", null, -300, 150, -1, 30, 15).SpriteAnim("PippiSpeakSprite");
 			Build.Sprite("EfraimPippi", null, -300, 100, 0, 150, 300, "Pippi0", "Pippi1", "Pippi2", "Pippi3", "Pippi4", "Pippi5", "Pippi6", "Pippi7");
 			GameObject sailors = Build.Obj("Sailors");

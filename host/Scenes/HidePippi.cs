@@ -8,7 +8,7 @@ namespace Host
 		public static void Create()
 		{
 			Hub.Camera();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			Build.Sprite("FindIntroAnimation", null, 0, 200, 0, 300, 100);
 			Hub.Clickable("PlayButton", null, 0, -250, 120, 120, -10).Add<GeneralRoundButton>();
 			GameObject container = Build.Obj("PippiContainer", null, 200, -100, 0);

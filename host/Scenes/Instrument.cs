@@ -9,7 +9,7 @@ namespace Host
 		{
 			GameObject cam = Hub.Camera();
 			cam.Add<GeneralSoundPlayer>();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			GameObject sounds = Build.Obj("soundManager");
 			sounds.Add<SoundManager>(m =>
 			{

@@ -8,7 +8,7 @@ namespace Host
 		public static void Create()
 		{
 			GameObject cam = Hub.Camera();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			cam.Add<JamMain>();
 			GameObject timeline = Build.Sprite("TimeLineComponent", null, 0, -300, 0, 800, 60);
 			timeline.Add<JamTimeLineComponent>();

@@ -16,7 +16,7 @@ namespace Host
 			Hub.Clickable("PlayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
 			Hub.Clickable("ReplayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
 			GameObject cam = Hub.Camera();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			Hub.ScorePlate("Score", -400, 330);
 			GameObject pippi = Hub.Character("Pippi", CharacterID.Pippi, null, -300, -200);
 			pippi.collider.enabled = false;

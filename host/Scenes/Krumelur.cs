@@ -8,7 +8,7 @@ namespace Host
 		public static void Create()
 		{
 			GameObject cam = Hub.Camera();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			GameObject giant = UnityHost.Asset(() => Build.Sprite("GiantPea", null, 0, 0, 0, 40, 40));
 			GameObject peas = Build.Obj("Peas", null, 0, -300, -5);
 			for (int i = 0; i < 4; i++) Build.Sprite("Pea" + i, peas, -150 + i * 100, 0, 0, 30, 30);

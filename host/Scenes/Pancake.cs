@@ -40,7 +40,7 @@ namespace Host
 				return roll;
 			}));
 			// Under the perspective camera the button finds the screen's corner at its own depth: in front of the table.
-			Hub.BackButton(cam, GoBackTo.PreviousRoom).transform.localPosition = new Vector3(0, 0, 1400);
+			Hub.BackButton(cam, GoBackTo.PreviousLevel).transform.localPosition = new Vector3(0, 0, 1400);
 			Build.Obj("Pancake_PippiSpeak").Add<AudioSource>(a => a.playOnAwake = false).gameObject.Add<Pancake_PippiSpeak>();
 			Build.Obj("Toppings");
 			GameObject instruction = Build.Sprite("Instruction", null, -200, 150, -10, 200, 60);

@@ -24,7 +24,7 @@ namespace Host
 		public static void Create()
 		{
 			GameObject cam = Hub.Camera();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			GameObject background = Build.Sprite("Bedroom", null, 0, 0, 500, 1024, 768);
 			GameObject intro = Build.Sprite("IntroPicture", null, 0, 100, 10, 300, 200);
 			GameObject play = Hub.Clickable("PlayButton", null, 0, -100, 150, 150, -20);

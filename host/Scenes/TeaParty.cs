@@ -30,7 +30,7 @@ namespace Host
 				UnityHost.RegisterPrefab("PlateItem", UnityHost.Asset(() => Build.Sprite("PlateItem", null, 0, 0, 0, 40, 40, items.ToArray())));
 			}
 			Hub.Camera(-3000f);
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			GameObject dynamic = Build.Obj("_dynamicObjects");
 			foreach (string pot in new[] { "LemonadeJug", "CoffeePot" })
 			{

@@ -12,7 +12,7 @@ namespace Host
 		{
 			RegisterPrefabs();
 			Hub.Camera().Add<VisitMain>();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			GameObject spawner = Build.Obj("RiggidBodySpawner");
 			Build.Obj("SpawnPoint", spawner, 450, 0, 0);
 			spawner.Add<VisitRiggidBodySpawner>();

@@ -7,8 +7,10 @@ namespace Host
 	{
 		public static void Create()
 		{
+			// Built before the camera, so the dragger pauses the drawing before the camera's strokes read a press.
+			Hub.Clickable("DragBar", null, 0, 360, 1024, 40, -10).Add<WallPaintScreenDragger>();
 			GameObject cam = Hub.Camera();
-			Hub.BackButton(null, GoBackTo.PreviousRoom);
+			Hub.BackButton(null, GoBackTo.PreviousLevel);
 			GameObject overlays = Build.Obj("Overlays");
 			Build.Sprite("Frame", overlays, 0, 0, -5, 1024, 40);
 			GameObject noneOverlays = Build.Obj("NoneOverlays");
@@ -17,7 +19,6 @@ namespace Host
 			GameObject canvas = Build.Obj("Canvas", null, 0, 0, 5);
 			canvas.Add<MeshFilter>();
 			canvas.Add<MeshRenderer>();
-			Hub.Clickable("DragBar", null, 0, 360, 1024, 40, -10).Add<WallPaintScreenDragger>();
 			GameObject box = Build.Obj("WallPaintCrayonButtonBox", null, 0, -420, -10);
 			Color[] colors = { Color.red, Color.green, Color.blue, Color.yellow, Color.magenta, Color.black };
 			for (int i = 0; i < colors.Length; i++)
