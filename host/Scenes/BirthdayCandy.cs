@@ -17,10 +17,7 @@ namespace Host
 			// In front of the head's depth, so that only sweets meet the head and a tap finds the button first.
 			Hub.Clickable("ReplayButton", null, 0, 0, 150, 150, -100).Add<GeneralRoundButton>();
 			Hub.ScorePlate("Score", -400, 330);
-			GameObject best = Build.Obj("HighScore", null, 300, 330, 0);
-			Build.Obj("HighScoreText", best).Add<exSpriteFont>();
-			Build.Obj("Stars", best).Add<ParticleSystem>(p => p.playOnAwake = false);
-			best.Add<HighScorePlate>();
+			Hub.HighScorePlate();
 			GameObject main = Build.Obj("BirthdayMain");
 			Build.Obj("FavoriteObjects", main);
 			Build.Obj("OtherObjects", main);

@@ -24,10 +24,7 @@ namespace Host
 			Hub.Clickable("PlayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
 			Hub.Clickable("ReplayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
 			Hub.ScorePlate("Score", -400, 330);
-			GameObject best = Build.Obj("HighScore", null, 300, 330, 0);
-			Build.Obj("HighScoreText", best).Add<exSpriteFont>();
-			Build.Obj("Stars", best).Add<ParticleSystem>(p => p.playOnAwake = false);
-			best.Add<HighScorePlate>();
+			Hub.HighScorePlate();
 			GameObject main = Build.Obj("EfraimMain");
 			GameObject buttons = Build.Obj("EfraimButtons", main);
 			GameObject shows = Build.Obj("EfraimShow", main);

@@ -70,6 +70,16 @@ namespace Host
 			return plate;
 		}
 
+		// The best score's plate: its text and the stars it shows a new record with.
+		public static GameObject HighScorePlate()
+		{
+			GameObject best = Build.Obj("HighScore", null, 300, 330, 0);
+			Build.Obj("HighScoreText", best).Add<exSpriteFont>();
+			Build.Obj("Stars", best).Add<ParticleSystem>(p => p.playOnAwake = false);
+			best.Add<HighScorePlate>();
+			return best;
+		}
+
 		public static GameObject InfoButton()
 		{
 			GameObject go = Clickable("InfoButton", null, 0, 0, 90, 90);

@@ -8,10 +8,7 @@ namespace Host
 		public static void Create()
 		{
 			// The high score plate wakes before JuggleMain, which uses it in its Awake.
-			GameObject best = Build.Obj("HighScore", null, 300, 330, 0);
-			Build.Obj("HighScoreText", best).Add<exSpriteFont>();
-			Build.Obj("Stars", best).Add<ParticleSystem>(p => p.playOnAwake = false);
-			best.Add<HighScorePlate>();
+			Hub.HighScorePlate();
 			// The round buttons hide themselves as they wake, before JuggleMain shows the Play button in its Awake.
 			Hub.Clickable("PlayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
 			Hub.Clickable("ReplayButton", null, 0, 0, 150, 150, -20).Add<GeneralRoundButton>();
