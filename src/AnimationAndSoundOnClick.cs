@@ -31,8 +31,8 @@ public class AnimationAndSoundOnClick : MonoBehaviour {
 		{
 			if(_genericTouches[i].phase == TouchPhase.Began)
 			{ 
-				// The ray uses the mouse position, not the touch's own position.
-				RaycastHit[] rHit = Physics.RaycastAll(Camera.main.ScreenPointToRay(Input.mousePosition),1000);
+				// The ray starts at the touch's own position.
+				RaycastHit[] rHit = Physics.RaycastAll(Camera.main.ScreenPointToRay(_genericTouches[i].position),1000);
 				for(int j = 0; j < rHit.Length; j++)
 				{
 					if(rHit[j].collider.gameObject == gameObject)

@@ -13,6 +13,7 @@ public class Bday_Present : MonoBehaviour {
 	
 	private int wrappingIndex = 0;
 	private bool wrapping = false;
+	private bool closing = false; // the running routine is the wrap, not the unwrap
 	/// <summary>
 	/// spriteSet and paperSet record the first choice; each first choice opens the next step's
 	/// button only once.
@@ -104,16 +105,17 @@ public class Bday_Present : MonoBehaviour {
 	
 	public void Wrap() {
 		if(!wrapping)
-			StartCoroutine(WrapRoutine());
+			StartCoroutine("WrapRoutine");
 	}
 	
 	/// <summary>
 	/// Steps papers[0] through 1 and 2 to the wrapped model, wrapStep seconds per frame (0.2 s in
-	/// total). The wrapping flag makes Wrap and Unwrap ignore calls while it runs.
+	/// total). The wrapping flag makes Wrap ignore calls while it runs; Unwrap stops it and unwraps.
 	/// </summary>
 	IEnumerator WrapRoutine() {
 		AudioSource.PlayClipAtPoint(paperWrap, Vector3.zero);
 		wrapping = true;
+		closing = true;
 		ShowToy(true);
 		papers[0].SetActiveRecursively(false);
 		papers[1].SetActiveRecursively(true);
@@ -125,9 +127,14 @@ public class Bday_Present : MonoBehaviour {
 		ShowWrappedPresent(true);
 		ShowToy(false);
 		wrapping = false;
+		closing = false;
 	}
 	
 	public void Unwrap() {
+		if(closing) {
+			StopCoroutine("WrapRoutine");
+			wrapping = closing = false;
+		}
 		if(!wrapping)
 			StartCoroutine(UnwrapRoutine());
 	}

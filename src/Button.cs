@@ -43,8 +43,9 @@ public class Button : MonoBehaviour {
 			}
 		}
 
-		// Mouse input is read only when no finger is active on screen.
-		if(numberOfActiveFingers > 0) {
+		// Mouse input is read only when no touch is reported, so the frame a last finger lifts in is
+		// still read as touch.
+		if(numberOfActiveFingers > 0 || Input.touchCount > 0) {
 			foreach(Touch touch in Input.touches) {
 				if(touch.phase == TouchPhase.Began) {
 					Vector3 _screenPoint = Vector3.zero;

@@ -52,6 +52,7 @@ public class CT_PippiSpeeches : MonoBehaviour {
     public IEnumerator RandomGeneralCommentRoutine() {
         // The delay lets the drop sound effect play before the voice starts.
         yield return new WaitForSeconds (1.5f);
+        if(isHavingImportantSpeech) yield break;
 
         yield return new WaitForSeconds(PlayClip(generalComments[Random.Range(0, generalComments.Length)]));
     }

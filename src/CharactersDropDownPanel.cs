@@ -77,6 +77,7 @@ public class CharactersDropDownPanel : MonoBehaviour {
 	public void RollUpPanel()
 	{
 		animation.Play("CharacterPanelRollUp");
+		rolledDown = false;
 	}
 
 	public void RollDownPanel()

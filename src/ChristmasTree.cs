@@ -21,6 +21,7 @@ public class ChristmasTree : MonoBehaviour {
         // wake wins.
         treeTransform = transform;
 
+        path = Application.dataPath; // used when in editor or webplayer
         print(path);
 
         backButton = GameObject.Find("GameBackButton");
@@ -52,8 +53,7 @@ public class ChristmasTree : MonoBehaviour {
     }
 
 	public void SaveTree() {
-		// On platforms other than iPhone, path is never assigned here, so the file name is built
-		// on an unset path.
+		// On iPhone the file goes to the persistent data folder, elsewhere to the data folder set in Awake.
 		if(Application.platform == RuntimePlatform.IPhonePlayer) {
 			path = Application.persistentDataPath;
 		} 
@@ -91,12 +91,16 @@ public class ChristmasTree : MonoBehaviour {
 
 			XmlSerializer deserializer = new XmlSerializer(typeof(DecorationData[]));
 			TextReader textReader = new StreamReader(decorationsFile);
-			
-			XmlTextReader reader = new XmlTextReader(textReader); 
-			// A null resolver keeps the XML reader from loading any external resources it
-			// references.
-			reader.XmlResolver = null;
-			DecorationData[] datas = (DecorationData[]) deserializer.Deserialize(reader);
+			DecorationData[] datas;
+			try {
+				XmlTextReader reader = new XmlTextReader(textReader); 
+				// A null resolver keeps the XML reader from loading any external resources it
+				// references.
+				reader.XmlResolver = null;
+				datas = (DecorationData[]) deserializer.Deserialize(reader);
+			} finally {
+				textReader.Close();
+			}
 			
 			foreach(DecorationData data in datas) {
 				GameObject decoration = (GameObject) Instantiate(emptyDecorationPrefab);
@@ -107,8 +111,6 @@ public class ChristmasTree : MonoBehaviour {
 				decoration.transform.localScale = transform.localScale;
 				decoration.transform.parent = transform;
 			}
-			
-			textReader.Close();
 		}
 	}
 	

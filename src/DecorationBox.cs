@@ -15,9 +15,13 @@ public class DecorationBox : MonoBehaviour {
 	}
 
     public void PickUpDecoration(int fingerId) {
-            // The spawn point uses the mouse position even when fingerId comes from a touch.
-            Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            GameObject o = (GameObject) Instantiate(decorationPrefab, new Vector3(mousePos.x, mousePos.y, -2f + zLayer), Quaternion.identity);
+            // The spawn point is under the finger fingerId names, or the mouse where no touch has it.
+            Vector3 screenPos = Input.mousePosition;
+            foreach(Touch touch in Input.touches) {
+                if(touch.fingerId == fingerId) screenPos = touch.position;
+            }
+            Vector3 mousePos = Camera.main.ScreenToWorldPoint(screenPos);
+            GameObject o = (GameObject) Instantiate(decorationPrefab, new Vector3(mousePos.x, mousePos.y, -2f + zLayer - 0.01f), Quaternion.identity);
             
             Follow follow = o.AddComponent<Follow>();
             follow.touchID = fingerId;

@@ -41,8 +41,8 @@ public class Follow : MonoBehaviour {
 	private void FollowTouch() {
 		for(int i = 0; i < Input.touchCount; i++) {
 			if(Input.touches[i].fingerId == touchID) {
-				// A cancelled touch never drops, so the decoration stays held.
-				if(Input.touches[i].phase == TouchPhase.Ended) {
+				// A cancelled touch drops as an ended one does.
+				if(Input.touches[i].phase == TouchPhase.Ended || Input.touches[i].phase == TouchPhase.Canceled) {
 					OnDrop(Input.touches[i].position);
 				} else if(Input.touches[i].phase == TouchPhase.Moved) {
 					Vector3 newPos = Camera.main.ScreenToWorldPoint(Input.touches[i].position);

@@ -90,6 +90,10 @@ public class HerrnInteractionAndAnimation : MonoBehaviour
             }   
         } else {
             waitBeforeNextIdleTime -= Time.deltaTime;
+            // The clip that plays becomes the clip, so the next idle is chosen against it.
+            foreach (AnimationState state in animationNode.animation) {
+                if (state.enabled) animationNode.animation.clip = state.clip;
+            }
         }
     }
 

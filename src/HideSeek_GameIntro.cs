@@ -27,7 +27,7 @@ public class HideSeek_GameIntro : MonoBehaviour
 	/// </summary>
 	void OnLevelWasLoaded()
 	{
-		if(Application.loadedLevelName == "Room7_Attic1")
+		if(Application.loadedLevelName == "Room7_Attic1" && !introStarted)
 		{		
 			StartCoroutine("IntroRoutine");
 		}

@@ -45,8 +45,8 @@ public class MoveScaleRotate : MonoBehaviour
 					int toReturn = AssignTouchToFinger(touch);
 					if(toReturn == 1)
 					{
-						// Pulls the object 2 units toward the camera each time a first finger
-						// grabs it, so repeated grabs keep lowering z.
+						// Pulls the object 2 units toward the camera while a first finger holds it;
+						// it goes back when that finger lifts.
 						transform.position = new Vector3(transform.position.x,transform.position.y,transform.position.z-2);
 					 	lastPos = Camera.main.ScreenToWorldPoint(touch.position);
 					}
@@ -62,6 +62,7 @@ public class MoveScaleRotate : MonoBehaviour
 				}
 				break;
 			case TouchPhase.Ended:
+			case TouchPhase.Canceled:
 				DisconnectTouchFromFinger(touch);
 				break;
 			case TouchPhase.Moved:
@@ -210,6 +211,7 @@ public class MoveScaleRotate : MonoBehaviour
 		if(touch.fingerId == finger1)
 		{		
 			finger1 = -1;
+			transform.position = new Vector3(transform.position.x,transform.position.y,transform.position.z+2);
 		}
 		else if(touch.fingerId == finger2)
 		{

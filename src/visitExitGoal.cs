@@ -45,9 +45,9 @@ public class VisitExitGoal : MonoBehaviour {
 			MakeCharactersHappy();
 			
 		}else if(other.transform.root.gameObject.name.Contains("Adolf")){
-			Destroy(other.gameObject);
+			Destroy(other.transform.root.gameObject);
 			Debug.Log(other.gameObject.name);
-			vrbs.RemoveObject(other.gameObject);
+			vrbs.RemoveObject(other.transform.root.gameObject);
 			
 			if(vrbs.liveObjects.Count == 0){
 				

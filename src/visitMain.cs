@@ -98,9 +98,9 @@ public class VisitMain : MonoBehaviour {
         //when cliking on the door.
         AudioSource[] asrcs = gameObject.GetComponentsInChildren<AudioSource>();
         foreach(AudioSource asrc in asrcs){
-            // The mouth only stops if the clip is still playing. If another sound replaced it, the
-            // speaking state is left to whoever started that sound.
-            if(asrc.clip != null && asrc.clip == ac && asrc.isPlaying){
+            // The mouth only stops if this clip is still the source's clip. If another sound replaced
+            // it, the speaking state is left to whoever started that sound.
+            if(asrc.clip != null && asrc.clip == ac){
 			    mouth.GetComponent<exSpriteAnimation>().Stop();
             }
         }

@@ -18,6 +18,12 @@ public class BirthdayTests
 		Assert.Equal("Paper2", paper.mainTexture.name);
 		Assert.Equal(Color.green, paper.GetColor("_Color1"));
 		Assert.Same(paper, present.wrappedPresents[2].renderer.sharedMaterial);
+		// Back to the paper while the present is still being wrapped: it unwraps.
+		s.Do("click Menu/ModeButtons/Button3");
+		s.Do("click Menu/ModeButtons/Button2");
+		s.Do("wait 0.5");
+		Assert.False(present.wrappedPresents[2].activeSelf);
+		Assert.True(present.papers[0].activeSelf);
 		s.Do("click Menu/ModeButtons/Button3");
 		s.Do("wait 0.5");
 		s.Do("click _Bows/Bow0");

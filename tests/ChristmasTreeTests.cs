@@ -6,6 +6,13 @@ public class ChristmasTreeTests
 	[Fact]
 	public void DecorationsDroppedOnTheTreeStayAreSavedAndComeBackElsewhereTheyGoBack()
 	{
+		// Off the iPhone the tree is saved in the data folder.
+		Application.platform = RuntimePlatform.WindowsEditor;
+		try { DecorateSaveAndShow(); } finally { Application.platform = RuntimePlatform.IPhonePlayer; }
+	}
+
+	static void DecorateSaveAndShow()
+	{
 		Host.Session s = Play.Load("ChristmasTree", "wait 1");
 		Transform tree = Play.Find("ChristmasTree").transform;
 		for (int i = 0; i < 8; i++)
@@ -23,11 +30,16 @@ public class ChristmasTreeTests
 		Assert.Null(GameObject.Find("Glitter(Clone)"));
 		s.Do("drag Top1 512 600");
 		Assert.Equal(10, tree.childCount);
+		// A decoration picked from a box after one was moved sits nearer than the moved one.
+		s.Do("drag BallBox 560 420");
+		Assert.Equal(11, tree.childCount);
+		Assert.True(tree.GetChild(10).position.z < Play.Find("ChristmasTree/Top1").transform.position.z);
 		s.Do("click GameBackButton");
 		s.Do("wait 2");
+		Assert.True(System.IO.File.Exists(Application.dataPath + "/decorations_savefile.xml"));
 		s.Do("load ChristmasTree");
 		s.Do("wait 0.5");
-		Assert.Equal(10, Play.Find("ChristmasTree").transform.childCount);
+		Assert.Equal(11, Play.Find("ChristmasTree").transform.childCount);
 		Assert.Null(GameObject.Find("/Top1"));
 		Assert.NotNull(GameObject.Find("ChristmasTree/Top1"));
 		// On a Christmas day the living room shows the saved tree.
@@ -36,7 +48,7 @@ public class ChristmasTreeTests
 		s.Do("wait 0.5");
 		Transform shown = Play.Find("ChristmasTree(Clone)").transform;
 		Assert.Equal(new Vector3(264, 117, 485), shown.position);
-		Assert.Equal(10, shown.childCount);
+		Assert.Equal(11, shown.childCount);
 		// The living room has no box of tops; the restored top still takes its name.
 		Assert.NotNull(GameObject.Find("ChristmasTree(Clone)/Top1"));
 		Assert.Empty(Play.Errors);

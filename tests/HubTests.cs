@@ -43,6 +43,23 @@ public class HubTests
 	}
 
 	[Fact]
+	public void HerrNsNextIdleIsAnotherThanTheOneThatPlayed()
+	{
+		Host.Session s = Play.Load("Room1_Hall", "wait 0.5");
+		Animation anim = Play.Find("HerrN/HerrNAnimation").animation;
+		string last = null;
+		for (int i = 0; i < 12; i++)
+		{
+			string playing = null;
+			foreach (AnimationState state in anim) if (state.enabled) playing = state.name;
+			Assert.NotEqual(last, playing);
+			last = playing;
+			for (int t = 0; t < 60 && anim[last].enabled; t++) s.Do("wait 0.1");
+			for (int t = 0; t < 60 && !anim.isPlaying; t++) s.Do("wait 0.1");
+		}
+	}
+
+	[Fact]
 	public void AFirstClickFindsTheGameThenOpensIt()
 	{
 		Host.Session s = Play.Load("Room7_Attic1", "wait 1", "click GameTriggerJam", "wait 1");
