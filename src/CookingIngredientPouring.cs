@@ -333,7 +333,7 @@ public class CookingIngredientPouring : MonoBehaviour
 					if(lastInputPosition.y > now.y)
 					{
 						upward = false;
-						if(now.y > cookingMain.GetInfrontOfBowl().renderer.bounds.max.y)
+						if(Camera.main.ScreenToWorldPoint(now).y > cookingMain.GetInfrontOfBowl().renderer.bounds.max.y)
 						{
 							tilt = true;
 						}

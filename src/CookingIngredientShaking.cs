@@ -350,7 +350,7 @@ public class CookingIngredientShaking : MonoBehaviour
 					if(lastInputPosition.y > now.y)
 					{
 						upward = false;
-						if(now.y > cookingMain.GetInfrontOfBowl().renderer.bounds.max.y)
+						if(Camera.main.ScreenToWorldPoint(now).y > cookingMain.GetInfrontOfBowl().renderer.bounds.max.y)
 						{
 							tilt = true;
 						}

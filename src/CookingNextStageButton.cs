@@ -177,7 +177,7 @@ public class CookingNextStageButton : MonoBehaviour {
 		
 		// The background must be hidden and destroyed before the oven backdrop is shown, or both
 		// draw at once.
-		if (Application.loadedLevelName.Equals("CookingPt2") && GameObject.Find("BakingSceneBg").gameObject != null)
+		if (Application.loadedLevelName.Equals("CookingPt2") && GameObject.Find("BakingSceneBg") != null)
 		{
 			Renderer[] rends = GameObject.Find("BakingSceneBg").gameObject.GetComponentsInChildren<Renderer>();
 			foreach (Renderer rend in rends)

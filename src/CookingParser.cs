@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Saves cookies as tag-delimited text appended under the PlayerPrefs key "Cooking", and reads them
@@ -201,10 +202,10 @@ public class CookingParser {
 		strC = strC.Replace("RGBA(", string.Empty);
 		strC = strC.Replace(")", string.Empty);
 		string[] strC2 = strC.Split(new string[] { "," }, StringSplitOptions.None);
-		c.r = float.Parse(strC2[0]);
-		c.g = float.Parse(strC2[1]);
-		c.b = float.Parse(strC2[2]);
-		c.a = float.Parse(strC2[3]);
+		c.r = float.Parse(strC2[0], CultureInfo.InvariantCulture);
+		c.g = float.Parse(strC2[1], CultureInfo.InvariantCulture);
+		c.b = float.Parse(strC2[2], CultureInfo.InvariantCulture);
+		c.a = float.Parse(strC2[3], CultureInfo.InvariantCulture);
 		return c;
 	}
 	
@@ -214,9 +215,9 @@ public class CookingParser {
 		strV = strV.Replace("(", string.Empty);
 		strV = strV.Replace(")", string.Empty);
 		string[] strV2 = strV.Split(new string[] { "," }, StringSplitOptions.None);
-		v.x = float.Parse(strV2[0]);
-		v.y = float.Parse(strV2[1]);
-		v.z = float.Parse(strV2[2]);
+		v.x = float.Parse(strV2[0], CultureInfo.InvariantCulture);
+		v.y = float.Parse(strV2[1], CultureInfo.InvariantCulture);
+		v.z = float.Parse(strV2[2], CultureInfo.InvariantCulture);
 		return v;
 	}
 	

@@ -63,12 +63,12 @@ public class CookingRecepie : MonoBehaviour
         }
         if (this.dough != null)
         {
-            if (this.dough.transform.position.y < this.doughMaxY)
+            if (this.doughIncease < this.doughMaxY)
             {
-                // Rise per call is deltaTime * alpha * remaining/total; e.g. at half the range
+                // The target rises by deltaTime * alpha * its remaining/total; e.g. at half the range
                 // with alpha 70 and deltaTime 0.02 it rises 0.7 units. Calls made once the dough
                 // reaches the top add nothing.
-                this.doughIncease += (((Time.deltaTime * v.a) * (this.doughMaxY - this.dough.transform.position.y)) / this.originalDoughDiff);
+                this.doughIncease += (((Time.deltaTime * v.a) * (this.doughMaxY - this.doughIncease)) / this.originalDoughDiff);
             }
             this.ColorDough(v);
         }

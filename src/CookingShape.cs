@@ -116,7 +116,7 @@ public class CookingShape : MonoBehaviour
                         if (!this.clickLean)
                         {
                             // The tray holds at most 7 cookies; further taps are ignored.
-                            if (this.csm.cookies.Count != 7)
+                            if (this.csm.cookies.Count < 7)
                             {
                                 this.csm.dough.GetComponent<CookingDough>().PlaySound(1, 1.1f);
                                 this.clickLean = true;

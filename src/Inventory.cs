@@ -44,9 +44,6 @@ public class Inventory {
         }
     }
 
-    /// <summary>
-    /// Buns are not set up here, so after Init the buns array keeps whatever it held before.
-    /// </summary>
     private void Init() {
         pancakes = new PancakeData[MaxNrofPancakes];
         lastPancakeIndex = 0;
@@ -55,6 +52,10 @@ public class Inventory {
         candies = new CandyData[MaxNrofCandies];
         lastCandyIndex = 0;
         nrofCandies = 0;
+
+        buns = new BunData[MaxNrofBuns];
+        lastBunIndex = 0;
+        nrofBuns = 0;
     }
 
 
@@ -71,11 +72,14 @@ public class Inventory {
         if (File.Exists(filepathfilename)) {
             XmlSerializer xmlSer = new XmlSerializer(typeof(Inventory));
             TextReader textRead = new StreamReader(filepathfilename);
-            XmlTextReader xmlTextRead = new XmlTextReader (textRead);
-            // No resolver, so external entities and DTDs named in the file are not fetched.
-            xmlTextRead.XmlResolver = null;
-            inventory = (Inventory)xmlSer.Deserialize(xmlTextRead);
-            textRead.Close();
+            try {
+                XmlTextReader xmlTextRead = new XmlTextReader (textRead);
+                // No resolver, so external entities and DTDs named in the file are not fetched.
+                xmlTextRead.XmlResolver = null;
+                inventory = (Inventory)xmlSer.Deserialize(xmlTextRead);
+            } finally {
+                textRead.Close();
+            }
         } else {
             inventory = new Inventory();
             inventory.Init();
@@ -242,6 +246,9 @@ public class Inventory {
                 lastBunIndex = MaxNrofBuns-1;
             }		
         }
+
+        nrofBuns -= amount;
+        SaveInventory();
 
         return bunObjects;
 

@@ -35,9 +35,9 @@ public class Pancake : MonoBehaviour
     public Color GetMaterialColor(string colorPropertyName)
     {
         if(flipped)
-            return root.renderer.materials[0].GetColor(colorPropertyName); 
+            return root.renderer.materials[1].GetColor(colorPropertyName); 
         else
-            return root.renderer.materials[1].GetColor(colorPropertyName);
+            return root.renderer.materials[0].GetColor(colorPropertyName);
     }
 
     // Moves pancake to plate

@@ -60,7 +60,8 @@ public class Plate : MonoBehaviour {
 			
 			pos = new Vector3(pos.x, pos.y, -100 + zLayer);
 			
-			Vector3 dir = pos - lastClickPos;
+			// The depth changes with each placed topping, so only x and y count as a move.
+			Vector3 dir = new Vector3(pos.x - lastClickPos.x, pos.y - lastClickPos.y, 0f);
 			
 			// Only places a new topping when the pointer moved since the last frame, so holding
 			// still doesn't pile copies and creamAmount counts moves.

@@ -175,8 +175,11 @@ public class PouringGrabby : Grabby {
 		}
 		else if(_pourState == PourState.ReadyingToPour && targetContainer != null)
 		{
+			// The move into the pour pose stops too, so it never starts a pour with no cup.
+			iTween.Stop(_gameObject);
 			targetContainer.state = GrabbyState.Idle;
 			targetContainer = null;
+			_pourState = PourState.Idle;
 		}
 	}
 	public override void ReleaseObject()

@@ -251,6 +251,7 @@ public class TP_Pippi : Consumer {
 		StopCoroutine("InstructingRoutine");
 		StopCoroutine("PippiReactionCommentRoutine");
 		StopCoroutine("EmptyPlateSpeechRoutine");
+		StopCoroutine("OutOfStuffSpeechRoutine");
 		mouthObject.GetComponent<exSpriteAnimation>().Stop();
 		mouthObject.GetComponent<exSpriteAnimation>().SetFrame("SpeakSprite",0);
 		consumerState = ConsumerState.Idle;

@@ -465,7 +465,7 @@ public class TeaPartyController : MonoBehaviour
     {
         // Shows at most 15 cookies, taken from the end of the list; e.g. with 20 cookies, indices
         // 5 to 19.
-        int startIndex = Mathf.Clamp(CookingParser.GetCookieCount() - _maxCookiesToShow, 0, _maxCookiesToShow);
+        int startIndex = Mathf.Max(CookingParser.GetCookieCount() - _maxCookiesToShow, 0);
         int endIndex = Mathf.Clamp(startIndex + _maxCookiesToShow, 0, CookingParser.GetCookieCount());
 
         int directionIndex = 0;
@@ -520,7 +520,7 @@ public class TeaPartyController : MonoBehaviour
             Vector3 euler = RandomPlateItemRotation();
             // Offset starts from the current plate count so candies sit in a different depth range
             // from the cookies created before.
-            pos.z += plateContentCount + fakeRecepieCount++ * -30;
+            pos.z += (plateContentCount + fakeRecepieCount++) * -30;
             cookies[i].transform.position = pos;
             cookies[i].transform.rotation = Quaternion.Euler(euler);
             cookies[i].transform.localScale = Vector3.one * 0.8F;
@@ -550,7 +550,7 @@ public class TeaPartyController : MonoBehaviour
         {
             Vector3 pos = RandomPlatePosition(directionIndex);
             Vector3 euler = RandomPlateItemRotation();
-            pos.z += plateContentCount + fakeRecepieCount++ * -30;
+            pos.z += (plateContentCount + fakeRecepieCount++) * -30;
             pancakes[i].transform.position = pos;
             pancakes[i].transform.rotation = Quaternion.Euler(euler);
             pancakes[i].transform.localScale = Vector3.one * 0.8F;

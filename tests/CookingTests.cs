@@ -4,6 +4,30 @@ using Xunit;
 public class CookingTests
 {
 	[Fact]
+	public void AnIngredientTiltsOnlyWhenTheDragTurnsDownAboveTheBowlsFront()
+	{
+		Host.Session s = Play.Load("Cooking", "wait 2", "touch 912 584", "wait 0.2");
+		// Beside the bowl and below its front: up, then down.
+		foreach (int y in new[] { 140, 150, 160, 150, 140, 130 }) { s.Do("touch 812 " + y); s.Do("wait 0.1"); }
+		// Held at half the pour angle, not tilted to the whole of it.
+		Assert.Equal(300f, Play.Find("Milk").transform.eulerAngles.z, 0);
+		s.Do("release");
+	}
+
+	[Fact]
+	public void SavedCookieColoursAndSizesReadTheSameUnderADecimalComma()
+	{
+		System.Globalization.CultureInfo was = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("sv-SE");
+		try
+		{
+			Assert.Equal(new Color(0.9f, 0.8f, 0.6f, 1f), CookingParser.GetColorOutOfThis("RGBA(0.900, 0.800, 0.600, 1.000)"));
+			Assert.Equal(new Vector3(0.9f, 1f, 1f), CookingParser.GetScaleOutOfThis("(0.9, 1.0, 1.0)"));
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = was; }
+	}
+
+	[Fact]
 	public void MixedDoughIsCutFrostedAndBakedIntoSavedCookies()
 	{
 		Host.Session s = Play.Load("Cooking", "wait 2", "touch 112 584");
@@ -43,6 +67,9 @@ public class CookingTests
 		s.Do("wait 0.5");
 		s.Do("touch 662 334");
 		s.Do("release");
+		s.Do("wait 0.5");
+		// A second press during the fade changes nothing.
+		s.Do("click NextStageButton");
 		s.Do("wait 0.5");
 		s.Do("click NextStageButton");
 		s.Do("wait 3");

@@ -12,6 +12,9 @@ public class PancakeTests
 		Assert.InRange(pancake.transform.localScale.x, 10f, 50f);
 		Color raw = new Color(1f, 0.8784314f, 0.5176471f, 1f);
 		Assert.NotEqual(raw, pancake.GetComponent<global::Pancake>().GetMaterialColor("_Color2"));
+		// Before a flip the upper side is the first material.
+		global::Pancake cake = pancake.GetComponent<global::Pancake>();
+		Assert.Equal(cake.root.renderer.materials[0].GetColor("_Color1"), cake.GetMaterialColor("_Color1"));
 		s.Do("click FryingPan");
 		s.Do("wait 2");
 		Assert.True(Play.Find("Plate").renderer.enabled);
@@ -22,6 +25,13 @@ public class PancakeTests
 		s.Do("click _Icons/BlueberryIcon");
 		s.Do("drag _Icons/BlueberryIcon Plate");
 		Assert.Equal(1, Play.Find("Toppings").transform.childCount);
+		// Cream held still on the plate is one blob beside the one the pointer carried there.
+		s.Do("click _Icons/CreamIcon");
+		Vector3 plate = Camera.main.WorldToScreenPoint(Play.Find("Plate").transform.position);
+		s.Do("touch " + (plate.x + 30) + " " + (plate.y + 20));
+		s.Do("wait 0.5");
+		s.Do("release");
+		Assert.Equal(3, Play.Find("Toppings").transform.childCount);
 		int pancakes = Inventory.Instance.nrofPancakes;
 		s.Do("click SilverPlate");
 		s.Do("wait 4");

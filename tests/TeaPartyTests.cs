@@ -46,12 +46,41 @@ public class TeaPartyTests
 		Assert.True(Play.Says(s, "019_04", 4f), "the empty plate is noticed");
 	}
 
+	[Fact]
+	public void ThePlateShowsTheNewestFifteenCookiesAndCandiesInFrontOfThem()
+	{
+		Play.Load("TeaParty", () =>
+		{
+			Play.Day(System.DayOfWeek.Tuesday);
+			PlayerPrefs.SetString("Cooking", string.Concat(System.Linq.Enumerable.Repeat(SweetCookie, 32)));
+			Inventory.Instance.ClearInventory();
+			Inventory.Instance.AddCandy(1);
+			Inventory.Instance.AddCandy(2);
+		}, "wait 7");
+		Assert.NotNull(GameObject.Find("_cookieParent/Cookie01_31"));
+		Assert.Null(GameObject.Find("_cookieParent/Cookie01_16"));
+		float nearestCookie = float.MaxValue, farthestCandy = float.MinValue;
+		foreach (Transform item in Play.Find("_cookieParent").transform)
+			if (item.GetComponent<InventoryItem>() != null) farthestCandy = Mathf.Max(farthestCandy, item.position.z);
+			else nearestCookie = Mathf.Min(nearestCookie, item.position.z);
+		Assert.True(farthestCandy < nearestCookie, "the candies lie on top of the cookies");
+	}
+
+	[Fact]
+	public void ABunTakenFromTheInventoryIsGoneFromIt()
+	{
+		Play.Load("TeaParty", () => Inventory.Instance.ClearInventory(), "wait 0.1");
+		Inventory.Instance.AddBun(new BunData());
+		Assert.Single(Inventory.Instance.GetBuns(3));
+		Assert.Empty(Inventory.Instance.GetBuns(3));
+	}
+
 	static int Plate() { return ((TeaPartyController)Object.FindObjectOfType(typeof(TeaPartyController))).plateContentCount; }
 
 	[Fact]
 	public void PippiTakesNoSecondTreatWhileSheEats()
 	{
-		Host.Session s = Play.Load("TeaParty", () => { Play.Day(System.DayOfWeek.Tuesday); PlayerPrefs.SetString("Cooking", SweetCookie + SweetCookie); }, "wait 7");
+		Host.Session s = Play.Load("TeaParty", () => { Play.Day(System.DayOfWeek.Tuesday); PlayerPrefs.SetString("Cooking", SweetCookie + SweetCookie); Inventory.Instance.ClearInventory(); }, "wait 7");
 		Vector3 pippi = Play.Find("Characters/Pippi").transform.position + new Vector3(0, 305, 0);
 		Grabby first = Play.Find("_cookieParent/Cookie01_0").GetComponent<Grabby>(), second = Play.Find("_cookieParent/Cookie01_1").GetComponent<Grabby>();
 		Play.Drag(s, first.transform.position, pippi);
