@@ -301,7 +301,7 @@ public class Character : MonoBehaviour {
 						string key = characterID.ToString() + "_Assesorie" + (i + 1);
 						// Format: name_parent_position_scale_euler, split on "_" when loading.
 						// Names holding "_" would shift the fields.
-						string daValue = "" + da.gameObject.name + "_" + da.transform.parent.gameObject.name + "_" + da.transform.localPosition + "_" + da.transform.localScale + "_" + da.transform.rotation.eulerAngles; 
+						string daValue = "" + da.gameObject.name + "_" + da.transform.parent.gameObject.name + "_" + da.transform.localPosition.ToString("F3") + "_" + da.transform.localScale.ToString("F3") + "_" + da.transform.rotation.eulerAngles.ToString("F3"); 
 						PlayerPrefs.SetString(key, daValue);
 					} else {
 						string key = characterID.ToString() + "_Assesorie" + (i + 1);
@@ -402,7 +402,7 @@ public class Character : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Parses "(x, y, z)" as produced by Vector3.ToString; float.Parse follows the current culture.
+	/// Parses "(x, y, z)" as produced by Vector3.ToString, with "." as the decimal point in any culture.
 	/// </summary>
 	private Vector3 parseStringVectorToFloat(string sv) {
 		Vector3 rV3 = Vector3.zero;
@@ -410,9 +410,9 @@ public class Character : MonoBehaviour {
  
 		tempString = tempString.Trim("()".ToCharArray());
  
-		rV3.x = float.Parse(tempString.Split(",".ToCharArray())[0]);
-		rV3.y = float.Parse(tempString.Split(",".ToCharArray())[1]);
-		rV3.z = float.Parse(tempString.Split(",".ToCharArray())[2]);
+		rV3.x = float.Parse(tempString.Split(",".ToCharArray())[0], System.Globalization.CultureInfo.InvariantCulture);
+		rV3.y = float.Parse(tempString.Split(",".ToCharArray())[1], System.Globalization.CultureInfo.InvariantCulture);
+		rV3.z = float.Parse(tempString.Split(",".ToCharArray())[2], System.Globalization.CultureInfo.InvariantCulture);
  
 		return rV3;
 	}

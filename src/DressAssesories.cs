@@ -94,12 +94,17 @@ public class DressAssesories : MonoBehaviour
 
 
 
-	void FixedUpdate()
-	{		
+	void Update()
+	{
+		// A key press lasts one frame, so it is read here and not in the fixed step.
 		if(Input.GetKeyDown(KeyCode.B))
 		{
 			GetEatenByLillaG();
 		}
+	}
+
+	void FixedUpdate()
+	{		
 		if(dcl != null)
 		{
 			// Input is ignored while a clothes-line item or another accessory is being held, which
@@ -602,6 +607,7 @@ public class DressAssesories : MonoBehaviour
 		interActive = false;
 		latePosition = originalPosition;
 		myTransform.position = originalPosition;
+		myTransform.rotation = originalRotation;
 		lastRotation = myTransform.rotation;
 		myTransform.localScale = originalScale;
 		dcc.current = null;

@@ -21,8 +21,11 @@ public class DressCloth : MonoBehaviour {
 	private void Start () {
 		if(Owned())
 			SetupScriptReferneces();
-		else
+		else {
+			// Destroy waits for the frame's end; this frame's Update must not run without references.
+			enabled = false;
 			Destroy(gameObject);
+		}
 		
 	}
 	
@@ -223,8 +226,8 @@ public class DressCloth : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The last hit sets chara, so the drop dresses a character only if the final ray hit belongs
-	/// to one. Drops onto LillaG or HerrN still fall through to that check.
+	/// The first hit on a character sets chara, so the drop dresses a character whatever lies behind
+	/// it. Drops onto LillaG or HerrN still fall through to that check.
 	/// </summary>
 	private void OnClickRelease(){
 		if(clicked){
@@ -233,13 +236,14 @@ public class DressCloth : MonoBehaviour {
 			Character chara = null;
 			
 			foreach(RaycastHit h in hits){
-				chara = h.collider.transform.root.gameObject.GetComponent<Character>();
+				if(chara == null)
+					chara = h.collider.transform.root.gameObject.GetComponent<Character>();
 				if(h.collider.gameObject.name.Contains("LillaG")){
 					GameObject.Find("LillaG").GetComponent<DressSimpleAnimation>().PlayAnimation();
 					VanishClothing();
 					
 				}
-				else if(h.collider.transform.parent.gameObject.name.Contains("HerrN")){
+				else if(h.collider.transform.parent != null && h.collider.transform.parent.gameObject.name.Contains("HerrN")){
 					DressHerrN();
 				}
 			} // foreach hit

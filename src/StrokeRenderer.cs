@@ -84,6 +84,11 @@ public class StrokeRenderer : MonoBehaviour {
 		stop = true;
 	}
 
+	void OnDestroy(){
+		// A mesh made in code is not freed with its object.
+		Destroy(m_Mesh);
+	}
+
 	void DrawLine(List<Vector3> points){
 		drawingPoints = points;
 		SetLinePoints(points);
@@ -277,7 +282,7 @@ public class StrokeRenderer : MonoBehaviour {
 	
 	/// <summary>
 	/// On first call with no point list this only creates storage and returns without sizing
-	/// buffers. The point list only grows, never shrinks.
+	/// buffers. The point list then holds aCount points.
 	/// </summary>
 	public void SetVertexCount(int aCount) {
 		if(m_Points == null){
@@ -287,6 +292,9 @@ public class StrokeRenderer : MonoBehaviour {
 		}
 		while (m_Points.Count < aCount) {
 			m_Points.Add( new CustomLineVertex(width));
+		}
+		if(m_Points.Count > aCount){
+			m_Points.RemoveRange(aCount, m_Points.Count - aCount);
 		}
 		
 		vertices = new Vector3[m_Points.Count * 2];
@@ -331,8 +339,8 @@ public class StrokeRenderer : MonoBehaviour {
 
 	public void SetColor(Color aStart, Color aEnd) {
 		for (int i = 0; i < m_Points.Count; i++) {
-			// With a single point this divides zero by zero.
-			m_Points[i].color = Color.Lerp(aStart, aEnd, (float)i/(float)(m_Points.Count-1));
+			// A single point takes the start colour.
+			m_Points[i].color = Color.Lerp(aStart, aEnd, (float)i/(float)Mathf.Max(m_Points.Count-1, 1));
 		}
 	}
 }

@@ -147,7 +147,7 @@ public class StrokeRendererMain : MonoBehaviour {
 			// Once a stroke exceeds 30 smoothed points it is saved and a new one is started,
 			// seeded with the first five of those points in reverse order so the new stroke joins
 			// on.
-			if(stroke.drawingPoints != null && stroke.drawingPoints.Count > 30){
+			if(stroke != null && stroke.drawingPoints != null && stroke.drawingPoints.Count > 30){
 				Vector3[] savedPoints = new Vector3[5];
 				
 				savedPoints[0] = stroke.drawingPoints[4];
@@ -384,13 +384,13 @@ public class StrokeRendererMain : MonoBehaviour {
 		stroke.drawingPoints.Add(worldPosition);
 		
 		
-		stroke.savedDrawingPoints = drawingPoints;
+		stroke.savedDrawingPoints = stroke.drawingPoints;
 		currentRenderQueue = PlayerPrefs.GetInt("WallPaintRQ");
 		if(currentRenderQueue < 3){
 			currentRenderQueue = 3;
 		}
-		currentRenderQueue +=1;
 		stroke.renderer.material.renderQueue = currentRenderQueue;
+		currentRenderQueue +=1;
 		
 		PlayerPrefs.SetInt("WallPaintRQ",currentRenderQueue);
 	}

@@ -216,7 +216,7 @@ public class WallPaintMain : MonoBehaviour {
 		
 		string oneLine = GetOneLineRemoveString (g.name + "_", savedStrokesString);
 		
-		if (!oneLine.Contains ("-1")) {
+		if (oneLine != "-1") {
 			PlayerPrefs.SetString (SAVELOAD_KEY_STRING, savedStrokesString.Replace (oneLine, string.Empty));
 			savedStrokesString = PlayerPrefs.GetString (SAVELOAD_KEY_STRING);
 			
@@ -228,10 +228,13 @@ public class WallPaintMain : MonoBehaviour {
 	
 	/// <summary>
 	/// Drops the first "&amp;"-terminated record, the oldest stroke, and writes the result straight
-	/// to PlayerPrefs. IndexOf gives -1 with no "&amp;", so the removed prefix is then empty.
+	/// to PlayerPrefs. With no "&amp;" there is no record, and nothing is removed.
 	/// </summary>
 	private void QuickRemoval () {
 		int firstLineIndex = savedStrokesString.IndexOf ("&");
+		if (firstLineIndex < 0) {
+			return;
+		}
 		
 		string tBRemoval = savedStrokesString.Substring (0, firstLineIndex+1);
 		savedStrokesString = savedStrokesString.Replace (tBRemoval, string.Empty);

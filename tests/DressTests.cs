@@ -48,6 +48,7 @@ public class DressTests
 		Assert.Equal("Head", cap.transform.parent.name);
 		Assert.Equal("Pippi", cap.transform.root.name);
 
+		cap.transform.localPosition = new Vector3(3.25f, 41.75f, cap.transform.localPosition.z);
 		Play.Drag(s, back.collider.bounds.center + new Vector3(25, -25, 0), back.collider.bounds.center + new Vector3(25, -25, 0));
 		Assert.Equal("Dress1", PlayerPrefs.GetString("Tommy_Dress"));
 		Assert.Equal("", PlayerPrefs.GetString("Tommy_Top"));
@@ -56,13 +57,24 @@ public class DressTests
 		Assert.Equal("empty_empty_empty", PlayerPrefs.GetString("Pippi_Assesorie2"));
 		s.Do("wait 4");
 		Assert.Equal("Room6_Sleeping", Application.loadedLevelName);
+		// Pippi wears the cap there just where it was put.
+		Vector3 worn = Play.Find("Pippi/Body/Head/Cap(Clone)").transform.localPosition;
+		Assert.Equal(3.25f, worn.x, 3);
+		Assert.Equal(41.75f, worn.y, 3);
 	}
 
 	[Fact]
 	public void ACharacterElsewhereWearsTheSavedOutfit()
 	{
+		// A device set to a decimal comma reads the saved outfit the same.
+		try { WearTheSavedOutfitInTheHall(); } finally { System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture; }
+	}
+
+	static void WearTheSavedOutfitInTheHall()
+	{
 		Play.Load("Room1_Hall", () =>
 		{
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("sv-SE");
 			PlayerPrefs.SetString("Pippi_Dress", "Dress1");
 			PlayerPrefs.SetString("Pippi_Assesorie1", "Cap_Head_(5.0, 40.0, -10.0)_(0.5, 0.5, 1.0)_(0.0, 0.0, 20.0)");
 		}, "wait 0.5");

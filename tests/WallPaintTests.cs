@@ -45,6 +45,14 @@ public class WallPaintTests
 			s.Do("click GameTriggerWallPaint");
 			s.Do("wait 5");
 		}
+		// A stroke drawn after the loaded ones draws over each of them, the dot too.
+		s.Do("touch 300 200");
+		s.Do("touch 340 220");
+		s.Do("release");
+		s.Do("wait 0.2");
+		System.Collections.Generic.List<int> queues = new System.Collections.Generic.List<int>();
+		foreach (StrokeRenderer stroke in Strokes()) queues.Add(stroke.renderer.material.renderQueue);
+		Assert.Equal(queues.Count, new System.Collections.Generic.HashSet<int>(queues).Count);
 		Assert.Empty(Play.Errors);
 	}
 }
