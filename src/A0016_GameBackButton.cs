@@ -84,8 +84,8 @@ public class A0016_GameBackButton : MonoBehaviour {
 	/// Called every frame.
 	/// </summary>
 	void Update () {
-		// Runs on every frame while the button is held, not only on the press. The touch branch
-		// filters to TouchPhase.Began, but the mouse branch does not.
+		// Runs on every frame while the button is held; the touch branch counts only TouchPhase.Began
+		// and the mouse branch only the press.
 		if (Input.GetMouseButton(0)) 
 		{
 			TryClicked();
@@ -116,7 +116,7 @@ public class A0016_GameBackButton : MonoBehaviour {
 				}
 			}
 		}
-		else
+		else if (Input.GetMouseButtonDown(0))
 		{
 			RaycastHit hit;
 			Ray ray = myCamera.ScreenPointToRay(Input.mousePosition);

@@ -8,9 +8,12 @@ public class ClockExplosion : MonoBehaviour {
 
 	private int explosions;
 	private GeneralSoundPlayer gsp;
+	// Kept from the start, since the explosion leaves the clock after its first chain.
+	private ClockEngine clock;
 	// Use this for initialization
 	void Awake () {
 		gsp = gameObject.AddComponent<GeneralSoundPlayer>();
+		clock = transform.parent.gameObject.GetComponent<ClockEngine>();
 	}
 	
 	void Start () {
@@ -48,7 +51,7 @@ public class ClockExplosion : MonoBehaviour {
 		{
 			// The last burst calls the clock, then detaches from it so it is not moved with the
 			// clock afterwards.
-			transform.parent.gameObject.GetComponent<ClockEngine>().ExplosionCallBackReturnToOriginalPosition();
+			clock.ExplosionCallBackReturnToOriginalPosition();
 			transform.parent = null;
 		}
 	}

@@ -361,8 +361,8 @@ public class EfraimMain : MonoBehaviour
 		{
 			if (_genericTouches[i].phase == TouchPhase.Began)
 			{
-				// Uses the mouse position, not the touch's own position, for every began touch.
-				RaycastHit[] hits = Physics.RaycastAll(Camera.main.ScreenPointToRay(Input.mousePosition), 1000f);
+				// Each began touch casts from its own position.
+				RaycastHit[] hits = Physics.RaycastAll(Camera.main.ScreenPointToRay(_genericTouches[i].position), 1000f);
 				
 				for(int j = 0; j < hits.Length; j++)
 				{

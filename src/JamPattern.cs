@@ -70,13 +70,13 @@ public class JamPattern : MonoBehaviour{
 	
 	/// <summary>
 	/// Records the clip into the row that just played, since currentRow has already advanced past
-	/// it. Row 0 is used when currentRow is 0.
+	/// it. The last row is used when currentRow has wrapped to 0.
 	/// </summary>
 	public void AddInstrumentToPatern(AudioClip instrument)
 	{
 		bool instrumentIsAlreadyOnPattern=false;
 		int justAddedRow=currentRow-1;
-		if(justAddedRow<0)justAddedRow=0;
+		if(justAddedRow<0)justAddedRow=rows-1;
 		// A clip goes in a row only once; if all 16 slots are full it is not recorded but still
 		// plays.
 		for(int i=0;i<channels;i++)
@@ -105,10 +105,8 @@ public class JamPattern : MonoBehaviour{
 	/// </summary>
 	private void LateUpdate()
 	{
-		if(jamSoundSystem.record)
-			TickPattern();
-		else
-			;
+		// Rows tick in free jam too, where TickPattern plays the recorded clips.
+		TickPattern();
 	}
 	
 	private void TickPattern()

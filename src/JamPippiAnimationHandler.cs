@@ -27,6 +27,8 @@ public class JamPippiAnimationHandler : MonoBehaviour {
         SetClothingOnAllArmsOnSide(staticRightArm);
         SetClothingOnAllArmsOnSide(staticLeftArm);
         RendererLogic(staticRightArm);
+        // The static left arm is in no list, so RendererLogic would take it for a right one.
+        foreach (GameObject arm in leftArms) SetRenderersIn(arm, false);
     }
 	
 	/// <summary>
@@ -77,7 +79,7 @@ public class JamPippiAnimationHandler : MonoBehaviour {
                     t.gameObject.GetComponent<exSprite>().color = lowerArmClothingSprite.color;
             }
             } 
-			else if (t.gameObject.name.Contains("LArmClothing")&&t.parent.gameObject.name.Contains("LArmPivot"))
+			else if (t.gameObject.name.Contains("LArmClothing")&&t.parent.gameObject.name.Contains("LArmPivot")&&t.parent.parent.gameObject.name.Contains(staticArm.name.Replace("0", string.Empty)))
 			{
 				Debug.Log("ex2.atlas: "+ upperArmClothingSprite.atlas + " ex2.index: " + upperArmClothingSprite.index);
                 t.gameObject.GetComponent<exSprite>().SetSprite(upperArmClothingSprite.atlas, upperArmClothingSprite.index,false);

@@ -174,7 +174,16 @@ public class JuggleMain : MonoBehaviour
 	{
 		numberOfJuggleObjectsDestroyed ++;
 		juggleObjectHistory.Remove(g);
-		scorePlate.SetMultiplier(juggleObjectHistory.Count);
+		// As when a piece is added, only live pieces count towards the multiplier.
+		int porsalineOnStage	=	0;
+		foreach(GameObject obj in juggleObjectHistory)
+		{
+			if(obj!=null)
+			{
+				porsalineOnStage = porsalineOnStage + 1;
+			}
+		}
+		scorePlate.SetMultiplier(porsalineOnStage);
 		// Losses 1 to 3 each remove one counter icon, named "1" to "3"; the fourth ends the game.
 		if(numberOfJuggleObjectsDestroyed < 4)
 		{

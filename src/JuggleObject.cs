@@ -171,10 +171,6 @@ public class JuggleObject : MonoBehaviour {
 				myRigidbody.AddForce(RotationalSpin(iPos)*400000*kineticMagnitude);
 			}
 		}
-		
-		// This second call adds the tap offset to rotationalFactor a second time; its return value
-		// is ignored.
-		RotationalSpin(iPos);
 	}
 	
 	/// <summary>

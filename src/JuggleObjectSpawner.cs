@@ -217,7 +217,7 @@ public class JuggleObjectSpawner : MonoBehaviour {
 		
 		
 		gsp.Play (mouthAudio, 1f, 1f);
-		
+		exa.Play("SpeakSprite");
 		
 		// The mouth animation is stopped once the voice clip ends.
 		StartCoroutine(PlayStopSpeakAnimation(mouthAudio.length, exa));

@@ -97,12 +97,13 @@ public class ScoreMultiplierPlate : MonoBehaviour {
 
 	public void Reset()
 	{
-		// Reset can run before Awake has found the font, so the null check is needed.
+		// Reset can run before Awake has found the font and the transform, so nothing is touched
+		// until it has.
 		if(multiplierFont != null)
 		{
 			multiplierFont.text = "0";
+			Hide();
 		}
-		Hide();
 	}
 
 }

@@ -105,8 +105,8 @@ public class StayAwakeMain : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// mn and omn count the speech calls; the mouth is stopped after s seconds whatever other
-	/// speech started in between.
+	/// mn and omn count the speech calls; after s seconds the mouth is stopped unless a later
+	/// speech started in between, which stops it itself.
 	/// </summary>
 	public IEnumerator PlayPippiSpeak(float s) {
 		
@@ -119,7 +119,8 @@ public class StayAwakeMain : MonoBehaviour {
 		yield return new WaitForSeconds(s);
 		
 		
-		pippiMouthAnimation.Stop();
+		if(omn == mn)
+			pippiMouthAnimation.Stop();
 				
 	}
 	

@@ -202,7 +202,8 @@ public class StayAwakeZScript : MonoBehaviour {
 		}
 		if (activeTouches != 0) {
 			foreach (Touch touch in Input.touches) {
-				if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled) {
+				// A finger counts as a tap in the frame it lands, not in each frame it rests.
+				if (touch.phase == TouchPhase.Began) {
 					Vector3 touchPoint = Vector3.zero;
 					touchPoint.x = touch.position.x;
 					touchPoint.y = touch.position.y;
@@ -223,9 +224,7 @@ public class StayAwakeZScript : MonoBehaviour {
 				// the next tap reports a shorter value.
 				lifes -= 1;
 				Camera.main.gameObject.GetComponent<StayAwakeMain>().AddZLifeTimeToHistory (lifetime);
-				// The mouse path scales lifetime by 0.55 while the touch path uses 0.75, so the
-				// two inputs log different values on repeated taps.
-				lifetime *= 0.55f;
+				lifetime *= 0.75f;
 				transform.parent.parent.parent.gameObject.GetComponent<StayAwakeCharacter>().IncreaseZClick();
 				
 				if(lifes == 0) {
@@ -247,10 +246,10 @@ public class StayAwakeZScript : MonoBehaviour {
 					} else if(lifes == 3) {
 						Camera.main.GetComponent<StayAwakeMain>().gsp.Play(SFX.GetSFX("UnlocalizedSounds/Effects/Pop_Z"), 1f, 1.6f);
 					}
-					// Each surviving tap darkens the colour by 25%. For example, 0.2 grey becomes
-					// 0.15 and then 0.1125.
-					myGameObject.renderer.material.color *= 0.75f;
-					Color final = myGameObject.renderer.material.color;
+					// Each surviving tap darkens the colour by 25%, its alpha kept. For example, 0.2
+					// grey becomes 0.15 and then 0.1125.
+					Color final = myGameObject.renderer.material.color * 0.75f;
+					final.a = myGameObject.renderer.material.color.a;
 					myGameObject.renderer.material.color = final;
 				}
 			}
@@ -260,7 +259,8 @@ public class StayAwakeZScript : MonoBehaviour {
 	void HitDetect (Vector3 screenPoint) {
 		RaycastHit hit;
 		if (Physics.Raycast(Camera.main.ScreenPointToRay(screenPoint), out hit, 1000f)) {
-			if (hit.collider.gameObject == myGameObject) {
+			// Two fingers landing together may both hit; one pop is all a letter takes.
+			if (hit.collider.gameObject == myGameObject && lifes > 0) {
 				
 				lifes -= 1;
 				Camera.main.gameObject.GetComponent<StayAwakeMain>().AddZLifeTimeToHistory (lifetime);
@@ -282,8 +282,8 @@ public class StayAwakeZScript : MonoBehaviour {
 					} else if(lifes == 3) {
 						Camera.main.GetComponent<StayAwakeMain>().gsp.Play(SFX.GetSFX("UnlocalizedSounds/Effects/Pop_Z"), 1f, 1.6f);
 					}
-					myGameObject.renderer.material.color *= 0.75f;
-					Color final = myGameObject.renderer.material.color;
+					Color final = myGameObject.renderer.material.color * 0.75f;
+					final.a = myGameObject.renderer.material.color.a;
 					myGameObject.renderer.material.color = final;
 				}
 			}

@@ -35,6 +35,11 @@ public class JamTests
 		s.Do("click Instruments/Guitar");
 		s.Do("wait 0.5");
 		Assert.InRange(UntilPlayed(s, "Guitar", 9f), 6.5f, 8.5f);
+		// With recording off the loop goes on playing what was recorded.
+		s.Do("click HerrN");
+		s.Do("wait 0.5");
+		Assert.False(jam.record);
+		Assert.NotEqual(-1f, UntilPlayed(s, "Guitar", 9f));
 		s.Do("click Eraser");
 		s.Do("wait 0.5");
 		Assert.Equal(-1f, UntilPlayed(s, "Guitar", 9f));

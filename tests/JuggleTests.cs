@@ -12,6 +12,7 @@ public class JuggleTests
 		s.Do("wait 0.8");
 		JuggleMain main = Camera.main.GetComponent<JuggleMain>();
 		Assert.False(main.gameOver);
+		Assert.True(Play.Find("Pippi/Body/Head/Mouth").GetComponent<exSpriteAnimation>().IsPlaying("SpeakSprite"), "Pippi speaks as she throws");
 		s.Do("click ClickCollider(Clone)");
 		s.Do("wait 0.1");
 		int score = int.Parse(Play.Find("Score/ScoreText").GetComponent<exSpriteFont>().text);

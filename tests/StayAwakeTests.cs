@@ -39,6 +39,13 @@ public class StayAwakeTests
 		s.Do("wait 0.5");
 		Assert.True(first == null, "three taps pop a letter");
 		Assert.Equal(3, sleeper.zClicks);
+		// A finger resting on a letter is one tap.
+		StayAwakeZScript second = null;
+		while (second == null) { s.Do("wait 0.1"); second = TopLetter(); }
+		Vector3 at = Camera.main.WorldToScreenPoint(second.collider.bounds.center);
+		for (int i = 0; i < 4; i++) s.Do("touch " + at.x + " " + at.y);
+		s.Do("release");
+		Assert.True(second != null && second.collider != null, "a held finger pops no letter");
 
 		ClockEngine clock = Clock();
 		for (float t = 0; t < 100f && !clock.stop; t += 0.1f)
