@@ -58,6 +58,12 @@ public class StayAwakeTests
 		Assert.Equal(4, Awake(main));
 		s.Do("wait 10");
 		Assert.True(Play.Find("ReplayButton").renderer.enabled);
+		// The clock's explosion goes off again on the L key, after its first chain left the clock.
+		UnityHost.SetKey(KeyCode.L, true);
+		s.Do("wait 0.02");
+		UnityHost.SetKey(KeyCode.L, false);
+		s.Do("wait 4");
+		Assert.Empty(Play.Errors);
 	}
 
 	[Fact]
