@@ -139,9 +139,21 @@ public class JuggleMain : MonoBehaviour
 	public void AddToJuggleObjectHistory(GameObject g)
 	{
 		juggleObjectHistory.Add(g);
+		int porsalineOnStage	=	PorsalineOnStage(); 
+		
+		if(porsalineOnStage > highestJuggleCount)
+		{
+			highestJuggleCount	=	porsalineOnStage;
+		}
+		scorePlate.SetMultiplier(porsalineOnStage);
+	}
+	
+	/// <summary>
+	/// Destroyed pieces can remain as null entries, so only live ones count towards the multiplier.
+	/// </summary>
+	int PorsalineOnStage()
+	{
 		int porsalineOnStage	=	0; 
-		// Destroyed pieces can remain as null entries, so only live ones count towards the
-		// multiplier.
 		for(int i	=	0; i < juggleObjectHistory.Count; i++)
 		{
 			GameObject obj		=	(GameObject)juggleObjectHistory[i];
@@ -150,12 +162,7 @@ public class JuggleMain : MonoBehaviour
 				porsalineOnStage = porsalineOnStage + 1;
 			}
 		}
-		
-		if(porsalineOnStage > highestJuggleCount)
-		{
-			highestJuggleCount	=	porsalineOnStage;
-		}
-		scorePlate.SetMultiplier(porsalineOnStage);
+		return porsalineOnStage;
 	}
 	
 	public void AddToClickCounter()
@@ -174,16 +181,7 @@ public class JuggleMain : MonoBehaviour
 	{
 		numberOfJuggleObjectsDestroyed ++;
 		juggleObjectHistory.Remove(g);
-		// As when a piece is added, only live pieces count towards the multiplier.
-		int porsalineOnStage	=	0;
-		foreach(GameObject obj in juggleObjectHistory)
-		{
-			if(obj!=null)
-			{
-				porsalineOnStage = porsalineOnStage + 1;
-			}
-		}
-		scorePlate.SetMultiplier(porsalineOnStage);
+		scorePlate.SetMultiplier(PorsalineOnStage());
 		// Losses 1 to 3 each remove one counter icon, named "1" to "3"; the fourth ends the game.
 		if(numberOfJuggleObjectsDestroyed < 4)
 		{
