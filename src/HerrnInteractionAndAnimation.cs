@@ -91,8 +91,11 @@ public class HerrnInteractionAndAnimation : MonoBehaviour
         } else {
             waitBeforeNextIdleTime -= Time.deltaTime;
             // The clip that plays becomes the clip, so the next idle is chosen against it.
-            foreach (AnimationState state in animationNode.animation) {
-                if (state.enabled) animationNode.animation.clip = state.clip;
+            // During a round Awake leaves no animation node: Herr N is destroyed at the frame's end.
+            if (animationNode != null) {
+                foreach (AnimationState state in animationNode.animation) {
+                    if (state.enabled) animationNode.animation.clip = state.clip;
+                }
             }
         }
     }

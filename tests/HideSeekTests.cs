@@ -31,6 +31,7 @@ public class HideSeekTests
 			s.Do("click " + door);
 			s.Do("wait 3");
 			Assert.True(HideSeek_GameManager.instance != null, "the round goes on in " + UnityHost.LoadedScene);
+			Assert.Empty(Play.Errors);
 			found += FindHidden(s);
 			if (found == 5) break;
 		}
