@@ -27,9 +27,9 @@ public class A0016_GameController:MonoBehaviour {
 	private bool gameHasStarted;
 	public bool gameHasEnded;
 	private bool changeDifficulty;
-	private A0016_ReplayButton arb;
-	private ScorePlate asp;
-	private A0016_HighScorePlate ahsp;
+	private A0016_ReplayButton roundReplayButton;
+	private ScorePlate scorePlate;
+	private A0016_HighScorePlate highScorePlate;
 	private bool startScoreCount = false;
 	private float scoreTick = 1f;
 	
@@ -67,20 +67,20 @@ public class A0016_GameController:MonoBehaviour {
 		StartCoroutine("DisplayIntro");
 		audience = GameObject.Find("AudienceObject").GetComponent<A0016_Audience>();
 		
-		arb = GameObject.Find("ReplayButtonA0016").gameObject.GetComponent<A0016_ReplayButton>();
+		roundReplayButton = GameObject.Find("ReplayButtonA0016").GetComponent<A0016_ReplayButton>();
 		
-		asp = GameObject.Find("ScoreA0016").gameObject.GetComponent<ScorePlate>();
-		asp.SetScore(0);
-		asp.Show();
+		scorePlate = GameObject.Find("ScoreA0016").GetComponent<ScorePlate>();
+		scorePlate.SetScore(0);
+		scorePlate.Show();
 		
-		ahsp = GameObject.Find("HighScoreA0016").gameObject.GetComponent<A0016_HighScorePlate>();
+		highScorePlate = GameObject.Find("HighScoreA0016").GetComponent<A0016_HighScorePlate>();
 		// A missing "ROPEWALKER" key reads as 0, so a first run shows a best score of 0.
-		ahsp.SetScore(PlayerPrefs.GetInt("ROPEWALKER"));
-		ahsp.Show(0.5f);
+		highScorePlate.SetScore(PlayerPrefs.GetInt("ROPEWALKER"));
+		highScorePlate.Show(0.5f);
 		
 		// The multiplier background is removed because this game's score counts seconds with no
 		// multiplier.
-		Destroy(asp.transform.FindChild("MultiplierBg").gameObject);
+		Destroy(scorePlate.transform.FindChild("MultiplierBg").gameObject);
 		StartCoroutine(PlayIntroSound());
 	}
 	
@@ -136,10 +136,10 @@ public class A0016_GameController:MonoBehaviour {
 		{
 			string hitObject = hit.collider.name;
 
-			if (hit.collider.transform.GetComponent("AC_Button") != null)
+			if (hit.collider.transform.GetComponent<AC_Button>() != null)
 			{
 
-				AC_Button ac_button = ((AC_Button)hit.collider.transform.GetComponent("AC_Button"));
+				AC_Button ac_button = hit.collider.transform.GetComponent<AC_Button>();
 
 				switch (hitObject)
 				{
@@ -173,7 +173,7 @@ public class A0016_GameController:MonoBehaviour {
 						StartGame();
 						if (introClone)
 						{
-							((A0016_IntroScreen)introClone.GetComponent("A0016_IntroScreen")).FadeOut();
+							introClone.GetComponent<A0016_IntroScreen>().FadeOut();
 						}
 						showingIntroScreen = false;
 						gameHasEnded = false;
@@ -202,13 +202,13 @@ public class A0016_GameController:MonoBehaviour {
 					
 						if (ac_button.currentSet == 0)
 						{
-							((A0016_IntroScreen)introClone.GetComponent("A0016_IntroScreen")).SwitchTexture(1);
-							((A0016_IntroScreen)introClone.GetComponent("A0016_IntroScreen")).ShowCredits(true);
+							introClone.GetComponent<A0016_IntroScreen>().SwitchTexture(1);
+							introClone.GetComponent<A0016_IntroScreen>().ShowCredits(true);
 						}
 						else if (ac_button.currentSet == 1)
 						{
-							((A0016_IntroScreen)introClone.GetComponent("A0016_IntroScreen")).SwitchTexture(0);
-							((A0016_IntroScreen)introClone.GetComponent("A0016_IntroScreen")).ShowCredits(false);
+							introClone.GetComponent<A0016_IntroScreen>().SwitchTexture(0);
+							introClone.GetComponent<A0016_IntroScreen>().ShowCredits(false);
 						}
 						break;
 					
@@ -296,8 +296,8 @@ public class A0016_GameController:MonoBehaviour {
 			{
 				scoreTick = 1f;
 				// Increase score one point
-				if (asp.GetScore() != 9999)
-					asp.SetScore(asp.GetScore() + 1);
+				if (scorePlate.GetScore() != 9999)
+					scorePlate.SetScore(scorePlate.GetScore() + 1);
 			}
 			else
 			{
@@ -329,8 +329,8 @@ public class A0016_GameController:MonoBehaviour {
 			{
 				oncelean = true;
 				
-				AudioSource[] ass = gameObject.GetComponentsInChildren<AudioSource>();
-				foreach (AudioSource a in ass)
+				AudioSource[] sources = gameObject.GetComponentsInChildren<AudioSource>();
+				foreach (AudioSource a in sources)
 				{
 					a.Stop();
 					a.clip = null;
@@ -379,7 +379,7 @@ public class A0016_GameController:MonoBehaviour {
 		mouthAnim.SetMouth_ToPhys();
 		highScore.LoadHighScore();
 		ShowHelperRing();
-		asp.SetScore(0);
+		scorePlate.SetScore(0);
 		startScoreCount = true;
 	}
 	
@@ -443,11 +443,11 @@ public class A0016_GameController:MonoBehaviour {
 			
 
 			// Check if highscore was beatin
-			if (ahsp.GetScore() < asp.GetScore())
+			if (highScorePlate.GetScore() < scorePlate.GetScore())
 			{
-				ahsp.SetScore(asp.GetScore());
-				PlayerPrefs.SetInt("ROPEWALKER", asp.GetScore());
-				ahsp.ShowAndStarEmit();
+				highScorePlate.SetScore(scorePlate.GetScore());
+				PlayerPrefs.SetInt("ROPEWALKER", scorePlate.GetScore());
+				highScorePlate.ShowAndStarEmit();
 				PlayRecordSound();
 			}
 			else
@@ -459,7 +459,7 @@ public class A0016_GameController:MonoBehaviour {
 		// Show replay button
 		else if (pippiController.GetFallingState())
 		{
-			arb.Enable();
+			roundReplayButton.Enable();
 		}
 		
 		// Enable Replay button
@@ -523,8 +523,8 @@ public class A0016_GameController:MonoBehaviour {
 	{
 		
 		// Cuts off any voice that is still playing, so the fall clip does not overlap it.
-		AudioSource[] ass = gameObject.GetComponentsInChildren<AudioSource>();
-		foreach (AudioSource a in ass)
+		AudioSource[] sources = gameObject.GetComponentsInChildren<AudioSource>();
+		foreach (AudioSource a in sources)
 		{
 			a.Stop();
 			a.clip = null;

@@ -18,7 +18,7 @@ public class A0016_VVICON : MonoBehaviour
 		float MARGIN = 88;
 		
 		// Calculate the current screen ratio
-		float ratio = (float)Screen.width / (float)Screen.height;
+		float ratio = (float)Screen.width / Screen.height;
 		
 		// The screen width is half of the vertical size multiplied by the screen ratio
 		float rightX = myCamera.orthographicSize * ratio;
