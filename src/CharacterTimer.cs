@@ -6,7 +6,7 @@ using UnityEngine;
 public class CharacterTimer : MonoBehaviour {
 
 	GameObject text3d;
-	TextMesh tm;
+	TextMesh timeText;
 
 	public float time = 7777.7f;
 
@@ -19,15 +19,15 @@ public class CharacterTimer : MonoBehaviour {
 		text3d = (GameObject) Object.Instantiate(text3d);
 		text3d.transform.parent = transform;
 		text3d.transform.position = transform.position;
-		tm  = text3d.GetComponent<TextMesh>();
-		tm.text = "" + 0;
-		tm.renderer.material.color = Color.magenta;
+		timeText  = text3d.GetComponent<TextMesh>();
+		timeText.text = "" + 0;
+		timeText.renderer.material.color = Color.magenta;
 		// A high render queue draws the label after the usual scene geometry.
-		tm.renderer.material.renderQueue = 10000;
+		timeText.renderer.material.renderQueue = 10000;
 	}
 	
 	// Update is called once per frame
 	void Update () {
-		tm.text = "" +time;
+		timeText.text = "" +time;
 	}
 }

@@ -42,7 +42,7 @@ public class ClockExplosion : MonoBehaviour {
 		ParticleSystem ps = gameObject.GetComponent<ParticleSystem>();
 		// Pitch rises from 1 toward 2 with the burst index; explosions shrinks as bursts finish,
 		// so later bursts rise faster.
-		gsp.Play (SFX.GetSFX ("UnlocalizedSounds/Effects/Fanfare"),1f, 1f+(float)pitch/(float)explosions);;
+		gsp.Play (SFX.GetSFX ("UnlocalizedSounds/Effects/Fanfare"),1f, 1f+(float)pitch/explosions);
 		ps.enableEmission = true;
 		yield return new WaitForSeconds(ps.duration);
 		ps.enableEmission = false;

@@ -303,36 +303,36 @@ public class StayAwakeCharacter : MonoBehaviour {
 		}
 		
 		/** Fetch components for the rest */
-		StayAwakeZScript[] ai = new StayAwakeZScript[zObjects.Count];
+		StayAwakeZScript[] zScripts = new StayAwakeZScript[zObjects.Count];
 		for(int i = 0; i < zObjects.Count; i++)
 		{
 			GameObject g = (GameObject) zObjects[i];
-			ai[i] = g.GetComponent<StayAwakeZScript>();
+			zScripts[i] = g.GetComponent<StayAwakeZScript>();
 		}		
 		
 		/** Bubble sort them by their lifetime */
-		bool f = true;
+		bool swapped = true;
 		int check = 0;
-		while(f) 
+		while(swapped) 
 		{
-			f = false;
+			swapped = false;
 			check++;
-			for(int i = 0; i < ai.Length-check; i++) 
+			for(int i = 0; i < zScripts.Length-check; i++) 
 			{
-				if(ai[i].lifetime > ai[i+1].lifetime) 
+				if(zScripts[i].lifetime > zScripts[i+1].lifetime) 
 				{
-					StayAwakeZScript temp = ai[i];
-					ai[i] = ai[i+1];
-					ai[i+1] = temp;
-					f = true;
+					StayAwakeZScript temp = zScripts[i];
+					zScripts[i] = zScripts[i+1];
+					zScripts[i+1] = temp;
+					swapped = true;
 				}
 			}
 		}
 		
 		/** Find the queue number for the one who called me */
-		for(int i = 0; i < ai.Length; i++)
+		for(int i = 0; i < zScripts.Length; i++)
 		{
-			if(ai[i].gameObject.Equals(me))
+			if(zScripts[i].gameObject.Equals(me))
 			{
 				myQueueNumber = i;
 			}
@@ -363,7 +363,7 @@ public class StayAwakeCharacter : MonoBehaviour {
 		StayAwakeZScript[] zs = myGameObject.GetComponentsInChildren<StayAwakeZScript>();
 		foreach(StayAwakeZScript z in zs) 
 		{
-			z.gameObject.GetComponent<StayAwakeZScript>().ReColor();
+			z.ReColor();
 		}
 		return i;
 	}

@@ -20,7 +20,7 @@ public class StayAwakeMain : MonoBehaviour {
 	private bool intro;
 	private float timer = 10;
 	public GameObject debugTimer;
-	public TextMesh tm;
+	public TextMesh debugTimerText;
 
 	public GameObject gameClockPrefab;
 	private GameObject gameClock;
@@ -40,7 +40,7 @@ public class StayAwakeMain : MonoBehaviour {
 	private GameObject playButton;
 	
 	public exSpriteAnimation pippiMouthAnimation;
-	private int mn = 0;
+	private int speechCount = 0;
 	private bool introClicklean = false;
 
 	public bool sleepingNodes = true;
@@ -51,11 +51,11 @@ public class StayAwakeMain : MonoBehaviour {
 	
 	private void SetupDebugTimer() {
 		
-		tm = debugTimer.GetComponent<TextMesh>();
-		tm.text = "" + 0f;
+		debugTimerText = debugTimer.GetComponent<TextMesh>();
+		debugTimerText.text = "" + 0f;
 		
-		tm.renderer.material.color = Color.magenta;
-		tm.renderer.material.renderQueue = 10000;
+		debugTimerText.renderer.material.color = Color.magenta;
+		debugTimerText.renderer.material.renderQueue = 10000;
 		
 	}
 	
@@ -105,21 +105,21 @@ public class StayAwakeMain : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// mn and omn count the speech calls; after s seconds the mouth is stopped unless a later
+	/// speechCount counts the speech calls; after s seconds the mouth is stopped unless a later
 	/// speech started in between, which stops it itself.
 	/// </summary>
 	public IEnumerator PlayPippiSpeak(float s) {
 		
-		mn++;
+		speechCount++;
 		
-		int omn = mn;
+		int thisSpeech = speechCount;
 		
 		pippiMouthAnimation.Play("SpeakSprite");
 		
 		yield return new WaitForSeconds(s);
 		
 		
-		if(omn == mn)
+		if(thisSpeech == speechCount)
 			pippiMouthAnimation.Stop();
 				
 	}
@@ -464,8 +464,8 @@ public class StayAwakeMain : MonoBehaviour {
 			
 			oneIntroClick = true;
 			
-			if(tm != null) {
-				tm.text = "" + universalZTimer;
+			if(debugTimerText != null) {
+				debugTimerText.text = "" + universalZTimer;
 			}
 			
 			if(Input.GetKeyDown(KeyCode.Space)) {

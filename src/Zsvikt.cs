@@ -10,8 +10,8 @@ public class Zsvikt : MonoBehaviour {
 	private Transform myTransform;
 	private Vector3 originalPosition;
 	
-	private float verticalx = 25f;
-	private float verticaltime = 2.35f;
+	private float swayX = 25f;
+	private float swayTime = 2.35f;
 	
 	// Use this for initialization
 	void Start () {
@@ -25,7 +25,7 @@ public class Zsvikt : MonoBehaviour {
 		
 		originalPosition = myTransform.position;
 		
-		verticaltime = Random.Range(3.35f, 4.7f);
+		swayTime = Random.Range(3.35f, 4.7f);
 		
 		// The first leg runs from the centre, so it covers only half the distance of later legs.
 		SwayLeft();
@@ -35,11 +35,11 @@ public class Zsvikt : MonoBehaviour {
 	}
 	
 	void SwayLeft () {
-		iTween.MoveTo (myGameObject, iTween.Hash("x", originalPosition.x - verticalx, "y", myTransform.position.y, "z", myTransform.position.z, "time", verticaltime, "easetype", iTween.EaseType.easeInOutSine, "onComplete", "SwayRight"));
+		iTween.MoveTo (myGameObject, iTween.Hash("x", originalPosition.x - swayX, "y", myTransform.position.y, "z", myTransform.position.z, "time", swayTime, "easetype", iTween.EaseType.easeInOutSine, "onComplete", "SwayRight"));
 	}
 	
 	void SwayRight () {
-		iTween.MoveTo (myGameObject, iTween.Hash("x", originalPosition.x + verticalx, "y", myTransform.position.y, "z", myTransform.position.z, "time", verticaltime, "easetype", iTween.EaseType.easeInOutSine, "onComplete", "SwayLeft"));
+		iTween.MoveTo (myGameObject, iTween.Hash("x", originalPosition.x + swayX, "y", myTransform.position.y, "z", myTransform.position.z, "time", swayTime, "easetype", iTween.EaseType.easeInOutSine, "onComplete", "SwayLeft"));
 	}
 	
 	// Update is called once per frame

@@ -26,7 +26,7 @@ public class ZsviktPosition : MonoBehaviour {
 		myTransform = transform;
 		myGameObject = gameObject;
 		
-		GameObject bouncer = (GameObject)new GameObject("Bouncer");
+		GameObject bouncer = new GameObject("Bouncer");
 		
 		// Until the coroutine switches bt to the bouncer, Update copies the slot's own y, which
 		// leaves it still.
