@@ -56,7 +56,7 @@ public class CookingIngredientPouring : MonoBehaviour
 		myTransform = transform;
 		myGameObject = gameObject;
 
-		cRecepie = GameObject.Find("CookingRecepie").gameObject.GetComponent<CookingRecepie>();
+		cRecepie = GameObject.Find("CookingRecepie").GetComponent<CookingRecepie>();
 		
 		SetOriginalVector3s();
 		
@@ -105,8 +105,8 @@ public class CookingIngredientPouring : MonoBehaviour
 		if(audios == null)
 		{
 			audios = new System.Collections.Generic.List<AudioSource>();
-			AudioSource[] ass = myGameObject.GetComponentsInChildren<AudioSource>();
-			foreach(AudioSource a in ass)
+			AudioSource[] sources = myGameObject.GetComponentsInChildren<AudioSource>();
+			foreach(AudioSource a in sources)
 			{
 				audios.Add(a);
 			}

@@ -61,7 +61,7 @@ public class CookingIngredientShaking : MonoBehaviour
 
 		SetOriginalVector3s();
 		
-		cRecepie = GameObject.Find("CookingRecepie").gameObject.GetComponent<CookingRecepie>();
+		cRecepie = GameObject.Find("CookingRecepie").GetComponent<CookingRecepie>();
 		
 		cookingMain = Camera.main.gameObject.GetComponent<CookingMain>();
 		bowlIngredientTransform = cookingMain.GetBowlIngridientPosition();
@@ -97,8 +97,8 @@ public class CookingIngredientShaking : MonoBehaviour
 		if(audios == null)
 		{
 			audios = new System.Collections.Generic.List<AudioSource>();
-			AudioSource[] ass = myGameObject.GetComponentsInChildren<AudioSource>();
-			foreach(AudioSource a in ass)
+			AudioSource[] sources = myGameObject.GetComponentsInChildren<AudioSource>();
+			foreach(AudioSource a in sources)
 			{
 				audios.Add(a);
 			}
@@ -245,8 +245,8 @@ public class CookingIngredientShaking : MonoBehaviour
 				{
 					// RaycastAll is used so a child hidden behind another collider can still start
 					// the shake.
-					RaycastHit[] rschs = Physics.RaycastAll(Camera.main.ScreenPointToRay(now), 1000);
-					foreach(RaycastHit rch in rschs)
+					RaycastHit[] rchs = Physics.RaycastAll(Camera.main.ScreenPointToRay(now), 1000);
+					foreach(RaycastHit rch in rchs)
 					{	
 						if(rch.collider.transform.IsChildOf(myTransform))
 						{

@@ -45,7 +45,7 @@ public class CookingMain : MonoBehaviour
 	private void SetupScriptReferences()
 	{
 		gsp = gameObject.AddComponent<GeneralSoundPlayer>();
-		gbb = GameObject.Find("GameBackButton").gameObject.GetComponent<GameBackButton>();
+		gbb = GameObject.Find("GameBackButton").GetComponent<GameBackButton>();
 		bowl = GameObject.Find("Bowl").gameObject;
 
 		inFrontOfBowl = GameObject.Find("InFrontOfBowl").gameObject;

@@ -179,7 +179,7 @@ public class CookingNextStageButton : MonoBehaviour {
 		// draw at once.
 		if (Application.loadedLevelName.Equals("CookingPt2") && GameObject.Find("BakingSceneBg") != null)
 		{
-			Renderer[] rends = GameObject.Find("BakingSceneBg").gameObject.GetComponentsInChildren<Renderer>();
+			Renderer[] rends = GameObject.Find("BakingSceneBg").GetComponentsInChildren<Renderer>();
 			foreach (Renderer rend in rends)
 				rend.enabled = false;
 			

@@ -37,8 +37,8 @@ public class CookingOven : MonoBehaviour {
 		smokeEmitters = new List<GameObject>();
 		cookies = new List<CookingCookie>();
 		cookiesInOven = new List<CookingCookie>();
-		goldenBrown = GameObject.Find("GoldenBrown").gameObject.renderer.material.color;
-		cRecepie = GameObject.Find("CookingRecepie").gameObject.GetComponent<CookingRecepie>();
+		goldenBrown = GameObject.Find("GoldenBrown").renderer.material.color;
+		cRecepie = GameObject.Find("CookingRecepie").GetComponent<CookingRecepie>();
 		// Every CookingCookie in the scene counts as being in the oven; oneCookie ends up as the
 		// last one found.
 		object[] allObjects = UnityEngine.Object.FindSceneObjectsOfType(typeof(GameObject)) as object[];
@@ -95,11 +95,11 @@ public class CookingOven : MonoBehaviour {
 		{
 			foreach (CookingCookie c in cookiesInOven) {
 				Color current = c.transform.FindChild("back").gameObject.GetComponent<exSprite>().color;
-				Vector3 cLol = new Vector3(current.r,current.g,current.b);
+				Vector3 rgb = new Vector3(current.r,current.g,current.b);
 				// Moves a quarter of the frame time toward golden brown each frame, easing in
 				// rather than reaching it at a fixed time.
-				cLol = Vector3.Lerp(cLol, goldenB, Time.smoothDeltaTime / 4);
-				current = new Color(cLol.x, cLol.y, cLol.z, 1f);
+				rgb = Vector3.Lerp(rgb, goldenB, Time.smoothDeltaTime / 4);
+				current = new Color(rgb.x, rgb.y, rgb.z, 1f);
 				c.transform.FindChild("back").gameObject.GetComponent<exSprite>().color = current;
 				c.transform.localScale = c.transform.localScale - (c.transform.localScale * (Time.deltaTime / 200));
 			}
@@ -131,15 +131,15 @@ public class CookingOven : MonoBehaviour {
 		
 		foreach (CookingCookie c in cookiesInOven) {
 			Color current = c.transform.FindChild("back").gameObject.GetComponent<exSprite>().color;
-			Vector3 cLol = new Vector3(current.r,current.g,current.b);
-			cLol = Vector3.Lerp(cLol, Vector3.zero, Time.smoothDeltaTime / blackLegacy);
-			current = new Color(cLol.x, cLol.y, cLol.z, 1f);
+			Vector3 rgb = new Vector3(current.r,current.g,current.b);
+			rgb = Vector3.Lerp(rgb, Vector3.zero, Time.smoothDeltaTime / blackLegacy);
+			current = new Color(rgb.x, rgb.y, rgb.z, 1f);
 			c.transform.FindChild("back").gameObject.GetComponent<exSprite>().color = current;
 			
 			current = c.transform.FindChild("Frosting").gameObject.GetComponent<exSprite>().color;
-			cLol = new Vector3(current.r,current.g,current.b);
-			cLol = Vector3.Lerp(cLol, Vector3.zero, Time.smoothDeltaTime / (blackLegacy * 2));
-			current = new Color(cLol.x, cLol.y, cLol.z, 1f);
+			rgb = new Vector3(current.r,current.g,current.b);
+			rgb = Vector3.Lerp(rgb, Vector3.zero, Time.smoothDeltaTime / (blackLegacy * 2));
+			current = new Color(rgb.x, rgb.y, rgb.z, 1f);
 			c.transform.FindChild("Frosting").gameObject.GetComponent<exSprite>().color = current;
 			
 			c.transform.localScale = c.transform.localScale - (c.transform.localScale * (Time.deltaTime / (250)));

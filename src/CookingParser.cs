@@ -128,41 +128,34 @@ public class CookingParser {
 	}
 	
 	public static string GetName(string cookieStr) {
-		string str = cookieStr;
-		string lol = str;
 		// Takes the first name tag. IndexOf returns -1 if a tag is missing, so Substring then
 		// throws or returns the wrong part.
-		int i = lol.IndexOf("<name>") + "<name>".Length;
-		int j = lol.IndexOf("</name>") - i;
-		lol = lol.Substring(i,j);
-		str = lol;
+		int i = cookieStr.IndexOf("<name>") + "<name>".Length;
+		int j = cookieStr.IndexOf("</name>") - i;
 		
-		return str;
+		return cookieStr.Substring(i,j);
 	}
 	
 	public static List<string> GetChildsFromProperty(string cookieStr, string property) {
 		List<string> strs = new List<string>();
 		
-		string str = cookieStr;
-		string lol = str;
-		int i = lol.IndexOf("<" + property + ">") + ("<" + property + ">").Length;
-		int j = lol.IndexOf("</" + property + ">") - i;
+		int i = cookieStr.IndexOf("<" + property + ">") + ("<" + property + ">").Length;
+		int j = cookieStr.IndexOf("</" + property + ">") - i;
 		// Because of the trailing comma the last entry is always an empty string.
-		string[] lols = lol.Substring(i,j).Split(new string[] {","}, StringSplitOptions.None);
-		for (int k = 0; k < lols.Length; k++)
-			strs.Add(lols[k]);
+		string[] entries = cookieStr.Substring(i,j).Split(new string[] {","}, StringSplitOptions.None);
+		for (int k = 0; k < entries.Length; k++)
+			strs.Add(entries[k]);
 		
 		return strs;
 	}
 	
 	public static string PropertyString(string cookieStr, string property) {
 		string str = string.Empty;
-		string lol = cookieStr;
-		int i = lol.IndexOf("<" + property + ">") + ("<" + property + ">").Length;
-		int j = lol.IndexOf("</" + property + ">") - i;
+		int i = cookieStr.IndexOf("<" + property + ">") + ("<" + property + ">").Length;
+		int j = cookieStr.IndexOf("</" + property + ">") - i;
 
-		if (lol.Substring(i,j) != null)
-			str = lol.Substring(i,j);
+		if (cookieStr.Substring(i,j) != null)
+			str = cookieStr.Substring(i,j);
 
 		return str;
 	}
@@ -296,9 +289,9 @@ public class CookingParser {
 		
 		if (cookieStr.Contains("<cookie>"))
 		{
-			string[] lol = cookieStr.Split(new string[] { "<cookie>" }, StringSplitOptions.None);
+			string[] pieces = cookieStr.Split(new string[] { "<cookie>" }, StringSplitOptions.None);
 			// Splitting on the opening tag gives one more piece than there are cookies.
-			return lol.Length - 1;
+			return pieces.Length - 1;
 		}
 		return 0;
 	}

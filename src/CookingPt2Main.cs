@@ -17,10 +17,6 @@ public class CookingPt2Main : MonoBehaviour
     private GeneralSoundPlayer tsp;
     private GeneralSoundPlayer psp;
 
-    public CookingPt2Main()
-    {
-    }
-
     /// <summary>
     /// The oven scene starts with every renderer hidden; something else must enable them when the
     /// oven is shown.
@@ -28,20 +24,20 @@ public class CookingPt2Main : MonoBehaviour
     private void Awake()
     {
         this.gsp = base.gameObject.AddComponent<GeneralSoundPlayer>();
-        this.gbb = GameObject.Find("GameBackButton").gameObject.GetComponent<GameBackButton>();
+        this.gbb = GameObject.Find("GameBackButton").GetComponent<GameBackButton>();
         // Each character gets its own sound player so their reactions can overlap with the main
         // voice on this object.
         this.tsp = GameObject.Find("OvenSceneBg").transform.FindChild("Tommy").gameObject.AddComponent<GeneralSoundPlayer>();
         this.psp = GameObject.Find("OvenSceneBg").transform.FindChild("Pippi").gameObject.AddComponent<GeneralSoundPlayer>();
         this.asp = GameObject.Find("OvenSceneBg").transform.FindChild("Annika").gameObject.AddComponent<GeneralSoundPlayer>();
         this.pippiMouth = GameObject.Find("OvenSceneBg").transform.FindChild("Pippi").FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject;
-        GameObject obj2 = GameObject.Find("OvenSceneBg").gameObject;
-        Renderer[] componentsInChildren = obj2.GetComponentsInChildren<Renderer>();
+        GameObject ovenSceneBg = GameObject.Find("OvenSceneBg");
+        Renderer[] componentsInChildren = ovenSceneBg.GetComponentsInChildren<Renderer>();
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
             componentsInChildren[i].enabled = false;
         }
-        this.fade = GameObject.Find("CookingFade").gameObject;
+        this.fade = GameObject.Find("CookingFade");
         // Placing the fade one unit in front of the camera keeps it over everything else in the
         // scene.
         this.fade.transform.position = new Vector3(this.fade.transform.position.x, this.fade.transform.position.y, UnityEngine.Camera.main.transform.position.z + 1f);
@@ -99,91 +95,91 @@ public class CookingPt2Main : MonoBehaviour
         // Range(0, 2) yields 0 or 1, so a reaction fires about half the time.
         if (UnityEngine.Random.Range(0, 2) == 0)
         {
-            // Range(0, 0x12) yields 0..17; values 0..16 pick named clips and 17 falls to the last
+            // Range(0, 18) yields 0..17; values 0..16 pick named clips and 17 falls to the last
             // branch.
-            int length = UnityEngine.Random.Range(0, 0x12);
+            int pick = UnityEngine.Random.Range(0, 18);
             AudioClip ac = null;
-            if (length == 0)
+            if (pick == 0)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Aaah", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 1)
+            else if (pick == 1)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Aha", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 2)
+            else if (pick == 2)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Flamt_0", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 3)
+            else if (pick == 3)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Flamt_1", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 4)
+            else if (pick == 4)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Fniss_0", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 5)
+            else if (pick == 5)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Fniss_1", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 6)
+            else if (pick == 6)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Fniss_2", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 7)
+            else if (pick == 7)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Fniss_3", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 8)
+            else if (pick == 8)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Fnitter", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 9)
+            else if (pick == 9)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Haha", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 10)
+            else if (pick == 10)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Oj", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 11)
+            else if (pick == 11)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Oooh_0", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 12)
+            else if (pick == 12)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Oooh_1", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 13)
+            else if (pick == 13)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Skratt_0", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 14)
+            else if (pick == 14)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Skratt_1", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 15)
+            else if (pick == 15)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Skratt_2", false);
                 this.asp.Play(ac, 1f, 1f);
             }
-            else if (length == 0x10)
+            else if (pick == 16)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Annika/Wow_0", false);
                 this.asp.Play(ac, 1f, 1f);
@@ -215,39 +211,39 @@ public class CookingPt2Main : MonoBehaviour
         if (UnityEngine.Random.Range(0, 2) == 0)
         {
             // Range(0, 8) yields 0..7; 7 takes the last branch.
-            int length = UnityEngine.Random.Range(0, 8);
+            int pick = UnityEngine.Random.Range(0, 8);
             AudioClip ac = null;
-            if (length == 0)
+            if (pick == 0)
             {
                 ac = Guttural.GetGuttural("PIPPI_Aha", false);
                 this.gsp.Play(ac, 1f, 1f);
             }
-            else if (length == 1)
+            else if (pick == 1)
             {
                 ac = Guttural.GetGuttural("PIPPI_hahaa_0", false);
                 this.gsp.Play(ac, 1f, 1f);
             }
-            else if (length == 2)
+            else if (pick == 2)
             {
                 ac = Guttural.GetGuttural("PIPPI_hahaa_1", false);
                 this.gsp.Play(ac, 1f, 1f);
             }
-            else if (length == 3)
+            else if (pick == 3)
             {
                 ac = Guttural.GetGuttural("PIPPI_Hurra_0", false);
                 this.gsp.Play(ac, 1f, 1f);
             }
-            else if (length == 4)
+            else if (pick == 4)
             {
                 ac = Guttural.GetGuttural("PIPPI_Hurra_1", false);
                 this.gsp.Play(ac, 1f, 1f);
             }
-            else if (length == 5)
+            else if (pick == 5)
             {
                 ac = Guttural.GetGuttural("PIPPI_Jippie", false);
                 this.gsp.Play(ac, 1f, 1f);
             }
-            else if (length == 6)
+            else if (pick == 6)
             {
                 ac = Guttural.GetGuttural("PIPPI_Tjohoo", false);
                 this.gsp.Play(ac, 1f, 1f);
@@ -275,39 +271,39 @@ public class CookingPt2Main : MonoBehaviour
         if (UnityEngine.Random.Range(0, 2) == 0)
         {
             // Range(0, 8) yields 0..7; 7 takes the last branch.
-            int length = UnityEngine.Random.Range(0, 8);
+            int pick = UnityEngine.Random.Range(0, 8);
             AudioClip ac = null;
-            if (length == 0)
+            if (pick == 0)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Tommy/Aah", false);
                 this.tsp.Play(ac, 1f, 1f);
             }
-            else if (length == 1)
+            else if (pick == 1)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Tommy/Aha", false);
                 this.tsp.Play(ac, 1f, 1f);
             }
-            else if (length == 2)
+            else if (pick == 2)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Tommy/Wow_0", false);
                 this.tsp.Play(ac, 1f, 1f);
             }
-            else if (length == 3)
+            else if (pick == 3)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Tommy/Wow_1", false);
                 this.tsp.Play(ac, 1f, 1f);
             }
-            else if (length == 4)
+            else if (pick == 4)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Tommy/Oooh", false);
                 this.tsp.Play(ac, 1f, 1f);
             }
-            else if (length == 5)
+            else if (pick == 5)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Tommy/Wow_2", false);
                 this.tsp.Play(ac, 1f, 1f);
             }
-            else if (length == 6)
+            else if (pick == 6)
             {
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Tommy/Wow_4", false);
                 this.tsp.Play(ac, 1f, 1f);

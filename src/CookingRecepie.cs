@@ -36,7 +36,7 @@ public class CookingRecepie : MonoBehaviour
         this.doughIncease = this.dough.transform.position.y;
         // The full rise range, used to scale each increase so the dough slows as it nears the top.
         this.originalDoughDiff = this.doughMaxY - this.dough.transform.position.y;
-        this.cnsb = GameObject.Find("NextStageButton").gameObject.GetComponent<CookingNextStageButton>();
+        this.cnsb = GameObject.Find("NextStageButton").GetComponent<CookingNextStageButton>();
     }
 
     private void GetDough()
@@ -77,27 +77,27 @@ public class CookingRecepie : MonoBehaviour
 
     private void ColorDough(Color v)
     {
-        GameObject gameObject = this.dough.transform.GetChild(0).gameObject;
-        Vector3 to = new Vector3(gameObject.renderer.material.color.r, gameObject.renderer.material.color.g, gameObject.renderer.material.color.b);
-        Vector3 vector2 = new Vector3(v.r, v.g, v.b);
+        GameObject doughSprite = this.dough.transform.GetChild(0).gameObject;
+        Vector3 to = new Vector3(doughSprite.renderer.material.color.r, doughSprite.renderer.material.color.g, doughSprite.renderer.material.color.b);
+        Vector3 target = new Vector3(v.r, v.g, v.b);
         float a = v.a;
         // Alpha selects the tint speed by exact match: 250 blends fastest, 70 at medium speed,
         // anything else slowly.
         if (a == 250f)
         {
-            to = Vector3.Lerp(to, vector2, Time.deltaTime * 10f);
+            to = Vector3.Lerp(to, target, Time.deltaTime * 10f);
         }
         else if (a == 70f)
         {
-            to = Vector3.Lerp(to, vector2, Time.deltaTime * 2f);
+            to = Vector3.Lerp(to, target, Time.deltaTime * 2f);
         }
         else
         {
-            to = Vector3.Lerp(to, vector2, Time.deltaTime * 0.25f);
+            to = Vector3.Lerp(to, target, Time.deltaTime * 0.25f);
         }
-        Color color2 = new Color(to.x, to.y, to.z, 1f);
-        gameObject.renderer.material.color = color2;
-        this.currentDoughColor = color2;
+        Color color = new Color(to.x, to.y, to.z, 1f);
+        doughSprite.renderer.material.color = color;
+        this.currentDoughColor = color;
     }
 
     public void GetRecepie()

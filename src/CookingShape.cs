@@ -28,7 +28,7 @@ public class CookingShape : MonoBehaviour
         this.tray = GameObject.Find("Tray").gameObject;
         this.csm = this.myTransform.parent.gameObject.GetComponent<CookingShapeManager>();
         this.originalPosition = this.myTransform.position;
-        this.cnsb = GameObject.Find("NextStageButton").gameObject.GetComponent<CookingNextStageButton>();
+        this.cnsb = GameObject.Find("NextStageButton").GetComponent<CookingNextStageButton>();
     }
 
     private void Start()
@@ -77,9 +77,9 @@ public class CookingShape : MonoBehaviour
 
     private void TurnCookies(bool boolean)
     {
-        foreach (GameObject obj2 in this.csm.cookies)
+        foreach (GameObject cookie in this.csm.cookies)
         {
-            obj2.GetComponentInChildren<Collider>().enabled = boolean;
+            cookie.GetComponentInChildren<Collider>().enabled = boolean;
         }
     }
 

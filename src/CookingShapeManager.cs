@@ -92,22 +92,22 @@ public class CookingShapeManager : MonoBehaviour
     /// </summary>
     public bool CanHavePermissionToInteract()
     {
-        bool flag = true;
+        bool permitted = true;
         foreach (KeyValuePair<GameObject, string> pair in this.shapes)
         {
             if (!pair.Value.Equals("chooseAble") && !pair.Value.Equals("notInUse"))
             {
-                flag = false;
+                permitted = false;
             }
         }
         foreach (KeyValuePair<GameObject, string> pair in this.cfbm.frostingBags)
         {
             if (!pair.Value.Equals("chooseAble") && !pair.Value.Equals("notInUse"))
             {
-                flag = false;
+                permitted = false;
             }
         }
-        return flag;
+        return permitted;
     }
 
     private void Update()
