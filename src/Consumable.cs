@@ -25,13 +25,13 @@ public class Consumable {
 	/// division by zero produces NaN, and the int cast of that is undefined.
 	/// </summary>
 	public void CalculatePercentages () {
-		float totalAmPoints = sweet + salty + spicy + extreme + discusting + vegetable + fruits;
-		spicy = (int)(((float)spicy / (float)totalAmPoints) * 100);
-		salty = (int)(((float)salty / (float)totalAmPoints) * 100);
-		sweet = (int)(((float)sweet / (float)totalAmPoints) * 100);
-		extreme = (int)(((float)extreme / (float)totalAmPoints) * 100);
-		discusting = (int)(((float)discusting / (float)totalAmPoints) * 100);
-		vegetable = (int)(((float)vegetable / (float)totalAmPoints) * 100);
-		fruits = (int)(((float)fruits / (float)totalAmPoints) * 100);
+		float totalPoints = sweet + salty + spicy + extreme + discusting + vegetable + fruits;
+		spicy = (int)((spicy / totalPoints) * 100);
+		salty = (int)((salty / totalPoints) * 100);
+		sweet = (int)((sweet / totalPoints) * 100);
+		extreme = (int)((extreme / totalPoints) * 100);
+		discusting = (int)((discusting / totalPoints) * 100);
+		vegetable = (int)((vegetable / totalPoints) * 100);
+		fruits = (int)((fruits / totalPoints) * 100);
 	}
 }

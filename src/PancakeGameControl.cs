@@ -230,9 +230,9 @@ public class PancakeGameControl : MonoBehaviour
             {
                 Camera.main.orthographic = false;
                 // Perspective field of view that shows the same half-height at distance 1500;
-                // 57.29578 turns radians into degrees, doubled for the full angle.
+                // Rad2Deg turns radians into degrees, doubled for the full angle.
                 float theta = Mathf.Atan(orthoSizeFix / 1500);
-                Camera.main.fieldOfView = theta * 57.29578f * 2;
+                Camera.main.fieldOfView = theta * Mathf.Rad2Deg * 2;
                 Camera.main.transform.position = new Vector3(0,0,-1500);
             }
             else

@@ -79,7 +79,7 @@ public class PouringGrabby : Grabby {
 	/// </summary>
 	public void StartPouring(GameObject target, GenericTouch touch)
 	{
-		bool shouldStopPourging = false;
+		bool shouldStopPouring = false;
 		if(_pourState == PourState.Idle)
 		{
 			ContainerGrabby targetGrabby = target.GetComponent<ContainerGrabby>();
@@ -110,16 +110,16 @@ public class PouringGrabby : Grabby {
 			}
 			else
 			{
-				shouldStopPourging = true;
+				shouldStopPouring = true;
 			}
 		}
 		// Moving onto a different object, or onto a non-cup while not idle, ends the pour.
 		if(targetContainer != target.GetComponent<ContainerGrabby>())
 		{
-			shouldStopPourging = true;
+			shouldStopPouring = true;
 		}
 		
-		if(shouldStopPourging)
+		if(shouldStopPouring)
 		{
 			StopPouring();
 			MoveWithTouchOffset(touch);

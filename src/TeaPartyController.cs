@@ -343,7 +343,7 @@ public class TeaPartyController : MonoBehaviour
     {
         // True means the held object still follows the finger; set false once a consumer took it
         // or pouring began.
-        bool hasBeanHandled = true;
+        bool hasBeenHandled = true;
 
         if (grabby is BakeryGrabby)
         {
@@ -359,7 +359,7 @@ public class TeaPartyController : MonoBehaviour
                         // The item was eaten, so the finger no longer holds it and later moves do
                         // not touch it.
                         _heldObjects[fingerId] = null;
-                        hasBeanHandled = false;
+                        hasBeenHandled = false;
                     }
                 }
             }
@@ -377,7 +377,7 @@ public class TeaPartyController : MonoBehaviour
                     if (consumer.Drink((ContainerGrabby)grabby))
                     {
                         _heldObjects[fingerId] = null;
-                        hasBeanHandled = false;
+                        hasBeenHandled = false;
                     }
                 }
             }
@@ -393,7 +393,7 @@ public class TeaPartyController : MonoBehaviour
             {
                 // Pouring keeps the pot in place instead of moving it with the finger.
                 pouringGrabby.StartPouring(hit, touch);
-                hasBeanHandled = false;
+                hasBeenHandled = false;
             }
             else
             {
@@ -401,7 +401,7 @@ public class TeaPartyController : MonoBehaviour
             }
         }
 
-        if (hasBeanHandled)
+        if (hasBeenHandled)
         {
             grabby.MoveWithTouchOffset(touch);
         }
