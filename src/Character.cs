@@ -405,16 +405,16 @@ public class Character : MonoBehaviour {
 	/// Parses "(x, y, z)" as produced by Vector3.ToString, with "." as the decimal point in any culture.
 	/// </summary>
 	private Vector3 parseStringVectorToFloat(string sv) {
-		Vector3 rV3 = Vector3.zero;
+		Vector3 v = Vector3.zero;
 		string tempString = sv;
  
 		tempString = tempString.Trim("()".ToCharArray());
  
-		rV3.x = float.Parse(tempString.Split(",".ToCharArray())[0], System.Globalization.CultureInfo.InvariantCulture);
-		rV3.y = float.Parse(tempString.Split(",".ToCharArray())[1], System.Globalization.CultureInfo.InvariantCulture);
-		rV3.z = float.Parse(tempString.Split(",".ToCharArray())[2], System.Globalization.CultureInfo.InvariantCulture);
+		v.x = float.Parse(tempString.Split(",".ToCharArray())[0], System.Globalization.CultureInfo.InvariantCulture);
+		v.y = float.Parse(tempString.Split(",".ToCharArray())[1], System.Globalization.CultureInfo.InvariantCulture);
+		v.z = float.Parse(tempString.Split(",".ToCharArray())[2], System.Globalization.CultureInfo.InvariantCulture);
  
-		return rV3;
+		return v;
 	}
 
 	public void SaveClothes() {
@@ -457,8 +457,8 @@ public class Character : MonoBehaviour {
 	private Clothes LoadClothingItem(string name) {
 		if(name != string.Empty) {
 			// Expects the saved name to match a prefab under Resources/ClothesPrefabs.
-			GameObject want = Resources.Load("ClothesPrefabs/" + name) as GameObject;
-			return want.GetComponent<Clothes>();
+			GameObject prefab = Resources.Load("ClothesPrefabs/" + name) as GameObject;
+			return prefab.GetComponent<Clothes>();
 		}
 		return null;
 	}

@@ -133,26 +133,26 @@ public class DressAccesoriesManager : MonoBehaviour
 	public ArrayList GetThisParentsHistoryList(GameObject gParent)
 	{
 		gParent = gParent.transform.root.gameObject;
-		ArrayList daL = null;
+		ArrayList list = null;
 		
 		if(gParent.name.Contains("Tommy"))
 		{
-			daL = tommyList;
+			list = tommyList;
 		}
 		else if(gParent.name.Contains("Pippi"))
 		{
-			daL = pippiList;
+			list = pippiList;
 		}
 		else if(gParent.name.Contains("Annika"))
 		{
-			daL = annikaList;
+			list = annikaList;
 		}
 		else if(gParent.name.Contains("HerrN"))
 		{
-			daL = herrNList;
+			list = herrNList;
 		}
 		
-		return daL;
+		return list;
 	}
 
 	/// <summary>
@@ -164,22 +164,22 @@ public class DressAccesoriesManager : MonoBehaviour
 		myTransform = transform;
 		for(int i = 0; i < myTransform.GetChildCount(); i ++)
 		{
-			GameObject G = myTransform.GetChild(i).gameObject;
+			GameObject child = myTransform.GetChild(i).gameObject;
 			
-			if(BonusItemsManager.AccessoryIsFound(G.name))
+			if(BonusItemsManager.AccessoryIsFound(child.name))
 			{
-				DressAssesories da = G.AddComponent<DressAssesories>();
+				DressAssesories da = child.AddComponent<DressAssesories>();
 				da.dam = this;
 			}
 			else
 			{
-				Renderer[] renderers = G.GetComponentsInChildren<Renderer>();
+				Renderer[] renderers = child.GetComponentsInChildren<Renderer>();
 				foreach(Renderer R in renderers)
 				{
 					R.enabled = false;
 				}
 				
-				Collider[] colliders = G.GetComponentsInChildren<Collider>();
+				Collider[] colliders = child.GetComponentsInChildren<Collider>();
 				foreach(Collider C in colliders)
 				{
 					C.enabled = false;

@@ -5,8 +5,8 @@ public class DressAssesories : MonoBehaviour
 {
 	private GameObject myGameObject;
 	private Transform myTransform;
-	public float oS;
-	private float lastM;
+	public float startScale;
+	private float lastMagnitude;
 	private float s;
 	public float lerpScale;
 	public bool clicked;
@@ -55,12 +55,12 @@ public class DressAssesories : MonoBehaviour
 	{
 		myGameObject = gameObject;
 		myTransform = transform;
-		// oS is the scale base for a pinch. It is reset at the start of every two-finger gesture
+		// startScale is the scale base for a pinch. It is reset at the start of every two-finger gesture
 		// so scaling is relative to the size at that moment.
 		s = myTransform.localScale.x;
-		oS = myTransform.localScale.x;
+		startScale = myTransform.localScale.x;
 		originalScale = myTransform.localScale;
-		lastM = OUTRAGEOUS;
+		lastMagnitude = OUTRAGEOUS;
 		positionOffset = new Vector3(OUTRAGEOUS,OUTRAGEOUS,OUTRAGEOUS);
 		lastRotation = myTransform.rotation;
 		originalRotation = myTransform.rotation;
@@ -233,42 +233,42 @@ public class DressAssesories : MonoBehaviour
 
 	bool IsMyGameObjectInArrayOfHits(RaycastHit[] hits)
 	{
-		bool booleanish = false;
+		bool found = false;
 		
 		foreach(RaycastHit hit in hits)
 		{
 			if(hit.collider.gameObject == myGameObject)
 			{
-				booleanish = true;
+				found = true;
 				break;
 			}
 		}
 		
-		return booleanish;
+		return found;
 	}
 
 	float GetLowestZValueOfTheGameObjectsInHitArray(RaycastHit[] hits)
 	{
 		// 777.7 marks "no value yet". A hit whose z is exactly that value would be treated as
 		// unset.
-		float lowestFloat = 777.7f;
-		float floater = lowestFloat;
+		float unset = 777.7f;
+		float lowestZ = unset;
 		
 		foreach(RaycastHit hit in hits)
 		{
-			if(floater == lowestFloat)
+			if(lowestZ == unset)
 			{
-				floater = hit.collider.transform.position.z;
+				lowestZ = hit.collider.transform.position.z;
 			}
 			else
 			{
-				if(floater > hit.collider.transform.position.z)
+				if(lowestZ > hit.collider.transform.position.z)
 				{
-					floater = hit.collider.transform.position.z;
+					lowestZ = hit.collider.transform.position.z;
 				}
 			}
 		}
-		return floater;
+		return lowestZ;
 	}
 
 		
@@ -315,8 +315,8 @@ public class DressAssesories : MonoBehaviour
 			Vector2 t1 = Input.touches[0].position;
 			Vector2 t2 = Input.touches[1].position;
 			
-			lastM = GetDiffMagnitude(t1,t2);
-			oS = myTransform.localScale.x;
+			lastMagnitude = GetDiffMagnitude(t1,t2);
+			startScale = myTransform.localScale.x;
 			Vector2 diff = t1 - t2;
 			// Vector2.Angle is unsigned (0..180), so the axis is flipped when t1 is below t2 to
 			// recover the full direction of the finger line.
@@ -359,8 +359,8 @@ public class DressAssesories : MonoBehaviour
 		if(fingerCount == 1)
 		{
 			Vector2 mousePos = Input.mousePosition;
-			Vector3 SP = new Vector3(mousePos.x,mousePos.y,Camera.mainCamera.near);
-			Vector3 pos = Camera.mainCamera.ScreenToWorldPoint(SP) + positionOffset;
+			Vector3 screenPoint = new Vector3(mousePos.x,mousePos.y,Camera.mainCamera.near);
+			Vector3 pos = Camera.mainCamera.ScreenToWorldPoint(screenPoint) + positionOffset;
 			// Dragged items are held one unit in front of the camera so they draw above everything
 			// else while moving.
 			pos.z = Camera.main.transform.position.z + 1;
@@ -407,8 +407,8 @@ public class DressAssesories : MonoBehaviour
 	void TwoFingerMovement(Vector2 t1,Vector2 t2)
 	{
 		Vector2 mousePos = Input.mousePosition;
-		Vector3 SP = new Vector3(mousePos.x,mousePos.y,Camera.mainCamera.near);
-		Vector3 pos = Camera.mainCamera.ScreenToWorldPoint(SP) + positionOffset;
+		Vector3 screenPoint = new Vector3(mousePos.x,mousePos.y,Camera.mainCamera.near);
+		Vector3 pos = Camera.mainCamera.ScreenToWorldPoint(screenPoint) + positionOffset;
 		pos.z = Camera.main.transform.position.z + 1;
 		latePosition = pos;
 	}
@@ -534,29 +534,29 @@ public class DressAssesories : MonoBehaviour
 
 	void AdjustDAPositions()
 	{
-		DressAssesories dAssesorie1 = null;
+		DressAssesories farthest = null;
 		
 		DressAssesories[] das = myTransform.root.gameObject.GetComponentsInChildren<DressAssesories>();
 		
 		foreach(DressAssesories da in das)
 		{
-			if(dAssesorie1 == null)
+			if(farthest == null)
 			{
-				dAssesorie1 = da;
+				farthest = da;
 			}
 			else
 			{
-				if(da.transform.position.z > dAssesorie1.transform.position.z)
+				if(da.transform.position.z > farthest.transform.position.z)
 				{
-					dAssesorie1 = da;
+					farthest = da;
 				}
 			}
 		}
 		
-		dAssesorie1.SetThisPositionAtOnce(-2);
+		farthest.SetThisPositionAtOnce(-2);
 		foreach(DressAssesories da in das)
 		{
-			if(da != dAssesorie1)
+			if(da != farthest)
 			{
 				if(da != this)
 				{
@@ -582,9 +582,9 @@ public class DressAssesories : MonoBehaviour
 
 	public void GetEatenByLillaG()
 	{
-		GameObject retGame = GameObject.Find("LillaG");
+		GameObject lillaG = GameObject.Find("LillaG");
 		
-		retGame.gameObject.GetComponentInChildren<DressSimpleAnimation>().PlayAnimation();
+		lillaG.GetComponentInChildren<DressSimpleAnimation>().PlayAnimation();
 
 		ReturnToOriginalPosition();
 		
@@ -629,8 +629,8 @@ public class DressAssesories : MonoBehaviour
 
 	void SetRenderersTo(bool boolean)
 	{
-		Renderer[] rs1 = myGameObject.GetComponentsInChildren<Renderer>();
-		foreach(Renderer r in rs1)
+		Renderer[] renderers = myGameObject.GetComponentsInChildren<Renderer>();
+		foreach(Renderer r in renderers)
 		{
 			r.enabled = boolean;
 		}
@@ -674,14 +674,14 @@ public class DressAssesories : MonoBehaviour
 
 	void FingerScale(Vector2 t1,Vector2 t2)
 	{
-		float currentM = GetDiffMagnitude(t1,t2);
+		float currentMagnitude = GetDiffMagnitude(t1,t2);
 		
-		if(lastM != currentM)
+		if(lastMagnitude != currentMagnitude)
 		{
-			// The scale is the pinch ratio times the starting scale. For example, oS 0.4 with the
+			// The scale is the pinch ratio times the starting scale. For example, startScale 0.4 with the
 			// fingers going from 100 to 150 px gives 0.6. Results outside 0.15–0.9 are skipped
 			// rather than clamped.
-			s = oS * (currentM/lastM);
+			s = startScale * (currentMagnitude/lastMagnitude);
 
 			if(s > minScale && s < maxScale)
 			{

@@ -184,38 +184,38 @@ public class DressCloth : MonoBehaviour {
 	/// </summary>
 	private RaycastHit[] SortAfterHangerPlacement(RaycastHit[] hits){
 		
-		System.Collections.ArrayList ar = new System.Collections.ArrayList();
+		System.Collections.ArrayList depths = new System.Collections.ArrayList();
 		
 		foreach(RaycastHit h in hits){
 			if(h.collider.transform.parent != null && h.collider.transform.parent.parent != null){
 				// Duplicate z values are stored once, so each hit is added exactly once in the
 				// second pass.
-				if(!ar.Contains(h.collider.transform.parent.parent.position.z))
-					ar.Add(h.collider.transform.parent.parent.position.z);
+				if(!depths.Contains(h.collider.transform.parent.parent.position.z))
+					depths.Add(h.collider.transform.parent.parent.position.z);
 			}
 			else
 				return hits;
 		}
 		
-		ar.Sort();
+		depths.Sort();
 
 		
-		System.Collections.ArrayList ar2 = new System.Collections.ArrayList();
+		System.Collections.ArrayList sortedHits = new System.Collections.ArrayList();
 		
-		for(int i = 0; i < ar.Count; i++){
-			float tempval = (float)ar[i];
+		for(int i = 0; i < depths.Count; i++){
+			float depth = (float)depths[i];
 			foreach(RaycastHit h in hits){
-				if(h.collider.transform.parent.parent.position.z == tempval){
-					ar2.Add(h);
+				if(h.collider.transform.parent.parent.position.z == depth){
+					sortedHits.Add(h);
 				}
 			}
 		}
 	
-		RaycastHit[] temp2 =  new RaycastHit[hits.Length];
-		for(int i = 0; i < temp2.Length; i++){
-			temp2[i] = (RaycastHit)ar2[i];
+		RaycastHit[] sorted =  new RaycastHit[hits.Length];
+		for(int i = 0; i < sorted.Length; i++){
+			sorted[i] = (RaycastHit)sortedHits[i];
 		}	
-		return temp2;
+		return sorted;
 	}
 	
 	private void OnClickHold(){

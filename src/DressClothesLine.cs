@@ -47,52 +47,51 @@ public class DressClothesLine : MonoBehaviour {
         float xPosMin = myTransform.FindChild("1").position.x;
         float xPosMax = myTransform.FindChild(""+myTransform.GetChildCount()).position.x;
         float totalLenght = xPosMax-xPosMin;
-        System.Collections.ArrayList ar = new System.Collections.ArrayList();
+        System.Collections.ArrayList spots = new System.Collections.ArrayList();
         for(int i = 0; i < myTransform.GetChildCount(); i++){
-            ar.Add(myTransform.FindChild(""+(i+1)));
-            Transform temp = (Transform)ar[ar.Count-1];
-            Vector3 v = temp.position;
+            spots.Add(myTransform.FindChild(""+(i+1)));
+            Transform spot = (Transform)spots[spots.Count-1];
+            Vector3 v = spot.position;
             v.x = (Camera.main.ScreenToWorldPoint(new Vector3(Screen.width/2,0,0)).x)-(totalLenght/2);
             v.x += (totalLenght/myTransform.GetChildCount())*i;
-            temp.position =  v;
+            spot.position =  v;
 
         }
     }
     
     private void RemoveEmptyAndRenameTheOthersAccordingly(){
-        System.Collections.ArrayList ar = new System.Collections.ArrayList();
+        System.Collections.ArrayList empty = new System.Collections.ArrayList();
         // Every spot "1".."childCount" must exist, or FindChild returns null and GetChildCount
         // throws.
         for(int i = 0; i < myTransform.GetChildCount(); i++){
-            Transform temp = myTransform.FindChild(""+(i+1));
-            if(temp.GetChildCount() == 0){
-                ar.Add(temp);
+            Transform spot = myTransform.FindChild(""+(i+1));
+            if(spot.GetChildCount() == 0){
+                empty.Add(spot);
             }
         }
         
-        System.Collections.ArrayList ar2 = new System.Collections.ArrayList();
+        System.Collections.ArrayList filled = new System.Collections.ArrayList();
         for(int i = 0; i < myTransform.GetChildCount(); i++){
-            Transform temp = myTransform.FindChild(""+(i+1));
-            if(temp.GetChildCount() != 0){
-                ar2.Add(temp);
+            Transform spot = myTransform.FindChild(""+(i+1));
+            if(spot.GetChildCount() != 0){
+                filled.Add(spot);
             }
         }
 
         // Renaming keeps the names contiguous: if spots 1, 2, 3 exist and 2 is empty, 3 becomes
         // "2".
-        for(int i = 0; i < ar2.Count; i++){
-            Transform temp = (Transform)ar2[i];
-            temp.gameObject.name = ""+(i+1);
+        for(int i = 0; i < filled.Count; i++){
+            Transform spot = (Transform)filled[i];
+            spot.gameObject.name = ""+(i+1);
         }
-        RemoveTrash(ar);
+        RemoveTrash(empty);
     }
     
     private void RemoveTrash(System.Collections.ArrayList trash){
         for(int i = 0; i < trash.Count; i++){
             Transform g = (Transform)trash[i];
-            GameObject gm = g.gameObject;
             // DestroyImmediate lets later child counts see the removal in the same frame.
-            DestroyImmediate(gm);
+            DestroyImmediate(g.gameObject);
         }
     }
 	  

@@ -22,7 +22,7 @@ public class DressMain : MonoBehaviour {
 		gsp = gameObject.AddComponent<GeneralSoundPlayer>();
         // 18 sources allow many overlapping sound effects.
         gsp.numberOfSources = 18;
-        pippiMouth = GameObject.Find("Pippi").gameObject.transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject;
+        pippiMouth = GameObject.Find("Pippi").transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject;
 		clothes = new System.Collections.ArrayList();
 		
 		GameObject.Find("AccesoriesBucket").GetComponent<DressAccesoriesManager>().SetupAccesories();

@@ -212,15 +212,15 @@ public class StrokeRendererMain : MonoBehaviour {
 	/// scene, are built.
 	/// </summary>
 	public void MakeAStroke(string loadedStroke,int screenNr){	
-	string[] strokeTruly = loadedStroke.Split("&"[0]);
-	string[] strokeTrulyCutLast = new String[strokeTruly.Length-1];
+	string[] pieces = loadedStroke.Split("&"[0]);
+	string[] wholeStrokes = new String[pieces.Length-1];
 	
-	for(int i = 0; i< strokeTrulyCutLast.Length; i++){
-		strokeTrulyCutLast[i] = strokeTruly[i];
+	for(int i = 0; i< wholeStrokes.Length; i++){
+		wholeStrokes[i] = pieces[i];
 	}
 	
-	for(int u = 0; u< strokeTrulyCutLast.Length;u++){
-		string stroke = strokeTrulyCutLast[u];
+	for(int u = 0; u< wholeStrokes.Length;u++){
+		string stroke = wholeStrokes[u];
 		if(IsLineOnScreenAndNotAllreadyLoaded(GetSavedName(stroke),screenNr)){
 
 			currentRenderQueue = PlayerPrefs.GetInt("WallPaintRQ");
@@ -250,18 +250,18 @@ public class StrokeRendererMain : MonoBehaviour {
 	}
 	
 	bool IsLineOnScreenAndNotAllreadyLoaded(string s,int screenNr){
-	bool test = false;
+	bool loadable = false;
 	
 	// The screen number is the last character of the name, so only screens 0-9 can match.
 	if(Int32.Parse(""+s[s.Length-1]) == screenNr){
 		if(!DoesLinesSceneContainThisName(s)){
-			test = true;
+			loadable = true;
 			
 		}
-		else{test = false;}
+		else{loadable = false;}
 	}
-	else{test = false;}
-	return test;
+	else{loadable = false;}
+	return loadable;
 }	
 	bool DoesLinesSceneContainThisName(string s){
 		foreach(GameObject g in Camera.main.gameObject.GetComponent<WallPaintMain>().savedStrokes){
@@ -277,14 +277,14 @@ public class StrokeRendererMain : MonoBehaviour {
 	}
 	
 	void LoadEverythingInItteration(string loadedStroke){
-		string[] strokeTruly = loadedStroke.Split("&"[0]);
-		string[] strokeTrulyCutLast = new String[strokeTruly.Length-1];
+		string[] pieces = loadedStroke.Split("&"[0]);
+		string[] wholeStrokes = new String[pieces.Length-1];
 		
-		for(int i = 0; i< strokeTrulyCutLast.Length; i++){
-			strokeTrulyCutLast[i] = strokeTruly[i];
+		for(int i = 0; i< wholeStrokes.Length; i++){
+			wholeStrokes[i] = pieces[i];
 		}
-		if(strokeTrulyCutLast.Length > 0){
-			ContinueItteration(strokeTrulyCutLast,0);
+		if(wholeStrokes.Length > 0){
+			ContinueItteration(wholeStrokes,0);
 			
 		}
 			CreateLineRenderer();
@@ -331,16 +331,16 @@ public class StrokeRendererMain : MonoBehaviour {
 	/// </summary>
 	List<Vector3> GetSavedPoints(string s){		
 		
-		string cutted = s.Substring(s.IndexOf("<v>"), s.IndexOf("</v>") - s.IndexOf("<v>"));
+		string pointsText = s.Substring(s.IndexOf("<v>"), s.IndexOf("</v>") - s.IndexOf("<v>"));
 		
-		cutted = cutted.Trim("<v>".ToCharArray());
-		cutted = cutted.Replace(")", String.Empty);
-		cutted = cutted.Replace(":", String.Empty);
-		string[] multipleValz = cutted.Split("("[0]);
+		pointsText = pointsText.Trim("<v>".ToCharArray());
+		pointsText = pointsText.Replace(")", String.Empty);
+		pointsText = pointsText.Replace(":", String.Empty);
+		string[] groups = pointsText.Split("("[0]);
 		
-		for(int i = 0; i < multipleValz.Length-1; i++){
-		string justValz = multipleValz[i+1];
-		Vector3 newPoint = new Vector3((float)Single.Parse(justValz.Split(","[0])[0]),(float)Single.Parse(justValz.Split(","[0])[1]),(float)Single.Parse(justValz.Split(","[0])[2]));
+		for(int i = 0; i < groups.Length-1; i++){
+		string group = groups[i+1];
+		Vector3 newPoint = new Vector3(Single.Parse(group.Split(","[0])[0]),Single.Parse(group.Split(","[0])[1]),Single.Parse(group.Split(","[0])[2]));
 		points.Add(newPoint);
 		}
 		return points;
@@ -351,15 +351,15 @@ public class StrokeRendererMain : MonoBehaviour {
 	/// </summary>
 	Color GetSavedColor(string s){
 		Color c;
-		string cutted1 = s.Substring(s.IndexOf("<c>"), s.IndexOf("</c>") - s.IndexOf("<c>"));
+		string colorText = s.Substring(s.IndexOf("<c>"), s.IndexOf("</c>") - s.IndexOf("<c>"));
 		
-		cutted1 = cutted1.Trim("<c>".ToCharArray());
-		cutted1 = cutted1.Replace(")", String.Empty);
-		cutted1 = cutted1.Replace(":", String.Empty);
-		cutted1 = cutted1.Replace("RGBA(", String.Empty);
+		colorText = colorText.Trim("<c>".ToCharArray());
+		colorText = colorText.Replace(")", String.Empty);
+		colorText = colorText.Replace(":", String.Empty);
+		colorText = colorText.Replace("RGBA(", String.Empty);
 		
 		
-		c = new Color((float)Single.Parse(cutted1.Split(","[0])[0]),(float)Single.Parse(cutted1.Split(","[0])[1]),(float)Single.Parse(cutted1.Split(","[0])[2]),(float)Single.Parse(cutted1.Split(","[0])[3]));
+		c = new Color(Single.Parse(colorText.Split(","[0])[0]),Single.Parse(colorText.Split(","[0])[1]),Single.Parse(colorText.Split(","[0])[2]),Single.Parse(colorText.Split(","[0])[3]));
 		
 		return c;
 	}
@@ -416,12 +416,12 @@ public class StrokeRendererMain : MonoBehaviour {
 		vertices[2].z = 0;
 		vertices[3].z = 0;
 		
-		Vector3[] rev = new Vector3[vertices.Length];
-		rev[0] = vertices[3];
-		rev[1] = vertices[2];
-		rev[2] = vertices[1];
-		rev[3] = vertices[0];
-		m.vertices = rev;
+		Vector3[] reversed = new Vector3[vertices.Length];
+		reversed[0] = vertices[3];
+		reversed[1] = vertices[2];
+		reversed[2] = vertices[1];
+		reversed[3] = vertices[0];
+		m.vertices = reversed;
 		
 		m.triangles = new int[] {
         	0,1,2,       2,3,0

@@ -30,11 +30,11 @@ public class WallPaintCrayonButtonManager : MonoBehaviour {
 	/// </summary>
 	private void SetupButtons () {
 		
-		Renderer[] rendees = myGameObject.GetComponentsInChildren<Renderer> ();
+		Renderer[] renderers = myGameObject.GetComponentsInChildren<Renderer> ();
 		
 		crayonButtons = new ArrayList ();
-		for (var i=0; i<rendees.Length; i++) {
-			Renderer r = rendees[i];
+		for (var i=0; i<renderers.Length; i++) {
+			Renderer r = renderers[i];
 			if (r.gameObject.name.Contains ("Button")) {
 				crayonButtons.Add (r.gameObject);
 			}

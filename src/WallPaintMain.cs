@@ -111,13 +111,13 @@ public class WallPaintMain : MonoBehaviour {
 		verts[1].z = 0;
 		verts[2].z = 0;
 		verts[3].z = 0;
-		Vector3[] vertss = new Vector3[verts.Length];
-		vertss[0] = verts[3];
-		vertss[1] = verts[2];
-		vertss[2] = verts[1];
-		vertss[3] = verts[0];
+		Vector3[] reversed = new Vector3[verts.Length];
+		reversed[0] = verts[3];
+		reversed[1] = verts[2];
+		reversed[2] = verts[1];
+		reversed[3] = verts[0];
 		
-		m.vertices = vertss;
+		m.vertices = reversed;
 		
 		int[] tri = new int[6];
 		tri[0] = 0;
@@ -236,8 +236,8 @@ public class WallPaintMain : MonoBehaviour {
 			return;
 		}
 		
-		string tBRemoval = savedStrokesString.Substring (0, firstLineIndex+1);
-		savedStrokesString = savedStrokesString.Replace (tBRemoval, string.Empty);
+		string oldestRecord = savedStrokesString.Substring (0, firstLineIndex+1);
+		savedStrokesString = savedStrokesString.Replace (oldestRecord, string.Empty);
 		
 		PlayerPrefs.SetString (WallPaintMain.SAVELOAD_KEY_STRING, savedStrokesString);
 	
@@ -252,17 +252,17 @@ public class WallPaintMain : MonoBehaviour {
 		string toReturn = "-1";
 		
 		if (wholeString.Contains (name)) {
-			string wsTillFirstname = wholeString.Substring (0, wholeString.IndexOf (name));
-			string wsAftersWsTillFirstName;
+			string beforeName = wholeString.Substring (0, wholeString.IndexOf (name));
+			string fromName;
 			
-			if (wsTillFirstname.Equals (string.Empty)) {
-				wsAftersWsTillFirstName = wholeString;
+			if (beforeName.Equals (string.Empty)) {
+				fromName = wholeString;
 			} else {
-				wsAftersWsTillFirstName = wholeString.Replace (wsTillFirstname, string.Empty);
+				fromName = wholeString.Replace (beforeName, string.Empty);
 			}
-			string wsNameRemove = wsAftersWsTillFirstName.Replace (name, string.Empty);
-			string wsToTillLine = wsNameRemove.Substring (0, wsNameRemove.IndexOf ("line"));
-			toReturn = name + wsToTillLine;
+			string afterName = fromName.Replace (name, string.Empty);
+			string upToLine = afterName.Substring (0, afterName.IndexOf ("line"));
+			toReturn = name + upToLine;
 		}
 		
 		return toReturn;
@@ -325,7 +325,7 @@ public class WallPaintMain : MonoBehaviour {
 		int strokes = 0;
 		int index = 0;
 		
-		bool shouldBeBreak = false;
+		bool reachedEnd = false;
 		
 		int maxStrokes = 275;
 		
@@ -333,7 +333,7 @@ public class WallPaintMain : MonoBehaviour {
 		
 		if (savedStrokes != null) {
 		if (savedStrokes.Count > 5) {
-		while (!shouldBeBreak) {
+		while (!reachedEnd) {
 			GameObject g = (GameObject) savedStrokes[index];
 			
 			if (g == null) {
@@ -346,7 +346,7 @@ public class WallPaintMain : MonoBehaviour {
 			}
 			
 			if (index == savedStrokes.Count-1) {
-				shouldBeBreak = true;
+				reachedEnd = true;
 			} else {
 				index++;
 			}
@@ -391,11 +391,11 @@ public class WallPaintMain : MonoBehaviour {
 		int strokes = 0;
 		int index = 0;
 		
-		bool shouldBeBreak = false;
+		bool reachedEnd = false;
 		
 		if (savedStrokes != null) {
 		if (savedStrokes.Count > 5) {
-		while (!shouldBeBreak) {
+		while (!reachedEnd) {
 			GameObject g = (GameObject) savedStrokes[index];
 			
 			if (g.name.Contains ("Screen" + wpScreenDragger.GetCurrentScreen())) {
@@ -403,7 +403,7 @@ public class WallPaintMain : MonoBehaviour {
 			}
 			
 			if (index == savedStrokes.Count-1) {
-				shouldBeBreak = true;
+				reachedEnd = true;
 			} else {
 				index++;
 			}

@@ -2,16 +2,16 @@ using UnityEngine;
 
 public class WallPaintScreenShoter : MonoBehaviour
 {
-	private Texture2D dump;
+	private Texture2D screenshot;
 	
 	
 	private void Start () {
 		// Made once and reused, so every call returns the same texture and overwrites the last
 		// capture.
-		dump = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
-		dump.anisoLevel = 10;
-		dump.filterMode = FilterMode.Trilinear;
-		dump.wrapMode = TextureWrapMode.Clamp;
+		screenshot = new Texture2D (Screen.width, Screen.height, TextureFormat.RGB24, false);
+		screenshot.anisoLevel = 10;
+		screenshot.filterMode = FilterMode.Trilinear;
+		screenshot.wrapMode = TextureWrapMode.Clamp;
 	}
 	
 	public Texture2D ScreenDump () {
@@ -25,15 +25,15 @@ public class WallPaintScreenShoter : MonoBehaviour
 		
 		Camera.main.Render ();
 		
-		dump.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
-		dump.Apply ();
+		screenshot.ReadPixels (new Rect (0, 0, Screen.width, Screen.height), 0, 0);
+		screenshot.Apply ();
 		
 		// Both are reset so the camera renders to the screen again; rt is then destroyed.
 		Camera.main.targetTexture = null;
 		RenderTexture.active = null;
 		Destroy (rt);
 		
-		return dump;
+		return screenshot;
 	}
 	
 	private void Update () {
