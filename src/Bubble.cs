@@ -48,7 +48,7 @@ public class Bubble : MonoBehaviour {
 	
 	private void Start()
 	{
-		int tmp;
+		int direction;
 		int bubblegramIndex;
 		float tmpScale;
 		
@@ -72,14 +72,14 @@ public class Bubble : MonoBehaviour {
 		// Bubbles cannot be tapped until flyAway enables the collider.
 		collider.enabled = false;
 
-		tmp = -1 * UnityEngine.Random.Range(0, 2);
+		direction = -1 * UnityEngine.Random.Range(0, 2);
 	
-		if(tmp == 0)
+		if(direction == 0)
 		{
-			tmp = 1;
+			direction = 1;
 		}
 		
-		rotationSpeed = UnityEngine.Random.Range(20, 80) * tmp;
+		rotationSpeed = UnityEngine.Random.Range(20, 80) * direction;
 		
 		// Edges are widened by popSize so a full size bubble leaves view before it is removed.
 		eastPoint = General.GetScrEastPoint() + popSize;
@@ -90,8 +90,8 @@ public class Bubble : MonoBehaviour {
 		
 		transform.Translate(0, 0, zDepth);
 		
-		GameObject tmpGO = GameObject.Find("soundManager");
-		soundManagerScript = tmpGO.GetComponent<SoundManager>();
+		GameObject soundManager = GameObject.Find("soundManager");
+		soundManagerScript = soundManager.GetComponent<SoundManager>();
 		
 		InputManager.Instance.ThrowMouseEvent += Clicked;
 	}
@@ -155,8 +155,8 @@ public class Bubble : MonoBehaviour {
 	public void flyAway()
 	{
 		// Drifts left and up at 0.06-1.04 units per frame, so speed depends on frame rate.
-		xSpeed = (0.05f + ((float) UnityEngine.Random.Range(1, 100) / 100)) * -1.0f;
-		ySpeed = 0.05f + ((float) UnityEngine.Random.Range(1, 100) / 100);
+		xSpeed = (0.05f + (UnityEngine.Random.Range(1, 100) / 100f)) * -1.0f;
+		ySpeed = 0.05f + (UnityEngine.Random.Range(1, 100) / 100f);
 		
 		collider.enabled = true;
 	}

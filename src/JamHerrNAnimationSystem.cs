@@ -12,7 +12,7 @@ public class JamHerrNAnimationSystem : MonoBehaviour
 	private void SetupScriptReferences () {
 		// Takes the first child sprite whose name contains each key; the node stays null when no
 		// child matches.
-		exSprite[] ss = (exSprite[]) gameObject.GetComponentsInChildren<exSprite> ();
+		exSprite[] ss = gameObject.GetComponentsInChildren<exSprite> ();
 		
 		foreach (exSprite s in ss) {
 			if (s.gameObject.name.Contains ("HerrNLegs")) {

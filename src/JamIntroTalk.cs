@@ -25,7 +25,7 @@ public class JamIntroTalk: MonoBehaviour {
 		yield return new WaitForEndOfFrame();
 		AudioClip ac=Localizer.GetSound("018_00");
 		gsp.Play(ac,1,1);
-		exa=GameObject.Find("Pippi").gameObject.transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject.GetComponent<exSpriteAnimation>();
+		exa=GameObject.Find("Pippi").transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject.GetComponent<exSpriteAnimation>();
 		exa.Play("SpeakSprite");
 		yield return new WaitForSeconds(ac.length);
 		exa.Stop();

@@ -56,7 +56,7 @@ public class JamSoundSystem : MonoBehaviour {
     {
 
         // Example: row 8 of 32 puts the indicator 25% of the way from the left edge of the bar.
-        float percentage = (float)row / (float)rowLength;
+        float percentage = (float)row / rowLength;
 
         //Jag ritar upp lite å tål här i löparsedeln:
         //bounds.min.x--------------------100%(bounds.max.x - bounds.min.x) ------------bounds.min.x + ((bounds.max.x - bounds.min.x) * procentangivelse);
@@ -212,7 +212,7 @@ public class JamSoundSystem : MonoBehaviour {
 						if(hit.collider.gameObject==herrN)
 						{
 							// Tapping the conductor cuts the intro speech off.
-							GameObject.Find("JamIntroTalk").gameObject.GetComponent<JamIntroTalk>().Stop();
+							GameObject.Find("JamIntroTalk").GetComponent<JamIntroTalk>().Stop();
 						clicklean=true;
 						record=!record;
 						if(record)
@@ -236,7 +236,7 @@ public class JamSoundSystem : MonoBehaviour {
 				{
 					if(hit.collider.gameObject==herrN)
 					{
-						GameObject.Find("JamIntroTalk").gameObject.GetComponent<JamIntroTalk>().Stop();
+						GameObject.Find("JamIntroTalk").GetComponent<JamIntroTalk>().Stop();
 						clicklean=true;
 						record=!record;
 						if(record)

@@ -62,7 +62,7 @@ public class JuggleMain : MonoBehaviour
 		
 		ac	=	Localizer.GetSound("021_00");
 		yield return	new	WaitForEndOfFrame();
-		pippiIntro	=	GameObject.Find("Pippi").gameObject.GetComponent<Character>().mouthAnim;
+		pippiIntro	=	GameObject.Find("Pippi").GetComponent<Character>().mouthAnim;
 		pippiIntro.Play("SpeakSprite");		
 		gsp.Play(ac, 1.0f, 1.0f);
 		StartCoroutine( StopIntro(pippiIntro, ac));

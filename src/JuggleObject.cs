@@ -179,16 +179,16 @@ public class JuggleObject : MonoBehaviour {
 	/// </summary>
 	Vector3 RotationalSpin(Vector3 iPos){
 	
-		float ff = Camera.main.ScreenToWorldPoint(iPos).x;
+		float tapX = Camera.main.ScreenToWorldPoint(iPos).x;
 		
-		ff -= myTransform.position.x;
+		tapX -= myTransform.position.x;
 		
-		rotationalFactor+= ff;
+		rotationalFactor+= tapX;
 		
-		ff *= -1;
-		ff *= 0.01f;
+		tapX *= -1;
+		tapX *= 0.01f;
 		
-		return new Vector3(ff, 1, 0);
+		return new Vector3(tapX, 1, 0);
 	}
 	
 	void OnCollisionEnter(Collision col){

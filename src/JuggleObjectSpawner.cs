@@ -186,8 +186,8 @@ public class JuggleObjectSpawner : MonoBehaviour {
 		
 		// The sprite in Pippi's hand must match the type that will spawn, looked up as
 		// "Vase"+type.
-		int iD = exs.atlas.GetIndexByName("Vase"+porsaLineType);
-		exs.SetSprite(exs.atlas, iD, false);
+		int index = exs.atlas.GetIndexByName("Vase"+porsaLineType);
+		exs.SetSprite(exs.atlas, index, false);
 		
 		pippiAnimation.Play("throw");
 		langaKrukan = true;

@@ -7,11 +7,11 @@ public class JuggleScoreIndicator : MonoBehaviour {
 	public Vector3 travleToPosition;
 	public int localScore;
 	
-	Color oC;
+	Color originalColor;
 	
 	void Start(){
 		myGameObject = gameObject;
-		oC = myGameObject.renderer.material.color;
+		originalColor = myGameObject.renderer.material.color;
 		
 		myGameObject.GetComponent<TextMesh>().text = "+"+localScore;
 		
@@ -31,7 +31,7 @@ public class JuggleScoreIndicator : MonoBehaviour {
 												"onComplete", "Easedone"));
 		
 		
-		iTween.ColorTo(myGameObject, iTween.Hash("r", oC.r, "g", oC.g, "b", oC.b, "a", 0f, "time", 0.7f, "easetype", iTween.EaseType.easeOutSine));
+		iTween.ColorTo(myGameObject, iTween.Hash("r", originalColor.r, "g", originalColor.g, "b", originalColor.b, "a", 0f, "time", 0.7f, "easetype", iTween.EaseType.easeOutSine));
 	}
 	
 	/// <summary>

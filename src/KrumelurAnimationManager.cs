@@ -26,14 +26,14 @@ public class KrumelurAnimationManager : MonoBehaviour {
 		
 		if(g.transform.parent.gameObject.name.Contains("Tommy")){
 			// Range(0,6) gives 0 to 5, so Skratt_4 covers both 4 and 5.
-			int tran  = Random.Range (0,6);
-			if(tran == 0){
+			int pick  = Random.Range (0,6);
+			if(pick == 0){
 				gsp.Play (Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_0", false), 1f, 1);
-			}else if(tran == 1){
+			}else if(pick == 1){
 				gsp.Play (Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_1", false), 1f, 1);
-			}else if(tran == 2){
+			}else if(pick == 2){
 				gsp.Play (Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_2", false), 1f, 1);
-			}else if(tran == 3){
+			}else if(pick == 3){
 				gsp.Play (Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_3", false), 1f, 1);
 			}else{
 				gsp.Play (Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_4", false), 1f, 1);

@@ -9,13 +9,13 @@ public class KrumelurMain : MonoBehaviour {
    
 
     private GeneralSoundPlayer gsp;
-    private bool startro = true;
+    private bool beforeStart = true;
 	void Awake () 
     {
         // Looks up the pea container and character by scene object name, so renaming "Peas" or
         // "Character" breaks this lookup.
-        kpm = GameObject.Find("Peas").gameObject.GetComponent<KrumelurPeaManager>();
-        kam = GameObject.Find("Character").gameObject.GetComponent<KrumelurAnimationManager>();
+        kpm = GameObject.Find("Peas").GetComponent<KrumelurPeaManager>();
+        kam = GameObject.Find("Character").GetComponent<KrumelurAnimationManager>();
         // The sound player is added at runtime, so the scene does not need to carry one.
         gsp = gameObject.AddComponent<GeneralSoundPlayer>();
 	}
@@ -30,7 +30,7 @@ public class KrumelurMain : MonoBehaviour {
     {
         StartMouth();
         StartCoroutine(PlayIntroSound());
-        startro = false;
+        beforeStart = false;
         kpm.Init();
     }
 
@@ -123,7 +123,7 @@ public class KrumelurMain : MonoBehaviour {
 	// Update is called once per frame
 	void Update () 
     {
-        if (Input.GetMouseButton(0) && startro==true)
+        if (Input.GetMouseButton(0) && beforeStart==true)
         {
         }
 	}

@@ -45,26 +45,26 @@ public class Starter : MonoBehaviour
 		// add 20 basic words
 		for(int i=0; i<=19; i++) // basic words
 		{
-			WordContainer tmp = new WordContainer();		
-			tmp.type = "02";
+			WordContainer curse = new WordContainer();		
+			curse.type = "02";
 			// Rank comes from the word's number: 0–6 gives 1, 7–13 gives 2, above 13 gives 3.
-			tmp.ranking = GetRank(i);
-			tmp.word = Localizer.GetString("curseBasic"+i);	
-			tmp.clipString = "020_02_"+i;
-			allWords.Add(tmp);
-			divWords.Add(tmp);
+			curse.ranking = GetRank(i);
+			curse.word = Localizer.GetString("curseBasic"+i);	
+			curse.clipString = "020_02_"+i;
+			allWords.Add(curse);
+			divWords.Add(curse);
 		}
 		
 		// add all found curses
 		for(int i=0; i<codeVals.Length; i++) // found codes
 		{
-			WordContainer tmp = new WordContainer();		
-			tmp.type = "03";
-			tmp.ranking = GetRank(codeVals[i]);
-			tmp.word = Localizer.GetString("curseHidden"+codeVals[i]);
-			tmp.clipString = "020_03_"+codeVals[i];
-			allWords.Add(tmp);
-			divWords.Add(tmp);
+			WordContainer curse = new WordContainer();		
+			curse.type = "03";
+			curse.ranking = GetRank(codeVals[i]);
+			curse.word = Localizer.GetString("curseHidden"+codeVals[i]);
+			curse.clipString = "020_03_"+codeVals[i];
+			allWords.Add(curse);
+			divWords.Add(curse);
 		}
 		
 		List<WordContainer> finalWords = new List<WordContainer>();
