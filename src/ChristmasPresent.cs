@@ -30,13 +30,13 @@ public class ChristmasPresent : MonoBehaviour
             // handler subscription.
             if (!this.initiated)
             {
-                GameObject obj2 = GameObject.Find("ChristmasPresentLocations");
-                if (obj2 != null)
+                GameObject locations = GameObject.Find("ChristmasPresentLocations");
+                if (locations != null)
                 {
                     // The spot is drawn from the children of ChristmasPresentLocations; without
                     // that object it stays where it is.
-                    int index = UnityEngine.Random.Range(0, obj2.transform.childCount);
-                    Transform child = obj2.transform.GetChild(index);
+                    int index = UnityEngine.Random.Range(0, locations.transform.childCount);
+                    Transform child = locations.transform.GetChild(index);
                     base.transform.position = child.transform.position;
                 }
                 base.gameObject.AddComponent<BoxCollider>();

@@ -121,7 +121,7 @@ public class Follow : MonoBehaviour {
 			int x_coord = (int)(hit.textureCoord.x * image.width);
 			int y_coord = (int)(hit.textureCoord.y * image.height);
 			
-			Color rgb = image.GetPixel((int)x_coord, (int)y_coord);
+			Color rgb = image.GetPixel(x_coord, y_coord);
 			if(rgb.a > 0) {
 				return true;
 			}

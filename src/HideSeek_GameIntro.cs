@@ -75,7 +75,7 @@ public class HideSeek_GameIntro : MonoBehaviour
 			gameTrigger = GameObject.Find("GameTriggerHideSeek").GetComponentInChildren<GameTrigger>();
 		}
 		
-		PippiCharacter pippi         = GameObject.Find("Pippi").gameObject.GetComponent<PippiCharacter>();
+		PippiCharacter pippi         = GameObject.Find("Pippi").GetComponent<PippiCharacter>();
 		
 		// Pippi's "016_01" line plays only on the first play of each day; later plays that day get
 		// "016_00".

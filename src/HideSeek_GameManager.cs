@@ -274,7 +274,7 @@ public class HideSeek_GameManager : MonoBehaviour
 	{
 		if(Application.loadedLevelName == "Room7_Attic1")
 		{
-			HideSeek_ShowGameTrigger showGameTriggerScript	=	GameObject.Find("GameTriggerHideSeek").gameObject.GetComponent<HideSeek_ShowGameTrigger>();
+			HideSeek_ShowGameTrigger showGameTriggerScript	=	GameObject.Find("GameTriggerHideSeek").GetComponent<HideSeek_ShowGameTrigger>();
 			showGameTriggerScript.ShowGameTrigger(activate);
 		}		
 	}

@@ -61,7 +61,7 @@ public class VisitDoomButtonTest : MonoBehaviour {
 
 
         //Turn the other level on
-        GameObject.Find("BangingDoor").gameObject.GetComponent<VisitInviteVisitor>().EnableMe();
+        GameObject.Find("BangingDoor").GetComponent<VisitInviteVisitor>().EnableMe();
 
         //Add another level to current level
         Camera.main.gameObject.GetComponent<VisitMain>().AddLevelToCurrentLevel(2);

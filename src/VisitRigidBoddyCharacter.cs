@@ -68,8 +68,8 @@ public class VisitRigidBoddyCharacter : MonoBehaviour {
 	}
 	
 	void AddBodyCollisionLogicTo(string str){
-		Rigidbody[] abcoddys = myGameObject.GetComponentsInChildren<Rigidbody>();
-		foreach(Rigidbody a in abcoddys)
+		Rigidbody[] bodies = myGameObject.GetComponentsInChildren<Rigidbody>();
+		foreach(Rigidbody a in bodies)
 		{
 			if(a.gameObject.name.Contains(str))
 				a.gameObject.AddComponent<VisitBodyCollisionLogic>().vrbc = this;
@@ -128,7 +128,7 @@ public class VisitRigidBoddyCharacter : MonoBehaviour {
 		adolfWeightSpawn.z = -590;
 		realAdolfWeight.transform.position = adolfWeightSpawn;
 		// The spawner is found by the object name RiggidBodySpawner.
-		GameObject.Find("RiggidBodySpawner").gameObject.GetComponent<VisitRiggidBodySpawner>().AddGameObjectToLiveObject(realAdolfWeight);
+		GameObject.Find("RiggidBodySpawner").GetComponent<VisitRiggidBodySpawner>().AddGameObjectToLiveObject(realAdolfWeight);
 		Destroy(adolfWeight);
 	}
 	

@@ -33,7 +33,7 @@ public class VisitExitGoal : MonoBehaviour {
 				
 				//Add one to the level
 				Camera.main.gameObject.GetComponent<VisitMain>().AddLevelToCurrentLevel(vrbs.nextLevel);
-				GameObject.Find("BangingDoor").gameObject.GetComponent<VisitInviteVisitor>().EnableMe();
+				GameObject.Find("BangingDoor").GetComponent<VisitInviteVisitor>().EnableMe();
 				
 			}
 			
@@ -53,7 +53,7 @@ public class VisitExitGoal : MonoBehaviour {
 				
 				//Add one to the level
 				Camera.main.gameObject.GetComponent<VisitMain>().AddLevelToCurrentLevel(vrbs.nextLevel);
-				GameObject.Find("BangingDoor").gameObject.GetComponent<VisitInviteVisitor>().EnableMe();
+				GameObject.Find("BangingDoor").GetComponent<VisitInviteVisitor>().EnableMe();
 				
 			}
 			
@@ -89,8 +89,8 @@ public class VisitExitGoal : MonoBehaviour {
 			g.animation.Play(anim);
 			
 			if(name.Contains("Pippi")){
-				int ran =  Random.Range(0,2);
-                if (ran == 0)
+				int pick =  Random.Range(0,2);
+                if (pick == 0)
                 {
                     Camera.main.gameObject.GetComponent<VisitMain>().PlayInGsp(Guttural.GetGuttural("PIPPI_Hurra_0", false) as AudioClip);
                 }
@@ -100,8 +100,8 @@ public class VisitExitGoal : MonoBehaviour {
 				}
 				
 			}else if(name.Contains("Annika")){
-				int ran =  Random.Range(0,2);
-				if(ran == 0){
+				int pick =  Random.Range(0,2);
+				if(pick == 0){
                     gsp.Play(Guttural.GetGuttural("UnlocalizedSounds/Annika/Wow_0", false) as AudioClip, 1F, 1F);
 				}else{
                     gsp.Play(Guttural.GetGuttural("UnlocalizedSounds/Annika/Wow_1", false) as AudioClip, 1F, 1F);
@@ -110,10 +110,10 @@ public class VisitExitGoal : MonoBehaviour {
 			}else{
 				// Random.Range with ints excludes the upper bound, so 0..2 picks one of three
 				// clips here and 0..1 picks one of two above.
-				int ran =  Random.Range(0,3);
-				if(ran == 0){
+				int pick =  Random.Range(0,3);
+				if(pick == 0){
                     gsp.Play(Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_0", false) as AudioClip, 1F, 1F);
-				}else if(ran == 1){
+				}else if(pick == 1){
                     gsp.Play(Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_1", false) as AudioClip, 1F, 1F);
 				}else{
 					gsp.Play(Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_2", false) as AudioClip, 1F, 1F);

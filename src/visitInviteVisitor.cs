@@ -35,7 +35,7 @@ public class VisitInviteVisitor : MonoBehaviour {
 		myTransform = transform;
 		gsp = myGameObject.AddComponent<GeneralSoundPlayer>();
 		
-		vrbs = GameObject.Find("RiggidBodySpawner").gameObject.GetComponent<VisitRiggidBodySpawner>();
+		vrbs = GameObject.Find("RiggidBodySpawner").GetComponent<VisitRiggidBodySpawner>();
 		door = myTransform.FindChild("CloseDoor").gameObject;
 		
 		openDoor = Resources.Load("Sounds/door-open") as AudioClip;

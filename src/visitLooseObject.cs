@@ -4,7 +4,7 @@ public class VisitLooseObject : MonoBehaviour {
 	
 	private GameObject myGameObject;
 	private Transform myTransform;
-	private Vector3 originaPosition;
+	private Vector3 originalPosition;
 	private Quaternion originalRotation;
 	
 	/// <summary>
@@ -16,7 +16,7 @@ public class VisitLooseObject : MonoBehaviour {
 		myTransform = transform;
 		myGameObject = gameObject;
 		
-		originaPosition = myTransform.position;
+		originalPosition = myTransform.position;
 		originalRotation = myTransform.rotation;
 		
 		myGameObject.GetComponent<Rigidbody>().isKinematic = true;
@@ -28,7 +28,7 @@ public class VisitLooseObject : MonoBehaviour {
 		myGameObject.GetComponent<Rigidbody>().isKinematic = true;
 		
 		// Stays kinematic during the 0.85 s tween so that gravity does not fight the movement.
-		iTween.MoveTo(myGameObject, iTween.Hash("x", originaPosition.x,"y", originaPosition.y,"z", originaPosition.z, "time", 0.85F, "easetype", iTween.EaseType.easeOutSine));
+		iTween.MoveTo(myGameObject, iTween.Hash("x", originalPosition.x,"y", originalPosition.y,"z", originalPosition.z, "time", 0.85F, "easetype", iTween.EaseType.easeOutSine));
 		iTween.RotateTo(myGameObject, iTween.Hash("x", originalRotation.eulerAngles.x,"y", originalRotation.eulerAngles.y,"z", originalRotation.eulerAngles.z, "time", 0.85F, "easetype", iTween.EaseType.easeOutSine));
 	
 	}

@@ -28,7 +28,7 @@ public class VisitMain : MonoBehaviour {
 	public bool intro = true;
 	
 	void Awake(){
-        vrbs = GameObject.Find("RiggidBodySpawner").gameObject.GetComponent<VisitRiggidBodySpawner>();
+        vrbs = GameObject.Find("RiggidBodySpawner").GetComponent<VisitRiggidBodySpawner>();
 
 
         //Force right screenOrientation for this scene. 
@@ -289,47 +289,47 @@ public class VisitMain : MonoBehaviour {
 	
     //The simulated device accelleration
 	private Vector3 SimulateIosAcceleration(){
-		Vector3 hv = new Vector3(0, 0, 0);
-		hv.x = kX;
-		hv.y = kY;
-		hv *= 300F;
-		return hv;
+		Vector3 acceleration = new Vector3(0, 0, 0);
+		acceleration.x = kX;
+		acceleration.y = kY;
+		acceleration *= 300F;
+		return acceleration;
 	}
 
     //the physyical device accelleration
     private Vector3 PhysicalDeformation()
     {
-        Vector3 hv = new Vector3(0, 0, 0);
+        Vector3 acceleration = new Vector3(0, 0, 0);
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             //if iPhone player
             if (Screen.orientation == ScreenOrientation.LandscapeRight)
             {
-                hv.x = Input.acceleration.x;
+                acceleration.x = Input.acceleration.x;
                 Debug.Log(Screen.orientation);
-                hv.y = Input.acceleration.y;
+                acceleration.y = Input.acceleration.y;
             }
             else
             {
-                hv.x = Input.acceleration.x;
-                hv.y = Input.acceleration.y;
+                acceleration.x = Input.acceleration.x;
+                acceleration.y = Input.acceleration.y;
             }
         }
         else{
             if (Screen.orientation == ScreenOrientation.LandscapeRight)
             {
-                hv.x = Input.acceleration.x;
+                acceleration.x = Input.acceleration.x;
                 Debug.Log(Screen.orientation);
-                hv.y = Input.acceleration.y;
+                acceleration.y = Input.acceleration.y;
             }
             else
             {
-                hv.x = Input.acceleration.x;
-                hv.y = Input.acceleration.y;
+                acceleration.x = Input.acceleration.x;
+                acceleration.y = Input.acceleration.y;
             }
         }
-		hv *= 300F;
-		return hv;
+		acceleration *= 300F;
+		return acceleration;
 	}
 	
 	void ResetRotationsOnLooseObjects(){
