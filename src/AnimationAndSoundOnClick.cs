@@ -32,10 +32,10 @@ public class AnimationAndSoundOnClick : MonoBehaviour {
 			if(_genericTouches[i].phase == TouchPhase.Began)
 			{ 
 				// The ray starts at the touch's own position.
-				RaycastHit[] rHit = Physics.RaycastAll(Camera.main.ScreenPointToRay(_genericTouches[i].position),1000);
-				for(int j = 0; j < rHit.Length; j++)
+				RaycastHit[] hits = Physics.RaycastAll(Camera.main.ScreenPointToRay(_genericTouches[i].position),1000);
+				for(int j = 0; j < hits.Length; j++)
 				{
-					if(rHit[j].collider.gameObject == gameObject)
+					if(hits[j].collider.gameObject == gameObject)
 					{
 						Clicked();
 						return;

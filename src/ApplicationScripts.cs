@@ -15,10 +15,7 @@ public enum MouseEventType : byte
     IsNotHover = 3,
     IsDragged = 4,
     IsNotDragged = 5,
-    IsNotValidTrigger = 6,
-    // Other names the scripts use for a press and for a release.
-    MouseDown = IsClicked, MouseClicked = IsClicked, HasBeenClicked = IsClicked, ONCLICK = IsClicked,
-    PRESSED = IsClicked, LEFT_BUTTON_DOWN = IsClicked, MouseUp = IsNotClicked, UP = IsNotClicked
+    IsNotValidTrigger = 6    
 }
 ////////////////
 // Pour State //

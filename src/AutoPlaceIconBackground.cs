@@ -25,7 +25,7 @@ public class AutoPlaceIconBackground : MonoBehaviour
 	
 	private void AutoPlace()
 	{
-		float aspect = (float)Screen.width / (float)Screen.height;
+		float aspect = (float)Screen.width / Screen.height;
 		float screenWidth = Camera.main.orthographicSize * aspect;
 		
 		// Places the icon in the bottom-right corner of the orthographic view, pushed 1 unit past

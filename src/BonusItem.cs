@@ -20,7 +20,7 @@ public class BonusItem : MonoBehaviour
 		if(triggeringObject == gameObject)
 		{
 			// pickedUp makes the routine run only once even if the item is pressed again.
-			if(eventType == MouseEventType.PRESSED && !pickedUp)
+			if(eventType == MouseEventType.IsClicked && !pickedUp)
 			{
 				StartCoroutine(PickUpRoutine());
 			}
@@ -80,9 +80,9 @@ public class BonusItem : MonoBehaviour
 		}
 		yield return new WaitForSeconds(0.5f);
 		yield return StartCoroutine(pippi.PopdownRoutine());
-		A0016_VVICON vv = GameObject.Find("VVIcon").GetComponent<A0016_VVICON>();
+		A0016_VVICON vvIcon = GameObject.Find("VVIcon").GetComponent<A0016_VVICON>();
 		// Destroys the object only after the swallow animation has had time to finish.
-		float waitTime = vv.SwallowObject(gameObject);
+		float waitTime = vvIcon.SwallowObject(gameObject);
 		yield return new WaitForSeconds(waitTime);
 		Destroy(gameObject);
 	}

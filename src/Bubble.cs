@@ -163,7 +163,7 @@ public class Bubble : MonoBehaviour {
 	
 	private void Clicked(GameObject _gameObject, MouseEventType _mouseEventType, ButtonType _buttonType, RaycastHit _raycastHit)
 	{
-		if (_gameObject == gameObject && _mouseEventType == MouseEventType.ONCLICK)
+		if (_gameObject == gameObject && _mouseEventType == MouseEventType.IsClicked)
 		{
 			popBubble();
 		}

@@ -59,7 +59,7 @@ public class ChristmasPresent : MonoBehaviour
 
     public void MouseInputHandler(GameObject triggeringObject, MouseEventType eventType, ButtonType buttonType, RaycastHit hit)
     {
-        if ((triggeringObject == base.gameObject) && (eventType == MouseEventType.MouseClicked))
+        if ((triggeringObject == base.gameObject) && (eventType == MouseEventType.IsClicked))
         {
             MonoBehaviour.print("Clicked present!");
             // The collider is disabled first so a second click cannot report the same present

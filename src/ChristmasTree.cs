@@ -44,7 +44,7 @@ public class ChristmasTree : MonoBehaviour {
 
     public void MouseInputHandler(GameObject triggeringObject, MouseEventType eventType, ButtonType buttonType, RaycastHit hit) {
         // The tree is saved only when the back button is pressed.
-        if(triggeringObject == backButton && eventType == MouseEventType.MouseDown) {
+        if(triggeringObject == backButton && eventType == MouseEventType.IsClicked) {
             SaveTree();
             PlayerPrefs.SetInt("LastChristmas", Settings.GetTodaysDateStamp());
 

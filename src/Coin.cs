@@ -23,7 +23,7 @@ public class Coin : MonoBehaviour {
 	
 	public void MouseInputHandler(GameObject triggeringObject, MouseEventType eventType, ButtonType buttonType, RaycastHit hit) {
 		// collected stops a second tap from counting the coin twice during its half-second exit.
-		if(triggeringObject == gameObject && eventType == MouseEventType.MouseDown && collected == false) {
+		if(triggeringObject == gameObject && eventType == MouseEventType.IsClicked && collected == false) {
 			collected = true;
 			
 			

@@ -62,7 +62,7 @@ public class GameIcon : MonoBehaviour {
 	public void MouseInputHandler(GameObject triggeringObject, MouseEventType eventType, ButtonType buttonType, RaycastHit hit) {
 		
 		if (triggeringObject == gameObject && 
-			eventType == MouseEventType.MouseDown && 
+			eventType == MouseEventType.IsClicked && 
 			state != GameTriggerState.NotFound &&
 			!Settings.transitionInProgress) 
 		{

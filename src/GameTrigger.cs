@@ -61,7 +61,7 @@ public class GameTrigger : MonoBehaviour
     {
         if (triggeringObject == gameObject) {
             // HasBeenClicked shows the outline; IsNotClicked later hides it again.
-            if (eventType == MouseEventType.HasBeenClicked && RespondToClick()) {
+            if (eventType == MouseEventType.IsClicked && RespondToClick()) {
                 if (outline != null)
                     outline.renderer.enabled = true;
                 AudioSource.PlayClipAtPoint(buttonClick, Vector3.zero);
@@ -152,7 +152,7 @@ public class GameTrigger : MonoBehaviour
             } else {
                 yield return new WaitForSeconds(1f);
             }
-            A0016_VVICON icon = (GameObject.Find ("VVIcon")).GetComponent<A0016_VVICON> ();
+            A0016_VVICON icon = GameObject.Find ("VVIcon").GetComponent<A0016_VVICON> ();
             // SwallowObject returns how long its animation takes, so the routine waits that long.
             float waitTime = icon.SwallowObject (gameIcon);
             yield return new WaitForSeconds(waitTime);
@@ -272,9 +272,9 @@ public class GameTrigger : MonoBehaviour
 
     public static int NrofGamesFound()
     {
-        TextAsset ta = (TextAsset)Resources.Load("GamesList");
+        TextAsset gamesList = (TextAsset)Resources.Load("GamesList");
         // GamesList holds game names separated by colons; each name maps to "VV_<name>_state".
-        string[] games = ta.text.Split(':');
+        string[] games = gamesList.text.Split(':');
         int nrof = 0;
         foreach (string game in games) {
             int value = PlayerPrefs.GetInt("VV_" + game + "_state");

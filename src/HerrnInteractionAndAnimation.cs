@@ -102,13 +102,13 @@ public class HerrnInteractionAndAnimation : MonoBehaviour
 
     private GameObject RaycastHere (Vector3 v3)
     {
-        GameObject hittedGo = null;
-        RaycastHit _hit;		
-        if (Physics.Raycast (Camera.main.ScreenPointToRay (v3), out _hit, 1000f))
-            if (_hit.collider.gameObject != null)
-                hittedGo = _hit.collider.gameObject;
+        GameObject hitObject = null;
+        RaycastHit hit;		
+        if (Physics.Raycast (Camera.main.ScreenPointToRay (v3), out hit, 1000f))
+            if (hit.collider.gameObject != null)
+                hitObject = hit.collider.gameObject;
 				
-        return hittedGo;
+        return hitObject;
     }
 
     void Interact()

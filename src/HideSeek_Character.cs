@@ -12,7 +12,7 @@ public class HideSeek_Character : MonoBehaviour
 	
 	public void MouseInputHandler(GameObject triggeringObject, MouseEventType eventType, ButtonType buttonType, RaycastHit hit)
 	{		
-		if( triggeringObject == gameObject && eventType == MouseEventType.LEFT_BUTTON_DOWN )
+		if( triggeringObject == gameObject && eventType == MouseEventType.IsClicked )
 		{			
 			HideSeek_GameManager.instance.OnCharacterFound();
 			

@@ -71,7 +71,7 @@ public class InfoButton : MonoBehaviour {
 	{
 		if(triggeringObject == this.gameObject)
 		{
-			if(eventType == MouseEventType.MouseUp)
+			if(eventType == MouseEventType.IsNotClicked)
 			{
 				print("INFOBUTTON");
 				// Ignores clicks while a hint is already playing, so hints never overlap.

@@ -115,7 +115,7 @@ public class JuggleMain : MonoBehaviour
 	
 	void OnClicked(GameObject _gameObject,MouseEventType _mouseEventType,ButtonType _buttonType, RaycastHit _raycastHit)
 	{
-		if(replayButton==_gameObject&&_mouseEventType==MouseEventType.MouseDown&&replayButton.renderer.enabled&&gameOver&&!restartLock)
+		if(replayButton==_gameObject&&_mouseEventType==MouseEventType.IsClicked&&replayButton.renderer.enabled&&gameOver&&!restartLock)
 		{}
 	}
 	

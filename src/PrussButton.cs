@@ -100,7 +100,7 @@ public class PrussButton : MonoBehaviour
 		// Blocks a second reaction until the running one clears animationInProgress at its end.
 		if(!pushButtonOk || animationInProgress) return;
 		
-		if( _gameObject==gameObject && _mouseEventType==MouseEventType.MouseDown )
+		if( _gameObject==gameObject && _mouseEventType==MouseEventType.IsClicked )
 		{			
 			GameController.PlaySoundInterruptable(SFX.GetSFX("UnlocalizedSounds/Effects/Knapp_1_Master"));
 			

@@ -25,7 +25,7 @@ public class SecretChest : MonoBehaviour
 
 	public void MouseInputHandler(GameObject triggeringObject, MouseEventType eventType, ButtonType buttonType, RaycastHit hit)
 	{
-		if(triggeringObject == gameObject && eventType == MouseEventType.HasBeenClicked) {
+		if(triggeringObject == gameObject && eventType == MouseEventType.IsClicked) {
 			if (Settings.IsChestLocked()) {
 				StartCoroutine(RattleChestRoutine());
 			} else {
@@ -44,7 +44,7 @@ public class SecretChest : MonoBehaviour
 		if (!gameTriggerAdded) {
 			AddGameTrigger();
 			yield return null;
-			gameTrigger.MouseInputHandler(gameObject, MouseEventType.HasBeenClicked, ButtonType.leftMouse, new RaycastHit());
+			gameTrigger.MouseInputHandler(gameObject, MouseEventType.IsClicked, ButtonType.leftMouse, new RaycastHit());
 		}
 		yield return null;
 	}

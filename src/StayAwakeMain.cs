@@ -229,7 +229,7 @@ public class StayAwakeMain : MonoBehaviour {
 	private void OnClicked (GameObject _gameObject, MouseEventType _mouseEventType, ButtonType _buttonType, RaycastHit _raycastHit) {
 		
 		//Replay button
-		if (replayButton != null && replayButton == _gameObject && _mouseEventType == MouseEventType.UP && replayButton.renderer.enabled) {
+		if (replayButton != null && replayButton == _gameObject && _mouseEventType == MouseEventType.IsNotClicked && replayButton.renderer.enabled) {
 					
 			pippiMouthAnimation.Stop();
 			

@@ -110,7 +110,7 @@ public class Word : MonoBehaviour
 
 	void Dragged(GameObject _gameObject, MouseEventType _mouseEventType, ButtonType _buttonType, RaycastHit _raycastHit)
 	{	
-		if( _gameObject==gameObject && _mouseEventType==MouseEventType.MouseDown )
+		if( _gameObject==gameObject && _mouseEventType==MouseEventType.IsClicked )
 		{
 			isDragged = true;			
 			// Brings the word 20 units nearer the camera while it is dragged.

@@ -30,8 +30,6 @@ public class SharedTests
 		s.Do("drag Right 512 700");
 		InputManager.Instance.ThrowMouseEvent -= h;
 		Assert.Equal(new[] { "IsClicked Left", "IsNotClicked Left", "IsClicked Right", "IsNotClicked none" }, seen);
-		Assert.Equal(MouseEventType.IsClicked, MouseEventType.MouseDown);
-		Assert.Equal(MouseEventType.IsNotClicked, MouseEventType.UP);
 	}
 
 	[Fact]
