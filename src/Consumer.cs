@@ -144,8 +144,8 @@ public class Consumer : MonoBehaviour
     }
     public virtual bool Drink(ContainerGrabby grabby){
         
-        // -3 is the empty level, so a cup at or below it is refused.
-        if(consumerState == ConsumerState.Idle && grabby.LiquidType != LiquidType.None && grabby.currentLiquidLevel > -3){
+        // MIN_LIQUID is the empty level, so a cup at or below it is refused.
+        if(consumerState == ConsumerState.Idle && grabby.LiquidType != LiquidType.Empty && grabby.currentLiquidLevel > ContainerGrabby.MIN_LIQUID){
             grabby.state   = GrabbyState.Inactive;
             consumerState  = ConsumerState.Consuming;
 
@@ -167,11 +167,11 @@ public class Consumer : MonoBehaviour
         float time = PlayAnimation(drinkAnim);
         // Level falls from its current value to -3 over the clip length. Example: level 29, clip 2
         // s gives 32/2 = 16 units per second.
-        float dist = Mathf.Max(grabby.currentLiquidLevel - (-3f), -3f);
+        float dist = Mathf.Max(grabby.currentLiquidLevel - ContainerGrabby.MIN_LIQUID, -3f);
         float speed = dist/time;
         while(time > 0){
-            // Clamped to -3..29 so frame-time overshoot cannot go past empty.
-            grabby.currentLiquidLevel = Mathf.Clamp(grabby.currentLiquidLevel - speed*Time.deltaTime, -3, 29);
+            // Clamped to MIN_LIQUID..MAX_LIQUID so frame-time overshoot cannot go past empty.
+            grabby.currentLiquidLevel = Mathf.Clamp(grabby.currentLiquidLevel - speed*Time.deltaTime, ContainerGrabby.MIN_LIQUID, ContainerGrabby.MAX_LIQUID);
             grabby.UpdateLiquidLevel(grabby.currentLiquidLevel);
             time -= Time.deltaTime;
             yield return null;

@@ -1,9 +1,8 @@
 /// <summary>
-/// Empty is first: a cup's liquid is never set before its first fill. None, which a drinker tests, is Empty.
+/// Empty is first: a cup's liquid is never set before its first fill.
 /// </summary>
 public enum LiquidType {
 	Empty,
 	Coffee,
 	Lemonade,
-	None = Empty,
 }
