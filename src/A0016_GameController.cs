@@ -35,7 +35,6 @@ public class A0016_GameController:MonoBehaviour {
 	
 	private GeneralSoundPlayer gsp;
 	private bool oncelean;
-	private static Dictionary<string, int> lb;
 	
 	// Use this for initialization
 	void Awake() 
