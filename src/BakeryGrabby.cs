@@ -7,7 +7,6 @@ using System.Collections.Generic;
 public class BakeryGrabby : Grabby {
 	public string recepie;
 	public Consumable consumable;
-	private static Dictionary<string,int> lc;
 	public void SetRecepie(string recepie) {
 		this.recepie = recepie;
 		this.consumable = RecepieParser.RetrieveValuesFromRecepie(recepie);
