@@ -6,8 +6,6 @@ using UnityEngine;
 // This class parses a recipe and turns it into a consumable
 public class RecepieParser 
 {
-    static Dictionary<string, int> ld;
-
     // Returns a consumable parsed from a raw recipe
     public static Consumable RetrieveValuesFromRecepie(string recepie)
     {
