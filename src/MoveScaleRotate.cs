@@ -32,7 +32,6 @@ public class MoveScaleRotate : MonoBehaviour
 	/// </summary>
 	public void OnTouch (GenericTouch[] genericTouches)
 	{
-		bool tostop = false;
 		foreach(GenericTouch touch in genericTouches)
 		{
 			switch (touch.phase) 
@@ -81,12 +80,10 @@ public class MoveScaleRotate : MonoBehaviour
 					if(touch.fingerId == finger1)
 					{
 						touch1 = touch;
-						tostop = true;
 					}
 					else if(touch.fingerId == finger2)
 					{
 						touch2 = touch;
-						tostop = true;
 					}
 				}
 				break;
