@@ -14,12 +14,12 @@ public class ChristmasPresent : MonoBehaviour
 
     private void Start()
     {
-        this.presentSprite = base.GetComponent<exSprite>();
+        this.presentSprite = GetComponent<exSprite>();
         int indexByName = this.presentSprite.atlas.GetIndexByName(this.presentTextureName);
         this.presentSprite.SetSprite(this.presentSprite.atlas, indexByName, false);
-        base.renderer.enabled = false;
+        renderer.enabled = false;
         // Starts hidden; OnLevelWasLoaded reveals it when its scene loads.
-        UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+        UnityEngine.Object.DontDestroyOnLoad(gameObject);
     }
 
     private void OnLevelWasLoaded()
@@ -37,36 +37,36 @@ public class ChristmasPresent : MonoBehaviour
                     // that object it stays where it is.
                     int index = UnityEngine.Random.Range(0, locations.transform.childCount);
                     Transform child = locations.transform.GetChild(index);
-                    base.transform.position = child.transform.position;
+                    transform.position = child.transform.position;
                 }
-                base.gameObject.AddComponent<BoxCollider>();
+                gameObject.AddComponent<BoxCollider>();
                 InputManager.Instance.ThrowMouseEvent += new InputManager.MouseEventHandler(this.MouseInputHandler);
                 this.initiated = true;
             }
-            base.collider.enabled = true;
-            base.renderer.enabled = true;
+            collider.enabled = true;
+            renderer.enabled = true;
         }
         else
         {
-            base.renderer.enabled = false;
+            renderer.enabled = false;
             // The collider is added only on the first visit to its scene, so it may not exist yet.
-            if (base.collider != null)
+            if (collider != null)
             {
-                base.collider.enabled = false;
+                collider.enabled = false;
             }
         }
     }
 
     public void MouseInputHandler(GameObject triggeringObject, MouseEventType eventType, ButtonType buttonType, RaycastHit hit)
     {
-        if ((triggeringObject == base.gameObject) && (eventType == MouseEventType.IsClicked))
+        if (triggeringObject == gameObject && eventType == MouseEventType.IsClicked)
         {
             MonoBehaviour.print("Clicked present!");
             // The collider is disabled first so a second click cannot report the same present
             // twice.
-            base.collider.enabled = false;
+            collider.enabled = false;
             PresentHunt.instance.OnPresentFound(this.receiverIndex, this);
-            base.transform.position = Vector3.zero;
+            transform.position = Vector3.zero;
         }
     }
 
