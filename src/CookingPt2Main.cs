@@ -23,7 +23,7 @@ public class CookingPt2Main : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        this.gsp = base.gameObject.AddComponent<GeneralSoundPlayer>();
+        this.gsp = gameObject.AddComponent<GeneralSoundPlayer>();
         this.gbb = GameObject.Find("GameBackButton").GetComponent<GameBackButton>();
         // Each character gets its own sound player so their reactions can overlap with the main
         // voice on this object.
@@ -53,7 +53,7 @@ public class CookingPt2Main : MonoBehaviour
     public void StartOven()
     {
         this.isInOvenMode = true;
-        AudioSource[] componentsInChildren = base.gameObject.GetComponentsInChildren<AudioSource>();
+        AudioSource[] componentsInChildren = gameObject.GetComponentsInChildren<AudioSource>();
         for (int i = 0; i < componentsInChildren.Length; i++)
         {
             componentsInChildren[i].Stop();
@@ -63,18 +63,18 @@ public class CookingPt2Main : MonoBehaviour
         // back button is clicked.
         if (CookingMain.SAYINTRO)
         {
-            base.StartCoroutine(this.PlayIntroSound4());
+            StartCoroutine(this.PlayIntroSound4());
         }
         // Adding CookingOven is what actually begins oven mode, and it happens even when no intro
         // plays.
-        base.gameObject.AddComponent<CookingOven>();
+        gameObject.AddComponent<CookingOven>();
     }
 
     private void Start()
     {
         if (CookingMain.SAYINTRO)
         {
-            base.StartCoroutine(this.PlayIntroSound2());
+            StartCoroutine(this.PlayIntroSound2());
         }
     }
 
@@ -190,7 +190,7 @@ public class CookingPt2Main : MonoBehaviour
                 this.asp.Play(ac, 1f, 1f);
             }
             // The mouth animation runs for the clip's length, so the clip must be non-null here.
-            base.StartCoroutine(this.SpeakWithThis(ac, this.asp.transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject));
+            StartCoroutine(this.SpeakWithThis(ac, this.asp.transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject));
         }
     }
 
@@ -254,7 +254,7 @@ public class CookingPt2Main : MonoBehaviour
                 this.gsp.Play(ac, 1f, 1f);
             }
             // The clip plays on gsp but the mouth animated is the one under psp's object.
-            base.StartCoroutine(this.SpeakWithThis(ac, this.psp.transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject));
+            StartCoroutine(this.SpeakWithThis(ac, this.psp.transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject));
         }
     }
 
@@ -313,7 +313,7 @@ public class CookingPt2Main : MonoBehaviour
                 ac = Guttural.GetGuttural("UnlocalizedSounds/Tommy/Skratt_3", false);
                 this.tsp.Play(ac, 1f, 1f);
             }
-            base.StartCoroutine(this.SpeakWithThis(ac, this.tsp.transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject));
+            StartCoroutine(this.SpeakWithThis(ac, this.tsp.transform.FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject));
         }
     }
 
@@ -344,7 +344,7 @@ public class CookingPt2Main : MonoBehaviour
         yield return new WaitForEndOfFrame();
         AudioClip sound = Localizer.GetSound("014_03");
         this.gsp.Play(sound, 1f, 1f);
-        base.StartCoroutine(this.Speak(sound.length));
+        StartCoroutine(this.Speak(sound.length));
     }
 
     private IEnumerator Speak(float s)
@@ -360,7 +360,7 @@ public class CookingPt2Main : MonoBehaviour
         // Playback waits for the end of the first frame, after the scene has finished setting up.
         yield return new WaitForEndOfFrame();
         this.gsp.Play(ac, 1f, 1f);
-        base.StartCoroutine(this.PlayIntroSound3(ac.length));
+        StartCoroutine(this.PlayIntroSound3(ac.length));
     }
 
     /// <summary>

@@ -25,7 +25,7 @@ public class CookingRecepie : MonoBehaviour
     private void Awake()
     {
         this.recepie = new Dictionary<string, Color>();
-        UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+        UnityEngine.Object.DontDestroyOnLoad(gameObject);
         this.GetDough();
         // The dough's scene height is taken as the maximum before it is dropped to doughMinY.
         this.doughMaxY = this.dough.transform.position.y;
@@ -110,7 +110,7 @@ public class CookingRecepie : MonoBehaviour
         // its name loads.
         if (!Application.loadedLevelName.Contains("Cooking"))
         {
-            UnityEngine.Object.DestroyImmediate(base.gameObject);
+            UnityEngine.Object.DestroyImmediate(gameObject);
         }
         else if (this.dough != null)
         {

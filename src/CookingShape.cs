@@ -23,8 +23,8 @@ public class CookingShape : MonoBehaviour
 
     private void Awake()
     {
-        this.myGameObject = base.gameObject;
-        this.myTransform = base.transform;
+        this.myGameObject = gameObject;
+        this.myTransform = transform;
         this.tray = GameObject.Find("Tray").gameObject;
         this.csm = this.myTransform.parent.gameObject.GetComponent<CookingShapeManager>();
         this.originalPosition = this.myTransform.position;
@@ -288,7 +288,7 @@ public class CookingShape : MonoBehaviour
     public void MakeChoosen()
     {
         // The collider is switched off a frame late, so this frame's raycasts still hit the shape.
-        base.StartCoroutine(this.EnableColliderNextFrame());
+        StartCoroutine(this.EnableColliderNextFrame());
         this.state = "choosen";
         this.SendState();
     }

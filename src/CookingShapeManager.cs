@@ -17,8 +17,8 @@ public class CookingShapeManager : MonoBehaviour
 
     private void Awake()
     {
-        this.myTransform = base.transform;
-        this.myGameObject = base.gameObject;
+        this.myTransform = transform;
+        this.myGameObject = gameObject;
         this.shapes = new Dictionary<GameObject, string>();
         this.cookies = new List<GameObject>();
         this.choosenShapePosition = GameObject.Find("ChoosenShapePosition").transform;
