@@ -32,10 +32,10 @@ public class CookingPt2Main : MonoBehaviour
         this.asp = GameObject.Find("OvenSceneBg").transform.FindChild("Annika").gameObject.AddComponent<GeneralSoundPlayer>();
         this.pippiMouth = GameObject.Find("OvenSceneBg").transform.FindChild("Pippi").FindChild("Body").FindChild("Head").FindChild("Mouth").gameObject;
         GameObject ovenSceneBg = GameObject.Find("OvenSceneBg");
-        Renderer[] componentsInChildren = ovenSceneBg.GetComponentsInChildren<Renderer>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        Renderer[] renderers = ovenSceneBg.GetComponentsInChildren<Renderer>();
+        for (int i = 0; i < renderers.Length; i++)
         {
-            componentsInChildren[i].enabled = false;
+            renderers[i].enabled = false;
         }
         this.fade = GameObject.Find("CookingFade");
         // Placing the fade one unit in front of the camera keeps it over everything else in the
@@ -53,11 +53,11 @@ public class CookingPt2Main : MonoBehaviour
     public void StartOven()
     {
         this.isInOvenMode = true;
-        AudioSource[] componentsInChildren = gameObject.GetComponentsInChildren<AudioSource>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        AudioSource[] sources = gameObject.GetComponentsInChildren<AudioSource>();
+        for (int i = 0; i < sources.Length; i++)
         {
-            componentsInChildren[i].Stop();
-            componentsInChildren[i].clip = null;
+            sources[i].Stop();
+            sources[i].clip = null;
         }
         // The intro is spoken only while CookingMain.SAYINTRO is set; it is set again when the
         // back button is clicked.
@@ -84,10 +84,10 @@ public class CookingPt2Main : MonoBehaviour
     /// </summary>
     public void PlayAnnikaComment()
     {
-        AudioSource[] componentsInChildren = this.asp.gameObject.GetComponentsInChildren<AudioSource>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        AudioSource[] sources = this.asp.gameObject.GetComponentsInChildren<AudioSource>();
+        for (int i = 0; i < sources.Length; i++)
         {
-            if ((componentsInChildren[i].clip != null) && componentsInChildren[i].isPlaying)
+            if ((sources[i].clip != null) && sources[i].isPlaying)
             {
                 return;
             }
@@ -200,10 +200,10 @@ public class CookingPt2Main : MonoBehaviour
     /// </summary>
     public void PlayPippiComment()
     {
-        AudioSource[] componentsInChildren = this.gsp.gameObject.GetComponentsInChildren<AudioSource>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        AudioSource[] sources = this.gsp.gameObject.GetComponentsInChildren<AudioSource>();
+        for (int i = 0; i < sources.Length; i++)
         {
-            if ((componentsInChildren[i].clip != null) && componentsInChildren[i].isPlaying)
+            if ((sources[i].clip != null) && sources[i].isPlaying)
             {
                 return;
             }
@@ -260,10 +260,10 @@ public class CookingPt2Main : MonoBehaviour
 
     public void PlayTommyComment()
     {
-        AudioSource[] componentsInChildren = this.tsp.gameObject.GetComponentsInChildren<AudioSource>();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        AudioSource[] sources = this.tsp.gameObject.GetComponentsInChildren<AudioSource>();
+        for (int i = 0; i < sources.Length; i++)
         {
-            if ((componentsInChildren[i].clip != null) && componentsInChildren[i].isPlaying)
+            if ((sources[i].clip != null) && sources[i].isPlaying)
             {
                 return;
             }

@@ -213,10 +213,10 @@ public class CookingShape : MonoBehaviour
                     this.csm.cookies.Add(this.doughPiece);
                     this.csm.DoughieEffectOnLastCookie();
                     this.doughPiece.GetComponent<CookingCookie>().SetPositionDependentOnScale();
-                    Collider[] componentsInChildren = this.doughPiece.GetComponentsInChildren<Collider>();
-                    for (int i = 0; i < componentsInChildren.Length; i++)
+                    Collider[] colliders = this.doughPiece.GetComponentsInChildren<Collider>();
+                    for (int i = 0; i < colliders.Length; i++)
                     {
-                        componentsInChildren[i].enabled = false;
+                        colliders[i].enabled = false;
                     }
                     if (this.cnsb.amountOfCookies == 0)
                     {
@@ -265,12 +265,12 @@ public class CookingShape : MonoBehaviour
         // colliders are off so the drop ray passes through it.
         this.doughPiece = UnityEngine.Object.Instantiate(Resources.Load("Cooking/Shapes/Cookie0" + this.myGameObject.name.Replace("Shape", string.Empty)) as GameObject) as GameObject;
         CookingCookie cookie = this.doughPiece.AddComponent<CookingCookie>();
-        Collider[] componentsInChildren = this.doughPiece.GetComponentsInChildren<Collider>();
+        Collider[] colliders = this.doughPiece.GetComponentsInChildren<Collider>();
         cookie.DoughieEffect();
         this.csm.PreSackDough();
-        for (int i = 0; i < componentsInChildren.Length; i++)
+        for (int i = 0; i < colliders.Length; i++)
         {
-            componentsInChildren[i].enabled = false;
+            colliders[i].enabled = false;
         }
     }
 

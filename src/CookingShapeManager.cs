@@ -32,18 +32,18 @@ public class CookingShapeManager : MonoBehaviour
 
     private void RandomlyChooseOneOfTheShapes()
     {
-        CookingShape[] componentsInChildren = this.myGameObject.GetComponentsInChildren<CookingShape>();
+        CookingShape[] children = this.myGameObject.GetComponentsInChildren<CookingShape>();
         List<CookingShape> list = new List<CookingShape>();
-        foreach (CookingShape shape in componentsInChildren)
+        foreach (CookingShape shape in children)
         {
-            if ((shape.gameObject != this.myGameObject) && (shape.transform != this.choosenShapePosition))
+            if (shape.gameObject != this.myGameObject && shape.transform != this.choosenShapePosition)
             {
                 list.Add(shape);
             }
         }
         // Needs at least one eligible shape; with an empty list the index lookup throws.
-        CookingShape shape2 = list[UnityEngine.Random.Range(0, list.Count)];
-        shape2.SelectAsChoosen();
+        CookingShape chosen = list[UnityEngine.Random.Range(0, list.Count)];
+        chosen.SelectAsChoosen();
     }
 
     private void AddCookingShapesScripts()
