@@ -12,9 +12,9 @@ public class JamInstrumentManager : MonoBehaviour
 		
 		// Only direct children are registered, and only those carrying a JamInstrument.
 		for (var i=0; i<myTransform.GetChildCount(); i++) {
-			JamInstrument i2 = myTransform.GetChild (i).gameObject.GetComponent<JamInstrument> ();
-			if (i2 != null) {
-				soundSystem.AddInstrument (i2);
+			JamInstrument instrument = myTransform.GetChild (i).gameObject.GetComponent<JamInstrument> ();
+			if (instrument != null) {
+				soundSystem.AddInstrument (instrument);
 			}
 		}
 	}
