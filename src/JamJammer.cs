@@ -13,7 +13,7 @@ public class JamJammer : MonoBehaviour {
 	{
 	}
 
-	public void SetFinalDestination(Vector3 d, float t)
+	public void SetFinalDestination(Vector3 destination, float time)
 	{
 	}
 

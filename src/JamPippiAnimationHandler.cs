@@ -98,18 +98,18 @@ public class JamPippiAnimationHandler : MonoBehaviour {
     /// Turns on renderers only for the given arm and off for the other arms on its side. An arm not
     /// in leftArms is treated as a right arm.
     /// </summary>
-    public void RendererLogic(GameObject oG)
+    public void RendererLogic(GameObject arm)
     {
         bool left=false;
 		for(int i=0;i<leftArms.Length;i++)
 		{
-			if(leftArms[i]==oG)left=true;
+			if(leftArms[i]==arm)left=true;
 		}
         if (left)
         {
             foreach(GameObject g in leftArms){
                 Renderer[] rends = g.GetComponentsInChildren<Renderer>();
-                if (g == oG)
+                if (g == arm)
                 {
                     foreach (Renderer rend in rends)
                     {
@@ -130,7 +130,7 @@ public class JamPippiAnimationHandler : MonoBehaviour {
             foreach (GameObject g in rightArms)
             {
                 Renderer[] rends = g.GetComponentsInChildren<Renderer>();
-                if (g == oG)
+                if (g == arm)
                 {
                     foreach (Renderer rend in rends)
                     {
@@ -176,19 +176,19 @@ public class JamPippiAnimationHandler : MonoBehaviour {
     /// Returns true if any arm in the array has an animation playing. Each arm needs an Animation
     /// component.
     /// </summary>
-    private bool IsAnimationPlayingIn(GameObject[] gs)
+    private bool IsAnimationPlayingIn(GameObject[] armGroup)
     {
-        bool b = false;
-        for (int i = 0; i < gs.Length; i++)
+        bool playing = false;
+        for (int i = 0; i < armGroup.Length; i++)
         {
-            if (gs[i].animation.isPlaying)
+            if (armGroup[i].animation.isPlaying)
             {
-                b = true;
+                playing = true;
             }
             else
             {
             }
         }
-        return b;
+        return playing;
     }
 }
