@@ -290,16 +290,16 @@ public class StrokeRendererMain : MonoBehaviour {
 			CreateLineRenderer();
 	}
 	
-	void ContinueItteration(string[] ss,int si){
-		if(si < ss.Length){
-			StartCoroutine(LoadOnFly(ss[si],si,ss));
+	void ContinueItteration(string[] strokes,int index){
+		if(index < strokes.Length){
+			StartCoroutine(LoadOnFly(strokes[index],index,strokes));
 		}
 	}
 	
 	/// <summary>
 	/// Loads one stroke per frame, then chains to the next index until the array runs out.
 	/// </summary>
-	IEnumerator LoadOnFly(string s, int si,string[] ss){
+	IEnumerator LoadOnFly(string s, int index,string[] strokes){
 		yield return new WaitForEndOfFrame();
 			CreateLineRenderer();
 			this.stroke.defaultInitiation = false;
@@ -307,7 +307,7 @@ public class StrokeRendererMain : MonoBehaviour {
 			Color savedColor = GetSavedColor(s);
 			
 			
-			this.stroke.gameObject.name = points.Count + " aaanewbie" + si;
+			this.stroke.gameObject.name = points.Count + " aaanewbie" + index;
 			if(points.Count == 1){			
 				CrateLoadedDot(points[points.Count -1]);
 			}
@@ -321,7 +321,7 @@ public class StrokeRendererMain : MonoBehaviour {
 			this.stroke.gameObject.renderer.material.color = savedColor;
 
 			SaveStroke(this.stroke.gameObject);
-				ContinueItteration(ss,si+1);
+				ContinueItteration(strokes,index+1);
 	
 	}
 	
