@@ -104,17 +104,17 @@ public class Inventory {
         textWrite.Close();
     }
     /// <summary>
-    /// Once the count reaches 50 the newest candy overwrites the oldest slot.
+    /// Once the count reaches MaxNrofCandies the newest candy overwrites the oldest slot.
     /// </summary>
     public void AddCandy(int candyID)
     {
         nrofCandies++;
-        if (nrofCandies > 50) {
-            nrofCandies = 50;
+        if (nrofCandies > MaxNrofCandies) {
+            nrofCandies = MaxNrofCandies;
         }
         // Index starts at 0 and is advanced before writing, so the first candy goes to slot 1.
         lastCandyIndex++;
-        if (lastCandyIndex == 50) {
+        if (lastCandyIndex == MaxNrofCandies) {
             lastCandyIndex = 0;
         }		
         candies[lastCandyIndex] = new CandyData (candyID);
