@@ -190,27 +190,25 @@ public class CookingParser {
 	}
 	
 	public static Color GetColorOutOfThis(string strC) {
-		string str = strC;
 		Color c = new Color(0f,0f,0f,0f);
 		strC = strC.Replace("RGBA(", string.Empty);
 		strC = strC.Replace(")", string.Empty);
-		string[] strC2 = strC.Split(new string[] { "," }, StringSplitOptions.None);
-		c.r = float.Parse(strC2[0], CultureInfo.InvariantCulture);
-		c.g = float.Parse(strC2[1], CultureInfo.InvariantCulture);
-		c.b = float.Parse(strC2[2], CultureInfo.InvariantCulture);
-		c.a = float.Parse(strC2[3], CultureInfo.InvariantCulture);
+		string[] parts = strC.Split(new string[] { "," }, StringSplitOptions.None);
+		c.r = float.Parse(parts[0], CultureInfo.InvariantCulture);
+		c.g = float.Parse(parts[1], CultureInfo.InvariantCulture);
+		c.b = float.Parse(parts[2], CultureInfo.InvariantCulture);
+		c.a = float.Parse(parts[3], CultureInfo.InvariantCulture);
 		return c;
 	}
 	
 	public static Vector3 GetScaleOutOfThis(string strV) {
-		string str = strV;
 		Vector3 v = new Vector3(0f,0f,0f);
 		strV = strV.Replace("(", string.Empty);
 		strV = strV.Replace(")", string.Empty);
-		string[] strV2 = strV.Split(new string[] { "," }, StringSplitOptions.None);
-		v.x = float.Parse(strV2[0], CultureInfo.InvariantCulture);
-		v.y = float.Parse(strV2[1], CultureInfo.InvariantCulture);
-		v.z = float.Parse(strV2[2], CultureInfo.InvariantCulture);
+		string[] parts = strV.Split(new string[] { "," }, StringSplitOptions.None);
+		v.x = float.Parse(parts[0], CultureInfo.InvariantCulture);
+		v.y = float.Parse(parts[1], CultureInfo.InvariantCulture);
+		v.z = float.Parse(parts[2], CultureInfo.InvariantCulture);
 		return v;
 	}
 	
